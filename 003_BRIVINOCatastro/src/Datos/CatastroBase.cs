@@ -409,6 +409,12 @@ namespace BRIVINO.Catastro.Datos
         /// <summary>Área afectada por trazo.</summary>
         [DescriptionAttribute("ÁREA AFECTADA POR TRAZO")]
         AREA_AFECTADA_TRAZO,
+        /// <summary>Área recuperada por margen admisible.</summary>
+        [DescriptionAttribute("ÁREA RECUPERADA POR MARGEN ADMISIBLE")]
+        RECUPERADA_MARGENADMISIBLE,
+        /// <summary>Área recuperada por diferencia entre levantamiento y testimonio.</summary>
+        [DescriptionAttribute("ÁREA RECUPERADA POR DIFERENCIA LEVANTAMIENTO-TESTIMONIO")]
+        RECUPERADA_DIFLEVTEST,
     }
 
     /// <summary>Tipo de área complementaria</summary>

@@ -176,6 +176,11 @@ namespace BRIVINO.Catastro.Datos
 		public abstract object Clone();
 
 		public abstract System.Xml.XmlElement ToXmlElement(XmlDocument xdoc, string ns);
+
+		XmlNode IJson.ToXmlNode(XmlDocument xdoc, string ns)
+		{
+			return ToXmlElement(xdoc,ns);
+		}
 		
 		
 		/// <summary>

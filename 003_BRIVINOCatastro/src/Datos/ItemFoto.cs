@@ -4,7 +4,6 @@ using System.Text;
 using BRIVINO.Catastro.Datos;
 using System.Xml;
 using System.Drawing;
-using Sintaxis.Utiles;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Drawing.Imaging;

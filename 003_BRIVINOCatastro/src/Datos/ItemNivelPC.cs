@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
-using Sintaxis.Utiles;
 using System.ComponentModel;
 
 namespace BRIVINO.Catastro.Datos

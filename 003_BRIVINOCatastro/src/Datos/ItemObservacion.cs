@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
-using Sintaxis.Utiles;
 
 namespace BRIVINO.Catastro.Datos
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sintaxis.Utiles;
 using System.Collections;
 
 namespace BRIVINO.Catastro.Datos
@@ -11,7 +10,7 @@ namespace BRIVINO.Catastro.Datos
     /// AddItem(ItemMatriz) keep that rule.
     /// </summary>
     [Serializable]
-    public class MatrizCollection : IEnumerable,IJson
+    public class MatrizCollection : IEnumerable
     {
         #region - Variables internas -
         TipoModoPH _modoph;

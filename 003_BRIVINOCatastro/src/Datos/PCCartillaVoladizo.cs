@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Xml;
 using System.Collections.Generic;
-using BRIVINO.Catastro.Util;
 
 
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using BRIVINO.Catastro.Datos;
 using System.Xml;
-using BRIVINO.Catastro.Util;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Reflection;
 

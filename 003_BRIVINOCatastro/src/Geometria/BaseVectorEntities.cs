@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using System.Collections.Generic;
-using BRIVINO.Catastro.Utils;
 /**
  * Entidades vectoriales basicas
  */
@@ -555,6 +554,42 @@ namespace BRIVINO.Catastro.Geometria
 			}
 			copyDataTo(p);
 			return p;
+		}
+
+		public override XmlNode ToXmlNode (XmlDocument xdoc, string ns)
+		{
+			System.Xml.XmlElement xe=makeXmlNode(xdoc,ns,"Poligono");
+			System.Xml.XmlElement ext=xdoc.CreateElement("AnilloExterno", ns);
+			if(_anilloexterno!=null)
+				ext.AppendChild(_anilloexterno.ToXmlNode(xdoc,ns));
+			xe.AppendChild(ext);
+			System.Xml.XmlElement ints=xdoc.CreateElement("AnillosInternos", ns);
+			foreach (Entidad e in _anillosinternos) {
+				if (e != null)
+					ints.AppendChild(e.ToXmlNode(xdoc,ns));
+			}
+			xe.AppendChild(ints);
+			if(_atts!=null && _atts.Count>0)
+			xe.AppendChild(Catastro.Datos.Util2.MakeXDictionary(xdoc,ns,_atts));
+			return xe;
+		}
+
+		public override Dictionary<string, string> ToJSONDictionary ()
+		{
+			Dictionary<string,string> d=buildDictionaryJson("Poligono");
+			d.Add("object:AnilloExterno",_anilloexterno!=null?_anilloexterno.ToJSONString():"null");
+			List<string> ints=new List<string>();
+			foreach (Entidad e in _anillosinternos) {
+				if (e != null)
+					ints.Add(e.ToJSONString());
+			}
+			d.Add("object:AnillosInternos","["+string.Join(",",ints)+"]");
+			d.Add("object:Parametros",Catastro.Datos.Util2.DictToJson(_atts));
+			return d;
+		}
+		public override string ToJSONString ()
+		{
+			return Catastro.Datos.Util2.DictToJson(this.ToJSONDictionary ());
 		}
 	}
 

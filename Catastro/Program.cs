@@ -1,0 +1,63 @@
+// Arranque del programa: cada comando hace lo que hacía el comando del programa CAD que alojaba
+// estas librerías (el anfitrión no se reconstruye). Uso: Catastro.exe <comando> <archivo> [más argumentos]
+using System;
+using System.IO;
+using System.Windows.Forms;
+using BRIVINO.Catastro.Datos;
+
+namespace Catastro
+{
+    public static class Program
+    {
+        const string Uso =
+@"Uso: Catastro.exe <comando> <archivo> [más argumentos]
+Comandos:
+  convertir <entrada> <salida>   guarda el registro en el formato de la extensión de salida (.fdrx, .fdrz, .ixbenor)";
+
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            try
+            {
+                return Ejecutar(args);
+            }
+            catch (ArgumentException ex)
+            {
+                Console.Error.WriteLine(ex.Message);
+                Console.Error.WriteLine(Uso);
+                return 1;
+            }
+        }
+
+        public static int Ejecutar(string[] args)
+        {
+            if (args.Length < 2) throw new ArgumentException("Faltan argumentos.");
+            string comando = args[0], archivo = args[1];
+            PredioCatastro predio = null;
+            if (comando != "inicial" || File.Exists(archivo))
+            {
+                if (!File.Exists(archivo)) throw new ArgumentException("No existe el archivo " + archivo);
+                predio = PredioCatastro.FromFile(archivo);
+                if (predio == null) throw new ArgumentException("Formato de archivo desconocido: " + archivo);
+            }
+            bool guardar = false;
+            switch (comando)
+            {
+                case "convertir":
+                    PredioCatastro.ExportToFile(predio, Arg(args, 2));
+                    break;
+                default:
+                    throw new ArgumentException("Comando desconocido: " + comando);
+            }
+            if (guardar) PredioCatastro.ExportToFile(predio, archivo);
+            return 0;
+        }
+
+        static string Arg(string[] args, int i)
+        {
+            if (args.Length <= i) throw new ArgumentException("Falta el argumento " + i + " del comando " + args[0]);
+            return args[i];
+        }
+    }
+}
