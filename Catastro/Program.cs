@@ -17,7 +17,6 @@ Comandos:
         [STAThread]
         public static int Main(string[] args)
         {
-            Application.EnableVisualStyles();
             try
             {
                 return Ejecutar(args);
