@@ -261,11 +261,12 @@ namespace BRIVINO.Catastro.Datos
 					string txt;
 					if((txt = elem.GetAttribute("NumeroPH"))!=string.Empty )
 						res._numeroPh = txt;
+					if(Util2.GetEntero(elem.GetAttribute("Nivel"),out n))
+						res._nivel = n;
 					
 					double valor;
 					// Unknown child names are ignored, and a value that does not parse as a double
-					// leaves the field at 0. The Capas child is never read here, so layers are not
-					// restored.
+					// leaves the field at 0.
 					foreach(XmlNode nd in elem.ChildNodes)
 					{
 						txt = Util2.GetTextValue(nd);
@@ -276,6 +277,14 @@ namespace BRIVINO.Catastro.Datos
 								break;
 							case "Ubicacion":
 								res._ubicacion = txt;
+								break;
+							case "Capas":
+								foreach(XmlNode nc in nd.ChildNodes)
+								{
+									CapaDibujo capa = CapaDibujo.FromXmlNode(nc);
+									if(capa != null)
+										res._capasPH.Add(capa);
+								}
 								break;
 							case "ACPrivada":
 								if(Util2.GetDoble(txt,out valor))

@@ -77,13 +77,15 @@ namespace BRIVINO.Catastro.Datos
         }
 
         /// <summary>
-        /// Writes back only the text attributes and the registration date. Block counts, ModoPH,
-        /// EditarSupBloques and Prorrateo are not copied to the predio.
+        /// Writes back only the text attributes, the floor and basement counts and the registration
+        /// date. The block count, ModoPH, EditarSupBloques and Prorrateo are not copied to the predio.
         /// </summary>
         public static void UpdatePredioWithInitParams(PredioCatastro predio, InitParams initparams)
         {
             predio.SetAttribute("PROFESIONAL_1", initparams.ProfesionalResponsable);
             predio.SetAttribute("NUMERO_REGISTRO_1", initparams.NroRegistroProfesional);
+            predio.SetAttribute(PredioCatastro.ATTKEY_NUMERO_PISOS, initparams.NumeroPisos.ToString());
+            predio.SetAttribute(PredioCatastro.ATTKEY_NUMERO_SOTANOS, initparams.NumeroSotanos.ToString());
             // The date is stored as its Ticks count in decimal text: 100-nanosecond units since
             // DateTime.MinValue, so the default date becomes "0".
             predio.SetAttribute("FECHA_REGISTRO", initparams.FechaDeRegistro.Ticks.ToString());

@@ -366,7 +366,7 @@ namespace BRIVINO.Catastro.Datos
                 case TipoRegistroPredio.PropiedadUnifamiliar:
                 case TipoRegistroPredio.MatrizPH:
                     if (_supBloques != null) _supBloques.ClearItems();
-                    else _supBloques.NumeroBloques = _nroBloques;
+                    else _supBloques = BloqueCollection.BuildPlantas(_nroBloques);
                     if (_nivelBaseBloques == null) _nivelBaseBloques = BloqueCollection.BuildNivelesBase(_nroBloques);
                     else _nivelBaseBloques.NumeroBloques = _nroBloques;
 

@@ -282,7 +282,7 @@ namespace BRIVINO.Catastro.Geometria
 
         public override string ToJSONString()
         {
-            return Datos.Util2.DictToJson(_atts);
+            return Datos.Util2.DictToJson(ToJSONDictionary());
         }
     }
 }

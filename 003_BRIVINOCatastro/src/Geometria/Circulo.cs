@@ -76,8 +76,8 @@ namespace BRIVINO.Catastro.Geometria
         public override Envelope GetEnvelope()
         {
             Envelope env = new Envelope();
-            env.Extend(GUtil.PolarPoint(_centro, GUtil.ToRadians(45), _radio));
-            env.Extend(GUtil.PolarPoint(_centro, GUtil.ToRadians(225), _radio));
+            env.Extend(_centro.X - _radio, _centro.Y - _radio);
+            env.Extend(_centro.X + _radio, _centro.Y + _radio);
             return env;
         }
 

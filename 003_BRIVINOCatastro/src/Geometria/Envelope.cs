@@ -8,6 +8,7 @@ namespace BRIVINO.Catastro.Geometria
     /// <summary>
     /// Área rectangular que contiene una serie de puntos.
     /// </summary>
+    [Serializable]
     public class Envelope : Entidad
     {
         private double _xmin;
@@ -376,6 +377,7 @@ namespace BRIVINO.Catastro.Geometria
                                     nuevo._ymin = enventel._ymin;
                                     nuevo._xmax = enventel._xmax;
                                     nuevo._ymax = enventel._ymax;
+                                    nuevo._isEmpty = false;
                                 }
                                 break;
                             case "Parametros":
