@@ -20,7 +20,7 @@ namespace BRIVINO.Catastro.Controles.Imprimir
 			_ox = 0;
 			_oy = 0;
 			
-			RellenoAreas[TipoAreaPredio.COMUN] = new HatchBrush(HatchStyle.OutlinedDiamond, Color.DimGray, Color.Transparent);
+			RellenoAreas[TipoAreaPredio.OTRA] = new HatchBrush(HatchStyle.OutlinedDiamond, Color.DimGray, Color.Transparent);
 			
 			this.TacharFilasVacias = TacharFilas.SIMPLE;
 	
