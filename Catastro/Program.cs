@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using BRIVINO.Catastro.Datos;
+using RenlaRio;
 
 namespace Catastro
 {
@@ -12,7 +13,10 @@ namespace Catastro
         const string Uso =
 @"Uso: Catastro.exe <comando> <archivo> [más argumentos]
 Comandos:
-  convertir <entrada> <salida>   guarda el registro en el formato de la extensión de salida (.fdrx, .fdrz, .ixbenor)";
+  convertir <entrada> <salida>   guarda el registro en el formato de la extensión de salida (.fdrx, .fdrz, .ixbenor)
+  pdf <archivo> <salida.pdf>     ficha PDF del registro, según su tipo (unifamiliar/terreno, matriz PH, unidad PH)
+  pdffotos <archivo> <salida.pdf>      ficha PDF de fotografías del registro
+  pdfcatastral <archivo> <salida.pdf>  ficha catastral PDF (materiales y mapa del lote)";
 
         [STAThread]
         public static int Main(string[] args)
@@ -47,11 +51,42 @@ Comandos:
                 case "convertir":
                     PredioCatastro.ExportToFile(predio, Arg(args, 2));
                     break;
+                case "pdf":
+                    XFichaBase ficha = FichaPdf(predio);
+                    if (ficha == null) throw new ArgumentException("No hay ficha PDF para el tipo de registro " + predio.TipoRegistro);
+                    ficha.SetPredio(predio);
+                    ficha.PrintToFile(Arg(args, 2), true);
+                    break;
+                case "pdffotos":
+                    XFichaFotos fotos = new XFichaFotos();
+                    fotos.SetPredio(predio);
+                    fotos.PrintToFile(Arg(args, 2), true);
+                    break;
+                case "pdfcatastral":
+                    FichaCatastral.CrearPDF(predio, Arg(args, 2));
+                    break;
                 default:
                     throw new ArgumentException("Comando desconocido: " + comando);
             }
             if (guardar) PredioCatastro.ExportToFile(predio, archivo);
             return 0;
+        }
+
+        /// <summary>La ficha PDF del tipo de registro, como FichaBase.InicializarFicha elige la de papel.</summary>
+        public static XFichaBase FichaPdf(PredioCatastro predio)
+        {
+            switch (predio.TipoRegistro)
+            {
+                case TipoRegistroPredio.Terreno:
+                case TipoRegistroPredio.PropiedadUnifamiliar:
+                    return new XFichaUnifamiliar();
+                case TipoRegistroPredio.MatrizPH:
+                    return new XFichaMatrizPH();
+                case TipoRegistroPredio.PropiedadHorizontal:
+                    return new XFichaPropHoriz();
+                default:
+                    return null;
+            }
         }
 
         static string Arg(string[] args, int i)

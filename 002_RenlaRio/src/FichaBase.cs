@@ -191,16 +191,16 @@ namespace RenlaRio
             FichaBase ficha = null;
             switch (predio.TipoRegistro)
             {
-                case TipoRegistroPredio.URBANO:
-                case TipoRegistroPredio.RURAL:
+                case TipoRegistroPredio.Terreno:
+                case TipoRegistroPredio.PropiedadUnifamiliar:
                     ficha = new FichaUnifamiliar();
                     ficha.SetPredio(predio);
                     break;
-                case TipoRegistroPredio.MATRIZPH:
+                case TipoRegistroPredio.MatrizPH:
                     ficha = new FichaMatrizPH();
                     ficha.SetPredio(predio);
                     break;
-                case TipoRegistroPredio.PROPIEDADH:
+                case TipoRegistroPredio.PropiedadHorizontal:
                     ficha = new FichaPropHoriz();
                     ficha.SetPredio(predio);
                     break;
@@ -222,10 +222,10 @@ namespace RenlaRio
             FichaBase ficha = null;
             switch (predio.TipoRegistro)
             {
-                case TipoRegistroPredio.URBANO:
-                case TipoRegistroPredio.RURAL:
-                case TipoRegistroPredio.MATRIZPH:
-                case TipoRegistroPredio.PROPIEDADH:
+                case TipoRegistroPredio.Terreno:
+                case TipoRegistroPredio.PropiedadUnifamiliar:
+                case TipoRegistroPredio.MatrizPH:
+                case TipoRegistroPredio.PropiedadHorizontal:
                     ficha = new FichaFotos();
                     ficha.SetPredio(predio);
                     break;
@@ -369,14 +369,14 @@ namespace RenlaRio
             string letra;
             switch (_predio.TipoRegistro)
             {
-                case TipoRegistroPredio.PROPIEDADH:
+                case TipoRegistroPredio.PropiedadHorizontal:
                     {
                         bmp_encab = Resources.EncabezadoFichaCnov2024;
                         tipoficha = "PROPIEDAD HORIZONTAL UNIDAD";
                         letra = "C";
                         break;
                     }
-                case TipoRegistroPredio.MATRIZPH:
+                case TipoRegistroPredio.MatrizPH:
                     {
                         bmp_encab = Resources.EncabezadoFichaBnov2024;
                         tipoficha = "PROPIEDAD HORIZONTAL MATRIZ";
@@ -407,7 +407,7 @@ namespace RenlaRio
             grtitulo.FillGrid(G, Brushes.LightGray);
             grtitulo.DrawParagraph(G, "FICHA CATASTRAL", 0, 0, fnt_dato, Brushes.Black, f_left);
             // Rural records use a slightly larger type title font.
-            float tamtipo = _predio.TipoRegistro == TipoRegistroPredio.RURAL ? 9.2f : 8.5f;
+            float tamtipo = _predio.TipoRegistro == TipoRegistroPredio.PropiedadUnifamiliar ? 9.2f : 8.5f;
             Font fnt_tipo = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(tamtipo), GraphicsUnit.World);
             grtitulo.DrawParagraph(G, tipoficha, 0, 1, fnt_tipo, Brushes.Black, f_left);
 
@@ -541,7 +541,7 @@ namespace RenlaRio
         protected void dibujarCodigoCatFicha(Graphics gx, RectangleF rect)
         {
             Grid gr = new Grid(rect);
-            float anchocol = _predio.TipoRegistro == TipoRegistroPredio.PROPIEDADH ? 21.5f : 23;
+            float anchocol = _predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal ? 21.5f : 23;
             gr.AddColumns(new float[] { anchocol });
             //CELDA 1,1
             Grid grFija = new Grid(gr.GetRectCell(0, 0));
@@ -558,7 +558,7 @@ namespace RenlaRio
             Grid grDigitos = new Grid(gr.GetRectCell(1, 0));
             grDigitos.AddRows(new float[] { 3.5f, 5.25f });
             List<string> denoms = new List<string>() { "DISTRITO", "MANZANA", "PREDIO", "SUB PREDIO" };
-            if(_predio.TipoRegistro == TipoRegistroPredio.PROPIEDADH)
+            if(_predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal)
             {
                 grDigitos.DivideNColumns(new float[] { 24, 24,24,27 });
                 for (int i = 0; i < 4; i++) grDigitos.DrawText(gx, denoms[i], i, 0, fnt_dato, Brushes.Black, f_center);
@@ -633,13 +633,13 @@ namespace RenlaRio
             gr.DivideNRows(nfilders);
             gr.PaddingLeft = 0.5f;
 
-            int derechonfil = (_predio.TipoRegistro == TipoRegistroPredio.MATRIZPH || _predio.TipoRegistro == TipoRegistroPredio.PROPIEDADH) ? 5 : 6;
+            int derechonfil = (_predio.TipoRegistro == TipoRegistroPredio.MatrizPH || _predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal) ? 5 : 6;
             //DERECHO PROPIETARIO
             Grid grderech = gr.GetGrid(0, 0, 1, derechonfil);
             grderech.DivideNRows(derechonfil);
             grderech.PaddingLeft = 0.5f;
             grderech.AddColumns(new float[] { 28 });
-            Font fnttit = _predio.TipoRegistro == TipoRegistroPredio.PROPIEDADH ? fnt_itm_desc : fnt_tbl_encab;
+            Font fnttit = _predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal ? fnt_itm_desc : fnt_tbl_encab;
             grderech.FillCell(gx, Brushes.LightGray, 0, 0, 2, 1);
             grderech.DrawParagraph(gx, "CALIFICACIÓN DEL DERECHO PROPIETARIO", 0, 0, 2, 1, fnttit, Brushes.Black, f_center);
             grderech.DrawText(gx, "MATRÍCULA O PARTIDA", 0, 1, fnt_tbl_encab, Brushes.Black, f_center);
@@ -670,10 +670,10 @@ namespace RenlaRio
             grinmueble.FillCell(gx, Brushes.LightGray, 0, 0);
             // Matrix records show the building name. All others show the property number from the
             // tax slip.
-            string dats = _predio.TipoRegistro == TipoRegistroPredio.MATRIZPH ? "NOMBRE DEL EDIFICIO (CONDOMINIO / CASA)" : "NÚMERO DE INMUEBLE (BOLETA DE IMPUETOS)";
+            string dats = _predio.TipoRegistro == TipoRegistroPredio.MatrizPH ? "NOMBRE DEL EDIFICIO (CONDOMINIO / CASA)" : "NÚMERO DE INMUEBLE (BOLETA DE IMPUETOS)";
             grinmueble.DrawTextFit(gx, dats, 0, 0, fnttit, Brushes.Black, f_center);
 
-            if (_predio.TipoRegistro == TipoRegistroPredio.MATRIZPH)
+            if (_predio.TipoRegistro == TipoRegistroPredio.MatrizPH)
             {
                 string edif = _predio.Direccion != null ? _predio.Direccion.Edificio : null;
                 if (!string.IsNullOrWhiteSpace(edif))
@@ -707,7 +707,7 @@ namespace RenlaRio
             List<string> cols = getColumnsHeader();
 
             // Obra Gruesa                  
-            if (_predio.TipoRegistro != TipoRegistroPredio.PROPIEDADH)
+            if (_predio.TipoRegistro != TipoRegistroPredio.PropiedadHorizontal)
             {
                 Grid grtitle_obra = new Grid(rect);
                 grtitle_obra.PaddingLeft = 0.5f;
@@ -718,9 +718,9 @@ namespace RenlaRio
                 grtitle_obra.DrawText(G, "OBRA GRUESA", 0, 0, fnt_tbl_encab, Brushes.Black, f_left);
                 yoffset = grtitle_obra.GetRectCell(0, 0).Bottom;
 
-                // URBANO parcels always print the empty RURAL template for the parcel's block
+                // Terreno parcels always print the empty PropiedadUnifamiliar template for the parcel's block
                 // count instead of their stored structure materials.
-                List<MaterialCollection> obragruesa_aux = _predio.TipoRegistro == TipoRegistroPredio.URBANO ? MaterialCollection.BuildMaterialesObraGruesa(TipoRegistroPredio.RURAL, _predio.NumeroBloques) : _predio.ObraGruesa;
+                List<MaterialCollection> obragruesa_aux = _predio.TipoRegistro == TipoRegistroPredio.Terreno ? MaterialCollection.BuildMaterialesObraGruesa(TipoRegistroPredio.PropiedadUnifamiliar, _predio.NumeroBloques) : _predio.ObraGruesa;
                 if (obragruesa_aux == null) obragruesa_aux = new List<MaterialCollection>();
                 foreach (MaterialCollection col in obragruesa_aux)
                 {
@@ -751,7 +751,7 @@ namespace RenlaRio
             grtitle_acab.DrawBorder(G, pen_3);
             grtitle_acab.DrawText(G, "ACABADO REVESTIMIENTOS", 0, 0, fnt_tbl_encab, Brushes.Black, f_left);
             yoffset = rectAcab.Bottom;
-            List<MaterialCollection> acabadosrev_aux = _predio.TipoRegistro == TipoRegistroPredio.URBANO ? MaterialCollection.BuildMaterialesAcabados(TipoRegistroPredio.RURAL, _predio.NumeroBloques) : _predio.Acabados;
+            List<MaterialCollection> acabadosrev_aux = _predio.TipoRegistro == TipoRegistroPredio.Terreno ? MaterialCollection.BuildMaterialesAcabados(TipoRegistroPredio.PropiedadUnifamiliar, _predio.NumeroBloques) : _predio.Acabados;
 
             foreach (MaterialCollection col in acabadosrev_aux)
             {
@@ -1039,11 +1039,11 @@ namespace RenlaRio
         protected List<string> getColumnsHeader()
         {
             List<string> cols = null;
-            if (_predio.TipoRegistro == TipoRegistroPredio.MATRIZPH && _predio.Prorrateo == ModoProrrateoMPH.MANUAL)
+            if (_predio.TipoRegistro == TipoRegistroPredio.MatrizPH && _predio.Prorrateo == ModoProrrateoMPH.Manual)
             {
                 cols = new List<string>() { "AP", "AC" };
             }
-            else if (_predio.TipoRegistro == TipoRegistroPredio.PROPIEDADH)
+            else if (_predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal)
             {
                 cols = new List<string>() { "UNIDAD" };
             }
@@ -1114,7 +1114,7 @@ namespace RenlaRio
 
             foreach (Propietario p in _predio.Propietarios)
             {
-                if (p.TipoDocumento == TipoDocumentoIdentidad.EXTRANJERO || p.TipoDocumento == TipoDocumentoIdentidad.PASAPORTE) continue;
+                if (p.TipoDocumento == TipoDocumentoIdentidad.Extranjero || p.TipoDocumento == TipoDocumentoIdentidad.Pasaporte) continue;
                 SizeF siz = g.MeasureString(p.Paterno.Trim(), fnt_dato);
                 wpaterno = Math.Max(siz.Width, wpaterno);
                 siz = g.MeasureString(p.Materno.Trim(), fnt_dato);
@@ -1295,9 +1295,9 @@ namespace RenlaRio
             grcarac.DrawParagraph(G, cad, 1, 0, fnt_dato, Brushes.Black, f_left);
             grcarac.DrawParagraph(G, "PENDIENTE DE VÍA", 0, 1, fnt_tbl_encab, Brushes.Black, f_left);
             PendienteVia pendv = _predio.PendienteDeVia;
-            // A road slope of NONE prints an empty cell. The terrain slope always prints its
+            // A road slope of SE prints an empty cell. The terrain slope always prints its
             // number and description.
-            cad = pendv != PendienteVia.NONE ? ((int)pendv).ToString() + ". " + Utility.GetEnumDescription(pendv) : "";
+            cad = pendv != PendienteVia.SE ? ((int)pendv).ToString() + ". " + Utility.GetEnumDescription(pendv) : "";
             grcarac.DrawParagraph(G, cad, 1, 1, fnt_dato, Brushes.Black, f_left);
 
 
@@ -1455,7 +1455,7 @@ namespace RenlaRio
 
         /// <summary>
         /// The second depreciation row is relabelled as the extension year unless its text already
-        /// mentions it. For URBANO and NONE records every row is flagged with the padding mark.
+        /// mentions it. For Terreno and Ninguno records every row is flagged with the padding mark.
         /// Block columns here are 1.2 mm wider than the default.
         /// </summary>
         protected void dibujarEstadoFisico(Graphics G, RectangleF rect, float row_height)
@@ -1473,7 +1473,7 @@ namespace RenlaRio
             // Dibuja la grilla correspondiente           
             List<string> cols = getColumnsHeader();
 
-            bool uuurrr = _predio.TipoRegistro == TipoRegistroPredio.URBANO || _predio.TipoRegistro == TipoRegistroPredio.NONE;
+            bool uuurrr = _predio.TipoRegistro == TipoRegistroPredio.Terreno || _predio.TipoRegistro == TipoRegistroPredio.Ninguno;
             if (uuurrr) MarcarItemsCollection(subcols);
 
             Grid grid = dibujarItemCollection(G, subcols.Descripcion, "", subcols, pt, row_height, wdt_blo, wdt_blo_item, "G", true, fnt_dato, cols, null);
@@ -1505,7 +1505,7 @@ namespace RenlaRio
             // Dibuja la grilla correspondiente           
             List<string> cols = getColumnsHeader();
 
-            bool uuurrr = _predio.TipoRegistro == TipoRegistroPredio.URBANO || _predio.TipoRegistro == TipoRegistroPredio.NONE;
+            bool uuurrr = _predio.TipoRegistro == TipoRegistroPredio.Terreno || _predio.TipoRegistro == TipoRegistroPredio.Ninguno;
             if (uuurrr) MarcarItemsCollection(subcols);
 
             Grid grid = dibujarItemCollection(G, subcols.Descripcion, "", subcols, pt, row_height, wdt_blo, wdt_blo_item, "G", true, fnt_dato, cols, null);
@@ -1761,7 +1761,7 @@ namespace RenlaRio
             G.DrawString(linea, fnt_tbl_encab, Brushes.Black, r3, f_left);
             grDireccion.AddColumns(new float[] { 74, 6 });
             RectangleF r4 = grDireccion.GetRectCell(0, 1);
-            linea = porte.TipologiaVia != TipoVia.NONE ? Utility.GetEnumDescription(porte.TipologiaVia).ToUpper() + " " + porte.NombreVia : porte.NombreVia;
+            linea = porte.TipologiaVia != TipoVia.Ninguno ? Utility.GetEnumDescription(porte.TipologiaVia).ToUpper() + " " + porte.NombreVia : porte.NombreVia;
             if (G.MeasureString(linea, fnt_dato).Width > r4.Width)
             {
                 
@@ -1822,7 +1822,7 @@ namespace RenlaRio
             {
                 if (!string.IsNullOrEmpty(pregion.Zona)) grtable.DrawText(G, pregion.Zona,  1, 2, fnt_dato, Brushes.Black, f_left);
                 grtable.DrawText(G, pregion.Sector, 1, 3, fnt_dato, Brushes.Black, f_left);
-                string tipovia = pregion.TipologiaVia != TipoVia.NONE ? Utility.GetEnumDescription(pregion.TipologiaVia).ToUpper() + " " + pregion.NombreVia : pregion.NombreVia;
+                string tipovia = pregion.TipologiaVia != TipoVia.Ninguno ? Utility.GetEnumDescription(pregion.TipologiaVia).ToUpper() + " " + pregion.NombreVia : pregion.NombreVia;
                 grtable.DrawText(G, tipovia , 3, 0, fnt_dato, Brushes.Black, f_left);
                 grtable.DrawText(G, pregion.NumeroPuerta , 3, 1, fnt_dato, Brushes.Black, f_left);
                 grtable.DrawText(G, pregion.Edificio , 3, 2, fnt_dato, Brushes.Black, f_left);
@@ -2216,8 +2216,8 @@ namespace RenlaRio
 
         /// <summary>
         /// This row count must mirror dibujarMaterialesBloques. It counts one title row for OBRA
-        /// GRUESA (skipped for PROPIEDADH), one title for ACABADO, and each collection's configured
-        /// rows plus one header row. URBANO uses the templates built with the RURAL type, as the
+        /// GRUESA (skipped for PropiedadHorizontal), one title for ACABADO, and each collection's configured
+        /// rows plus one header row. Terreno uses the templates built with the PropiedadUnifamiliar type, as the
         /// drawing does.
         /// </summary>
         public static int GetNumeroFilasMateriales(PredioCatastro predio)
@@ -2226,11 +2226,11 @@ namespace RenlaRio
 
             int nfilas = 0;
 
-            if (predio.TipoRegistro != TipoRegistroPredio.PROPIEDADH)
+            if (predio.TipoRegistro != TipoRegistroPredio.PropiedadHorizontal)
             {
                 nfilas++;
 
-                List<MaterialCollection> obra_gruesa = predio.TipoRegistro == TipoRegistroPredio.URBANO ? MaterialCollection.BuildMaterialesObraGruesa(TipoRegistroPredio.RURAL, predio.NumeroBloques) : predio.ObraGruesa;
+                List<MaterialCollection> obra_gruesa = predio.TipoRegistro == TipoRegistroPredio.Terreno ? MaterialCollection.BuildMaterialesObraGruesa(TipoRegistroPredio.PropiedadUnifamiliar, predio.NumeroBloques) : predio.ObraGruesa;
                 if (obra_gruesa == null) obra_gruesa = new List<MaterialCollection>();
                 
                 foreach (MaterialCollection col in obra_gruesa)
@@ -2242,7 +2242,7 @@ namespace RenlaRio
             // Acabados               
             nfilas++;
 
-            List<MaterialCollection> acabados = predio.TipoRegistro == TipoRegistroPredio.URBANO ? MaterialCollection.BuildMaterialesAcabados(TipoRegistroPredio.RURAL, predio.NumeroBloques) : predio.Acabados;
+            List<MaterialCollection> acabados = predio.TipoRegistro == TipoRegistroPredio.Terreno ? MaterialCollection.BuildMaterialesAcabados(TipoRegistroPredio.PropiedadUnifamiliar, predio.NumeroBloques) : predio.Acabados;
             foreach (MaterialCollection col in acabados)
             {
                 nfilas += FichaBase.GetNroFilasMatCol(col) + 1;

@@ -33,7 +33,9 @@ namespace RenlaRio
             
             //DRAW GRID TOP
 
-            var mc = predio.ObraGruesa[0];
+            // Records without obra gruesa (Terreno, unidad PH) get the empty unifamiliar template,
+            // as the sheets print for Terreno.
+            var mc = predio.ObraGruesa.Count > 0 ? predio.ObraGruesa[0] : MaterialCollection.BuildMaterialesObraGruesa(TipoRegistroPredio.PropiedadUnifamiliar, predio.NumeroBloques)[0];
             // At most five blocks go into the table. The loop stops at whichever is smaller,
             // NumeroBloques or 5, so zero blocks gives an empty index list.
             var indexs = new List<int>();
@@ -76,7 +78,7 @@ namespace RenlaRio
             // The view is computed again for the vector rectangle, because its size differs from
             // the bitmap's.
             var vb2 = DrawUtil.GetVistaMapa(predio, prect_mapa.Size, true);
-            XDrawUtil.DibujarMapa(xgfx, predio, prect_mapa, vb2, false, false, PdfSharp.Drawing.XSmoothingMode.Default);
+            XDrawUtil.DibujarMapa(xgfx, predio, prect_mapa, vb2, false, false, PdfSharp.Drawing.XSmoothingMode.Default, true);
 
             // The XGraphics must be disposed before Save, so that the page content is complete.
             xgfx.Dispose();
@@ -241,22 +243,22 @@ namespace RenlaRio
         {
             var Rellenos = new Dictionary<TipoAreaPredio, HatchBrush>
             {
-                {TipoAreaPredio.CONSTRUCCIONES_LIBRES,
+                {TipoAreaPredio.OTRA,
                     new HatchBrush(HatchStyle.NarrowHorizontal, Color.DimGray, Color.Transparent)
                 },
-                {TipoAreaPredio.SUBSUELO,
+                {TipoAreaPredio.RESIDUAL,
                     new HatchBrush(HatchStyle.NarrowVertical, Color.DimGray, Color.Transparent)
                 },
-                {TipoAreaPredio.PATIO,
+                {TipoAreaPredio.OCUPADA_POR_VECINO,
                     new HatchBrush(HatchStyle.LightUpwardDiagonal, Color.DimGray, Color.Transparent)
                 },
-                {TipoAreaPredio.ZONAS_VERDES,
+                {TipoAreaPredio.EN_POSESION,
                     new HatchBrush(HatchStyle.Weave, Color.DimGray, Color.Transparent)
                 },
-                {TipoAreaPredio.VOLADIZO,
+                {TipoAreaPredio.PROPIEDAD_MUNICIPAL,
                     new HatchBrush(HatchStyle.Trellis, Color.DimGray, Color.Transparent)
                 },
-                {TipoAreaPredio.LOSA_TECHO,
+                {TipoAreaPredio.AREA_AFECTADA_TRAZO,
                     new HatchBrush(HatchStyle.ZigZag, Color.DimGray, Color.Transparent)
                 },
             };
@@ -283,22 +285,22 @@ namespace RenlaRio
 
             var Bordes = new Dictionary<TipoPoligonoPH, Pen>
             {
-                { TipoPoligonoPH.PROPIEDAD_HORIZONTAL_PRIVADO,
+                { TipoPoligonoPH.AC_PRIVADA,
                     new Pen(brochas[0], grosor[0])
                 },
-                { TipoPoligonoPH.PROPIEDAD_HORIZONTAL_PRIVADO_COMUN,
+                { TipoPoligonoPH.AC_COMUNPRIVADA,
                     new Pen(brochas[1], grosor[1])
                 },
-                { TipoPoligonoPH.PROPIEDAD_HORIZONTAL_PUBLICO,
+                { TipoPoligonoPH.AC_COMUN,
                     new Pen(brochas[2], grosor[2])
                 },
-                { TipoPoligonoPH.AFECTACION_VIA_PUBLICA_PRIVADO,
+                { TipoPoligonoPH.AD_PRIVADA,
                     new Pen(brochas[0], grosor[0])
                 },
-                { TipoPoligonoPH.AFECTACION_VIA_PUBLICA_COMUN,
+                { TipoPoligonoPH.AD_COMUNPRIVADA,
                     new Pen(brochas[1], grosor[1])
                 },
-                { TipoPoligonoPH.AFECTACION_VIA_PUBLICA,
+                { TipoPoligonoPH.AD_COMUN,
                     new Pen(brochas[2], grosor[2])
                 },
 
@@ -321,22 +323,22 @@ namespace RenlaRio
 
             var Rellenos = new Dictionary<TipoPoligonoPH, HatchBrush>
             {
-                { TipoPoligonoPH.PROPIEDAD_HORIZONTAL_PRIVADO,
+                { TipoPoligonoPH.AC_PRIVADA,
                     new HatchBrush(HatchStyle.DiagonalCross, colores[0], Color.Transparent)
                 },
-                { TipoPoligonoPH.PROPIEDAD_HORIZONTAL_PRIVADO_COMUN,
+                { TipoPoligonoPH.AC_COMUNPRIVADA,
                     new HatchBrush(HatchStyle.SmallGrid, colores[1], Color.Transparent)
                 },
-                { TipoPoligonoPH.PROPIEDAD_HORIZONTAL_PUBLICO,
+                { TipoPoligonoPH.AC_COMUN,
                     new HatchBrush(HatchStyle.LightVertical, colores[2], Color.Transparent)
                 },
-                { TipoPoligonoPH.AFECTACION_VIA_PUBLICA_PRIVADO,
+                { TipoPoligonoPH.AD_PRIVADA,
                     new HatchBrush(HatchStyle.NarrowHorizontal, colores[0], Color.Transparent)
                 },
-                { TipoPoligonoPH.AFECTACION_VIA_PUBLICA_COMUN,
+                { TipoPoligonoPH.AD_COMUNPRIVADA,
                     new HatchBrush(HatchStyle.LightDownwardDiagonal, colores[1], Color.Transparent)
                 },
-                { TipoPoligonoPH.AFECTACION_VIA_PUBLICA,
+                { TipoPoligonoPH.AD_COMUN,
                     new HatchBrush(HatchStyle.ZigZag, colores[2], Color.Transparent)
                 },
 

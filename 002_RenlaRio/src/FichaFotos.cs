@@ -94,7 +94,7 @@ namespace RenlaRio
                 gtitulo.DrawText(g, "CÓDIGO CATASTRAL: "+String.Join("-", strcod), 0, 1, this.fnt_dato_med, Brushes.Black, this.f_center);
             }
 
-            gtitulo.DrawGrid(g, this.pen_2);
+            gtitulo.DrawGrid(g, this.pen_2, null);
 
             RectangleF recbody = new RectangleF(this._ox, recinid.Bottom, this._width, 235f);
 

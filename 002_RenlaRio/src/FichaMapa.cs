@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using BRIVINO.Catastro.Datos;
 using BRIVINO.Catastro.Geometria;
+using BRIVINO.Catastro.Controles;
 
 namespace RenlaRio
 {
@@ -23,7 +24,7 @@ namespace RenlaRio
             
             // This instance draws free constructions with a diamond pattern instead of the shared
             // fill.
-            RellenoAreas[TipoAreaPredio.CONSTRUCCIONES_LIBRES] = new HatchBrush(HatchStyle.OutlinedDiamond, Color.DimGray, Color.Transparent);
+            RellenoAreas[TipoAreaPredio.OTRA] = new HatchBrush(HatchStyle.OutlinedDiamond, Color.DimGray, Color.Transparent);
             
             DibujarEscala = true;
             DibujarNorte = true;
@@ -34,7 +35,7 @@ namespace RenlaRio
         {
             // Only horizontal property, single-family and land records are accepted. Any other
             // type, or null, leaves no predio and zero pages.
-            if (predio != null && (predio.TipoRegistro == TipoRegistroPredio.PROPIEDAD_HORIZONTAL || predio.TipoRegistro == TipoRegistroPredio.PROPIEDAD_UNIFAMILIAR || predio.TipoRegistro == TipoRegistroPredio.TERRENO))
+            if (predio != null && (predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal || predio.TipoRegistro == TipoRegistroPredio.PropiedadUnifamiliar || predio.TipoRegistro == TipoRegistroPredio.Terreno))
             {                
                 this._predio = predio;
                 this._currPage = 0;
@@ -80,13 +81,13 @@ namespace RenlaRio
             {
                 switch (_predio.TipoRegistro)
                 {
-                    case TipoRegistroPredio.PROPIEDAD_UNIFAMILIAR:
-                    case TipoRegistroPredio.PROPIEDAD_HORIZONTAL:
+                    case TipoRegistroPredio.PropiedadUnifamiliar:
+                    case TipoRegistroPredio.PropiedadHorizontal:
                         width = (int)Utility.MilimeterToCP(150f);
                         height = (int)Utility.MilimeterToCP(124f);
                         pname = "Personal MAPA PU";
                         break;
-                    case TipoRegistroPredio.TERRENO:
+                    case TipoRegistroPredio.Terreno:
                         width = (int)Utility.MilimeterToCP(150f);
                         height = (int)Utility.MilimeterToCP(149f);
                         pname = "Personal MAPA MTZ";

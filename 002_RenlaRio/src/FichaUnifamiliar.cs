@@ -29,11 +29,11 @@ namespace RenlaRio
 		/// <param name="predio"></param>
 		public override void SetPredio(PredioCatastro predio)
 		{
-			// Only PropUnifamiliar and Terreno records are accepted. Any other type, or null,
+			// Only PropiedadUnifamiliar and Terreno records are accepted. Any other type, or null,
 			// leaves the form with no predio. The page count is recalculated either way, so
 			// _totalPages always matches the current _predio.
 			if ((predio!=null)
-				&& ((predio.TipoRegistro==TipoRegistroPredio.PropUnifamiliar)
+				&& ((predio.TipoRegistro==TipoRegistroPredio.PropiedadUnifamiliar)
 				|| (predio.TipoRegistro==TipoRegistroPredio.Terreno)))
 			{
 				
@@ -195,8 +195,8 @@ namespace RenlaRio
             tb_bp.ClearItemsWithCeroValues();
 
             //Verificamos si la copia se debe reducir a dos bloques por que es una HORIZONTAL PRORRATEADA y tiene más de 2 bloques
-            if ((_predio.TipoRegistro == TipoRegistroPredio.ProrratHorizontal)
-            && (_predio.Prorrateo == ModoProrrateoMPH.Mas20)
+            if ((_predio.TipoRegistro == TipoRegistroPredio.MatrizPH)
+            && (_predio.Prorrateo == ModoProrrateoMPH.Manual)
             && (tb_bp.NumeroBloques != 2))
             {
                 // Forces exactly two blocks, whether the table held more or fewer.
@@ -265,10 +265,10 @@ namespace RenlaRio
         /// <param name="predio"></param>
         public override void SetPredio(PredioCatastro predio)
         {
-            // Same rule as the paper form. Only PropUnifamiliar or Terreno are kept, otherwise
+            // Same rule as the paper form. Only PropiedadUnifamiliar or Terreno are kept, otherwise
             // _predio becomes null. The page count is always recalculated.
             if ((predio != null)
-                && ((predio.TipoRegistro == TipoRegistroPredio.PropUnifamiliar)
+                && ((predio.TipoRegistro == TipoRegistroPredio.PropiedadUnifamiliar)
                 || (predio.TipoRegistro == TipoRegistroPredio.Terreno)))
             {
 
@@ -442,8 +442,8 @@ namespace RenlaRio
             tb_bp.ClearItemsWithCeroValues();
 
             //Verificamos si la copia se debe reducir a dos bloques por que es una HORIZONTAL PRORRATEADA y tiene más de 2 bloques
-            if ((_predio.TipoRegistro == TipoRegistroPredio.ProrratHorizontal)
-            && (_predio.Prorrateo == ModoProrrateoMPH.Mas20)
+            if ((_predio.TipoRegistro == TipoRegistroPredio.MatrizPH)
+            && (_predio.Prorrateo == ModoProrrateoMPH.Manual)
             && (tb_bp.NumeroBloques != 2))
             {
                 // Forces exactly two blocks.

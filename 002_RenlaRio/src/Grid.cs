@@ -915,7 +915,7 @@ namespace RenlaRio
                 double newsize = fnt.Size * (recf.Width / sz.Width );
                 // Keeps the name, style and PDF options of the original font and changes only the
                 // size.
-                PdfSharp.Drawing.XFont newfnt =  new PdfSharp.Drawing.XFont(fnt.Name, newsize , fnt.Style, fnt.PdfOptions);
+                PdfSharp.Drawing.XFont newfnt =  new PdfSharp.Drawing.XFont(fnt.FontFamily.Name, newsize , fnt.Style, fnt.PdfOptions);
                     
                 g.DrawString(s, newfnt , brsh, recft, sfmt);
 

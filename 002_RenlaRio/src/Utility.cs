@@ -11,7 +11,7 @@ namespace RenlaRio
     /// <summary>
     /// Funciones complementarias
     /// </summary>
-    internal sealed class Utility
+    public sealed class Utility
     {
         //Utilizado siempre en el programa
         public static System.Globalization.NumberFormatInfo NFI = System.Globalization.CultureInfo.InvariantCulture.NumberFormat;

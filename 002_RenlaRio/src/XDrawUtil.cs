@@ -16,6 +16,7 @@ namespace RenlaRio
 {
     public sealed class XDrawUtil
     {
+        static XDrawUtil() { ResolvedorFuentes.Registrar(); }
         public static float FactorScalaTexto = 1.38f;
         public static XDashStyle GetXDashStyle(string linetype)
         {
@@ -38,12 +39,12 @@ namespace RenlaRio
         {
             Dictionary<TipoAreaPredio, XBrush> estilos = new Dictionary<TipoAreaPredio, XBrush>()
             {
-                {TipoAreaPredio.NA,new XSolidBrush( XColors.Aqua)},
-                {TipoAreaPredio.AUC,new XSolidBrush( XColors.Beige)},
-                {TipoAreaPredio.ABU,new XSolidBrush( XColors.LightGreen)},
-                {TipoAreaPredio.PQC,new XSolidBrush( XColors.Khaki)},
-                {TipoAreaPredio.VER,new XSolidBrush( XColors.LightPink)},
-                {TipoAreaPredio.PAV,new XSolidBrush( XColors.LightYellow)}
+                {TipoAreaPredio.OTRA,new XSolidBrush( XColors.Aqua)},
+                {TipoAreaPredio.RESIDUAL,new XSolidBrush( XColors.Beige)},
+                {TipoAreaPredio.OCUPADA_POR_VECINO,new XSolidBrush( XColors.LightGreen)},
+                {TipoAreaPredio.EN_POSESION,new XSolidBrush( XColors.Khaki)},
+                {TipoAreaPredio.PROPIEDAD_MUNICIPAL,new XSolidBrush( XColors.LightPink)},
+                {TipoAreaPredio.AREA_AFECTADA_TRAZO,new XSolidBrush( XColors.LightYellow)}
             };
 
             return estilos;
@@ -57,13 +58,13 @@ namespace RenlaRio
 
             Dictionary<TipoPoligonoPH, XBrush> rellenos = new Dictionary<TipoPoligonoPH, XBrush>()
             {
-                {TipoPoligonoPH.AreaRopaCompartida, new XSolidBrush(colores[0])},
-                {TipoPoligonoPH.AreasComunes, new XSolidBrush(colores[1])},
-                {TipoPoligonoPH.AreasPrivadas, new XSolidBrush(colores[2])},
+                {TipoPoligonoPH.AC_PRIVADA, new XSolidBrush(colores[0])},
+                {TipoPoligonoPH.AC_COMUNPRIVADA, new XSolidBrush(colores[1])},
+                {TipoPoligonoPH.AC_COMUN, new XSolidBrush(colores[2])},
                 //Repetidos
-                {TipoPoligonoPH.AREA_COMUN_ESTACIONAMIENTO, new XSolidBrush(colores[0])},
-                {TipoPoligonoPH.AREA_COMUN_VIAS_ACCESO, new XSolidBrush(colores[1])},
-                {TipoPoligonoPH.INMUEBLE_INDIVIDUAL, new XSolidBrush(colores[2])}
+                {TipoPoligonoPH.AD_PRIVADA, new XSolidBrush(colores[0])},
+                {TipoPoligonoPH.AD_COMUNPRIVADA, new XSolidBrush(colores[1])},
+                {TipoPoligonoPH.AD_COMUN, new XSolidBrush(colores[2])}
             };
 
             return rellenos;
@@ -126,6 +127,14 @@ namespace RenlaRio
         {
             XColor clr = XColor.FromArgb(p.Color.R, p.Color.G, p.Color.B);
             return new XPen(clr, p.Width);
+        }
+        /// <summary>
+        /// Same family, size and style; the size is taken as it stands, in the unit of the
+        /// XGraphics (the Config fonts are in mm).
+        /// </summary>
+        public static XFont Font2XFont(Font f)
+        {
+            return new XFont(f.FontFamily.Name, f.Size, (XFontStyleEx)f.Style);
         }
         public static XPoint Point2XPoint(PointF pt)
         {
@@ -229,7 +238,7 @@ namespace RenlaRio
                         XBrush brush = estilos_rellenos.ContainsKey(tp) ? estilos_rellenos[tp] : new XSolidBrush(XColors.Orange);
                         EstiloRelleno estilopoli = poli.Estilo;
                         // Areas styled as solid get no outline, only the fill.
-                        DibujarEntidad(g, vb, poli, estilopoli != EstiloRelleno.SOLIDO ? Pen2XPen(pldefecto) : null, brush, null);
+                        DibujarEntidad(g, vb, poli, estilopoli != EstiloRelleno.SOLO_RELLENO ? Pen2XPen(pldefecto) : null, brush, null);
                     }
                 }
             }
@@ -277,9 +286,9 @@ namespace RenlaRio
                             // Every shared-ownership polygon that is not border-only is filled
                             // with Aquamarine, whatever brush the table gives for its type. brsh
                             // only decides whether filling happens, and it is never null here.
-                            if (brsh != null && estilopoli != EstiloRelleno.BORDE) g.DrawPolygon(brs1, xps, XFillMode.Alternate);
+                            if (brsh != null && estilopoli != EstiloRelleno.SOLO_BORDE) g.DrawPolygon(brs1, xps, XFillMode.Alternate);
                             // Polygons styled as solid get no border.
-                            if (estilopoli != EstiloRelleno.SOLIDO) g.DrawPolygon(Pen2XPen(borde), xps);
+                            if (estilopoli != EstiloRelleno.SOLO_RELLENO) g.DrawPolygon(Pen2XPen(borde), xps);
                         }
                     }
                 }
@@ -558,7 +567,7 @@ namespace RenlaRio
                     Punto referenciatxt = Punto.PolarPoint(etxt.Posicion, etxt.Rotacion + Math.PI * 0.5, etxt.AlturaTexto * 1.18);
                     referenciatxt = Punto.PolarPoint(referenciatxt, etxt.Rotacion + Math.PI, etxt.AlturaTexto * 0.1);
                     PointF pttext = vb.PointToImage(referenciatxt);
-                    Font f = new Font("Arial", ftam * FactorScalaTexto, GraphicsUnit.World);
+                    XFont f = new XFont("Arial", ftam * FactorScalaTexto);
                     if (etxt.Rotacion == 0.0)
                     {
                         g.DrawString(etxt.Texto, f, brshtxt, Point2XPoint(pttext), lftal);
@@ -595,7 +604,7 @@ namespace RenlaRio
                 float ftam = Convert.ToSingle(mltxt.AlturaTexto / vb.Resolution);
 
                 PointF pttext = vb.PointToImage(mltxt.Posicion);
-                Font f = new Font("Arial", ftam * FactorScalaTexto, GraphicsUnit.World);
+                XFont f = new XFont("Arial", ftam * FactorScalaTexto);
                 double anchot = mltxt.Ancho;
                 string hactual = mltxt.GetAttribute("ActualHeight");
                 float wrec = Convert.ToSingle(anchot / vb.Resolution);
@@ -692,7 +701,7 @@ namespace RenlaRio
             if (stringsize.Width > recdelim.Width)
             {
                 double ftam = fuente.Size * (recdelim.Width / stringsize.Width);
-                XFont txfont = new XFont(fuente.Name, ftam, fuente.Style, fuente.PdfOptions);
+                XFont txfont = new XFont(fuente.FontFamily.Name, ftam, fuente.Style, fuente.PdfOptions);
                 G.DrawString(txt, txfont, brocha, Grid.RectF2XRect(recdelim), fmttexto);
             }
             else
@@ -732,9 +741,9 @@ namespace RenlaRio
 
             string titulo = description ?? itmColl.Descripcion;
 
-            Font fontdatos = dconfig.FuenteDato;
-            Font fontdescripcion = dconfig.FuenteDescrip;
-            Font fontencabezado = dconfig.FenteEncabezado;
+            XFont fontdatos = Font2XFont(dconfig.FuenteDato);
+            XFont fontdescripcion = Font2XFont(dconfig.FuenteDescrip);
+            XFont fontencabezado = Font2XFont(dconfig.FenteEncabezado);
 
             float wcoldescrip = dconfig.AnchoColDesc;
             float wcol = dconfig.AnchoColumnas;

@@ -50,14 +50,14 @@ namespace RenlaRio
 		protected XPen pen_2 = new XPen(XColors.Black, 0.18);
 		protected XPen pen_3 = new XPen(XColors.Black, 0.25);
 
-		protected Font fnt_itm_desc = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(5.4f), GraphicsUnit.World);
-		protected Font fnt_tbl_encab = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(5.5f), GraphicsUnit.World);
-		protected Font fnt_dato = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(6.5f), GraphicsUnit.World);
-		protected Font fnt_dato_sm = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(6f), GraphicsUnit.World);
-		protected Font fnt_dato_ref = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(5.4f), GraphicsUnit.World);
-		protected Font fnt_dato_med = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(8f), GraphicsUnit.World);
-		protected Font fnt_dato_big = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(11f), GraphicsUnit.World);
-		protected Font fnt_dato_bigx = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(12f), GraphicsUnit.World);
+		protected XFont fnt_itm_desc = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(5.4f));
+		protected XFont fnt_tbl_encab = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(5.5f));
+		protected XFont fnt_dato = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(6.5f));
+		protected XFont fnt_dato_sm = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(6f));
+		protected XFont fnt_dato_ref = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(5.4f));
+		protected XFont fnt_dato_med = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(8f));
+		protected XFont fnt_dato_big = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(11f));
+		protected XFont fnt_dato_bigx = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(12f));
 		protected XStringFormat f_center = XStringFormats.Center;
 		protected XStringFormat f_left = XStringFormats.CenterLeft;
 		protected XStringFormat f_left_top = XStringFormats.TopLeft;
@@ -141,6 +141,8 @@ namespace RenlaRio
 		/// hold their default false, so values set later in a derived class do not reach these
 		/// tables.
 		/// </summary>
+		static XFichaBase() { ResolvedorFuentes.Registrar(); }
+
 		public XFichaBase()
 		{
 			RellenosPH = XDrawUtil.GetXRellenosPH(_blancoynegro);
@@ -217,13 +219,13 @@ namespace RenlaRio
 			string letra;
 			switch (_predio.TipoRegistro)
 			{
-				case TipoRegistroPredio.SHP_P_HORIZONTAL:
+				case TipoRegistroPredio.PropiedadHorizontal:
 					bmpLeft = Properties.Resources.EncabezadoFichaCnov2024;
 					tipo = "PROPIEDAD HORIZONTAL UNIDAD";
 					letra = "C";
 					break;
 
-				case TipoRegistroPredio.SHP_MATRIZ:
+				case TipoRegistroPredio.MatrizPH:
 					bmpLeft = Properties.Resources.EncabezadoFichaBnov2024;
 					tipo = "PROPIEDAD HORIZONTAL MATRIZ";
 					letra = "B";
@@ -257,18 +259,18 @@ namespace RenlaRio
 			gPropiedad.FillGrid(G, XBrushes.LightGray);
 			gPropiedad.DrawParagraph(G, "FICHA CATASTRAL", 0, 0, fnt_dato, XBrushes.Black, xf_left);
 			// The unifamiliar type text is shorter, so it gets a larger font.
-			float tamYFuenteTipo = _predio.TipoRegistro == TipoRegistroPredio.SHP_UNIFAMILIAR ? 9.2f : 8.5f;
-			var fntTipo = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(tamYFuenteTipo), GraphicsUnit.World);
+			float tamYFuenteTipo = _predio.TipoRegistro == TipoRegistroPredio.PropiedadUnifamiliar ? 9.2f : 8.5f;
+			var fntTipo = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(tamYFuenteTipo));
 			gPropiedad.DrawParagraph(G, tipo, 0, 1, fntTipo, XBrushes.Black, xf_left);
 
 			Grid gLetra = gTitulo.GetGrid(2, 0);
 			gLetra.FillGrid(G, XBrushes.LightGray);
-			var fntLetra = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(28), GraphicsUnit.World);
+			var fntLetra = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(28));
 			gLetra.DrawText(G, letra, 0, 0, fntLetra, XBrushes.Black, f_center);
 
 			Grid gNro = gTitulo.GetGrid(3, 0);
 			gNro.AddRows(new float[] { 4.2f, 6.8f });
-			var fntnro = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(5), GraphicsUnit.World);
+			var fntnro = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(5));
 			gNro.DrawParagraph(G, "(Uso Exclusivo de la Autoridad Catastral Municipal)", 0, 0, fntnro, XBrushes.Black, xf_center);
 			gNro.DrawParagraph(G, "N°:", 0, 1, fnt_dato_bigx, XBrushes.Black, xf_left);
 			// When CATASTRO_TIMESTAMP is missing the number cell stays blank.
@@ -323,7 +325,7 @@ namespace RenlaRio
 
 				// Names longer than 23 characters switch the whole row to the smaller font so it
 				// fits its third of the width.
-				Font f = (pa.Length > 23 || ma.Length > 23 || no.Length > 23) ? fnt_dato_sm : fnt_dato;
+				XFont f = (pa.Length > 23 || ma.Length > 23 || no.Length > 23) ? fnt_dato_sm : fnt_dato;
 
 				tab.DrawParagraph(gx, pa, 0, 1, 3, 1, f, XBrushes.Black, XParagraphAlignment.Left);
 				tab.DrawParagraph(gx, ma, 1, 1, 2, 1, f, XBrushes.Black, XParagraphAlignment.Left);
@@ -347,7 +349,7 @@ namespace RenlaRio
 					string ma = p.Materno ?? ""; ma = ma.Trim();
 					string no = p.Nombres ?? ""; no = no.Trim();
 					string ci = p.NumeroDocumento ?? ""; ci = ci.Trim();
-					Font f = (pa.Length > 23 || ma.Length > 23 || no.Length > 23) ? fnt_dato_sm : fnt_dato;
+					XFont f = (pa.Length > 23 || ma.Length > 23 || no.Length > 23) ? fnt_dato_sm : fnt_dato;
 
 					tab.DrawParagraph(gx, pa, 0, fila, 3, 1, f, XBrushes.Black, XParagraphAlignment.Left);
 					tab.DrawParagraph(gx, ma, 1, fila, 2, 1, f, XBrushes.Black, XParagraphAlignment.Left);
@@ -374,7 +376,7 @@ namespace RenlaRio
 			// Codigo catastral
 			Grid g2 = new Grid(rect);
 			// Horizontal-property codes have a fourth part, so the label column is made narrower.
-			float w0n = _predio.TipoRegistro == TipoRegistroPredio.SHP_P_HORIZONTAL ? 21.5f : 23f;
+			float w0n = _predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal ? 21.5f : 23f;
 			g2.AddColumns(new float[]{w0n });
 			
 			Grid nro = new Grid(g2.GetRectCell(0, 0));
@@ -395,7 +397,7 @@ namespace RenlaRio
 			g3.AddRows(new float[] { 3.5f, 5.25f });
 			List<string> titulos_codcat = new List<string>() { "DISTRITO", "MANZANA", "PREDIO", "SUB PREDIO" };
 
-			if (_predio.TipoRegistro == TipoRegistroPredio.SHP_P_HORIZONTAL)
+			if (_predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal)
 			{
 				g3.DivideNColumns(new float[] { 24f, 24f, 24f, 27f });
 				for (int i = 0; i < 4; i++)
@@ -469,7 +471,7 @@ namespace RenlaRio
 
 			// MATRIZ and horizontal-property sheets give up one derecho row so the inmueble
 			// section is taller.
-			int nroRowsP = _predio.TipoRegistro == TipoRegistroPredio.SHP_MATRIZ || _predio.TipoRegistro == TipoRegistroPredio.SHP_P_HORIZONTAL ? 5 : 6;
+			int nroRowsP = _predio.TipoRegistro == TipoRegistroPredio.MatrizPH || _predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal ? 5 : 6;
 
 			Grid gDatosP = g1.GetGrid(0, 0, 1, nroRowsP);
 			gDatosP.DivideNRows(nroRowsP);
@@ -477,7 +479,7 @@ namespace RenlaRio
 
 			gDatosP.AddColumns(new float[] { 28 });
 
-			Font f_tamdat = _predio.TipoRegistro == TipoRegistroPredio.SHP_P_HORIZONTAL ? fnt_itm_desc : fnt_tbl_encab;
+			XFont f_tamdat = _predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal ? fnt_itm_desc : fnt_tbl_encab;
 
 			gDatosP.FillCell(gx, XBrushes.LightGray, 0, 0, 2, 1);
 			gDatosP.DrawParagraph(gx, "CALIFICACIÓN DEL DERECHO PROPIETARIO", 0, 0, 2, 1, f_tamdat, XBrushes.Black, xf_center);
@@ -511,11 +513,11 @@ namespace RenlaRio
 			gInm.AddRows(new float[]{rect.Height/num_rows});
 			gInm.FillCell(gx, XBrushes.LightGray, 0, 0);
 			
-			string nomc = _predio.TipoRegistro == TipoRegistroPredio.SHP_MATRIZ ? "NOMBRE DEL EDIFICIO (CONDOMINIO / CASA)" :
+			string nomc = _predio.TipoRegistro == TipoRegistroPredio.MatrizPH ? "NOMBRE DEL EDIFICIO (CONDOMINIO / CASA)" :
 				"NÚMERO DE INMUEBLE (BOLETA DE IMPUETOS)";
 			gInm.DrawTextFit(gx, nomc, 0, 0, f_tamdat, XBrushes.Black, f_center);
 
-			if (_predio.TipoRegistro == TipoRegistroPredio.SHP_MATRIZ)
+			if (_predio.TipoRegistro == TipoRegistroPredio.MatrizPH)
 			{
 				// Dibujar nombre de edificio
 				string nombreInmueble = _predio.Direccion != null ? _predio.Direccion.Edificio : null;
@@ -547,7 +549,7 @@ namespace RenlaRio
 			float first_col = rect.Width - getNroBloquesActual() * _blo_column_width;
 			List<string> cols = getColumnsHeader();
 
-			if (_predio.TipoRegistro != TipoRegistroPredio.SHP_P_HORIZONTAL)
+			if (_predio.TipoRegistro != TipoRegistroPredio.PropiedadHorizontal)
 			{
 				// obra gruesa
 				Grid g0 = new Grid(rect);
@@ -562,11 +564,11 @@ namespace RenlaRio
 
 				y = g0.GetRectCell(0, 0).Bottom;
 				List<MaterialCollection> matCol;
-				// A GLOBAL registry has no materials of its own, so an empty unifamiliar template
+				// A Terreno record has no materials of its own, so an empty unifamiliar template
 				// sized to NumeroBloques is drawn instead.
-				if (_predio.TipoRegistro == TipoRegistroPredio.SHP_GLOBAL)
+				if (_predio.TipoRegistro == TipoRegistroPredio.Terreno)
 				{
-					matCol = MaterialCollection.BuildMaterialesObraGruesa(TipoRegistroPredio.SHP_UNIFAMILIAR, _predio.NumeroBloques);
+					matCol = MaterialCollection.BuildMaterialesObraGruesa(TipoRegistroPredio.PropiedadUnifamiliar, _predio.NumeroBloques);
 				}
 				else
 				{
@@ -604,9 +606,9 @@ namespace RenlaRio
 			y = rRevest.Bottom;
 
 			List<MaterialCollection> listacab;
-			if (_predio.TipoRegistro == TipoRegistroPredio.SHP_GLOBAL)
+			if (_predio.TipoRegistro == TipoRegistroPredio.Terreno)
 			{
-				listacab = MaterialCollection.BuildMaterialesAcabados(TipoRegistroPredio.SHP_UNIFAMILIAR, _predio.NumeroBloques);
+				listacab = MaterialCollection.BuildMaterialesAcabados(TipoRegistroPredio.PropiedadUnifamiliar, _predio.NumeroBloques);
 			}
 			else
 			{
@@ -790,14 +792,14 @@ namespace RenlaRio
 			r = g.GetRectCell(1, 0);
 			r.Y += 4;
 			r.Height = 2.5f;
-			Font fnt = new Font("Arial", Utility.PtsToMM(6f), FontStyle.Bold, GraphicsUnit.World);
+			XFont fnt = new XFont("Arial", Utility.PtsToMM(6f), XFontStyleEx.Bold);
 			XTextFormatter tf = new XTextFormatter(G);
 			G.DrawString("ADMINISTRACIÓN CIUDAD EJEMPLO", fnt, XBrushes.Black, XDrawUtil.RectF2XRect(r), strformat);
 
 			// Subtitulo
 			r.Y = r.Bottom;
 			r.Height = 5;
-			fnt = new Font("Arial", Utility.PtsToMM(4.8f), FontStyle.Regular, GraphicsUnit.World);
+			fnt = new XFont("Arial", Utility.PtsToMM(4.8f), XFontStyleEx.Regular);
 			string subtitulo = "SECRETARÍA MUNICIPAL DE PLANIFICACIÓN PARA EL DESARROLLO\r\nDIRECCIÓN DE ADMINISTRACIÓN TERRITORIAL Y CATASTRAL";
 			tf.Alignment = XParagraphAlignment.Center;
 			tf.DrawString(subtitulo, fnt, XBrushes.Black, XDrawUtil.RectF2XRect(r), XStringFormats.TopLeft);
@@ -911,18 +913,18 @@ namespace RenlaRio
 		protected List<string> getColumnsHeader()
 		{
 			List<string> cols = null;
-			if (_predio.TipoRegistro == TipoRegistroPredio.SHP_MATRIZ && _predio.Prorrateo == ModoProrrateoMPH.POR_TABLA)
+			if (_predio.TipoRegistro == TipoRegistroPredio.MatrizPH && _predio.Prorrateo == ModoProrrateoMPH.Manual)
 			{
 				cols = new List<string>() { "AP", "AC" };
 			}
-			else if (_predio.TipoRegistro == TipoRegistroPredio.SHP_P_HORIZONTAL)
+			else if (_predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal)
 			{
 				cols = new List<string>() { "UNIDAD" };
 			}
 			return cols;
 		}
 
-		protected Grid dibujarItemCollection(XGraphics G, string Description, string sufix, ItemsCollection itmColl, PointF pt, float rowheight, float firtColWidth, float columsWidth, string formato, bool fillHeader, Font fnt_data, List<string> cols, Dictionary<string, string> abrevs)
+		protected Grid dibujarItemCollection(XGraphics G, string Description, string sufix, ItemsCollection itmColl, PointF pt, float rowheight, float firtColWidth, float columsWidth, string formato, bool fillHeader, XFont fnt_data, List<string> cols, Dictionary<string, string> abrevs)
 		{
 			Grid resultado;
 			Config c = Config.GetXConfig();
@@ -932,7 +934,8 @@ namespace RenlaRio
 			c.SufijoEncab = sufix;
 			c.FormatoDato = formato;
 			c.ColorRellenoEncab = fillHeader ? "#CDCDCD" : null;
-			c.FuenteDato = fnt_data;
+			// Config holds GDI fonts (mm sizes); XDrawUtil turns them back into XFont.
+			c.FuenteDato = new Font(fnt_data.FontFamily.Name, (float)fnt_data.Size, GraphicsUnit.World);
 			c.TacharDatosNulos = TacharFilasVacias;
 
 			int nbloques = getNroBloquesActual();
@@ -980,7 +983,7 @@ namespace RenlaRio
 			foreach (Propietario p in _predio.Propietarios)
 			{
 				// Legal entities are left out of the width measurement.
-				if (p.TipoDocumento == TipoDocumentoIdentidad.PERSONA_JURIDICA || p.TipoDocumento == TipoDocumentoIdentidad.NIT)
+				if (p.TipoDocumento == TipoDocumentoIdentidad.RUC || p.TipoDocumento == TipoDocumentoIdentidad.NIT)
 					continue;
 
 				dim = g.MeasureString(p.Paterno.Trim(), fnt_dato);
@@ -1427,8 +1430,8 @@ namespace RenlaRio
 			}
 			List<string> cols = getColumnsHeader();
 
-			// GLOBAL and PROVISIONAL registries get their empty rows marked before drawing.
-			bool marcarFilasVacias = _predio.TipoRegistro == TipoRegistroPredio.SHP_GLOBAL || _predio.TipoRegistro == TipoRegistroPredio.SHP_PROVISIONAL;
+			// Terreno and Ninguno records get their empty rows marked before drawing.
+			bool marcarFilasVacias = _predio.TipoRegistro == TipoRegistroPredio.Terreno || _predio.TipoRegistro == TipoRegistroPredio.Ninguno;
 			if (marcarFilasVacias)
 				FichaBase.MarcarItemsCollection(ef);
 
@@ -1460,7 +1463,7 @@ namespace RenlaRio
 			}
 			List<string> cols = getColumnsHeader();
 
-			bool marcarFilasVacias = _predio.TipoRegistro == TipoRegistroPredio.SHP_GLOBAL || _predio.TipoRegistro == TipoRegistroPredio.SHP_PROVISIONAL;
+			bool marcarFilasVacias = _predio.TipoRegistro == TipoRegistroPredio.Terreno || _predio.TipoRegistro == TipoRegistroPredio.Ninguno;
 			if (marcarFilasVacias)
 				FichaBase.MarcarItemsCollection(ef);
 
@@ -1530,7 +1533,7 @@ namespace RenlaRio
 			c.SufijoEncab = "";
 			c.FormatoDato = FichaBase.FormatoNumero;
 			c.ColorRellenoEncab = null;
-			c.FuenteDato = fnt_dato_sm;
+			c.FuenteDato = new Font(fnt_dato_sm.FontFamily.Name, (float)fnt_dato_sm.Size, GraphicsUnit.World);
 			c.TacharDatosNulos = TacharFilasVacias;
 			
 			int n = tbl_prorrata.NumeroBloques;
@@ -1689,12 +1692,12 @@ namespace RenlaRio
 		
 		#region maximizar
 
-		protected void dibujarTextoAjustado(XGraphics G, string texto, RectangleF recdelim, Font fuente, XStringFormat fmttexto)
+		protected void dibujarTextoAjustado(XGraphics G, string texto, RectangleF recdelim, XFont fuente, XStringFormat fmttexto)
 		{
 			dibujarTextoAjustado(G, texto, recdelim, fuente, fmttexto, XBrushes.Black);
 		}
 
-		protected void dibujarTextoAjustado(XGraphics G, string texto, RectangleF recdelim, Font fuente, XStringFormat fmttexto, XBrush brocha)
+		protected void dibujarTextoAjustado(XGraphics G, string texto, RectangleF recdelim, XFont fuente, XStringFormat fmttexto, XBrush brocha)
 		{
 			XDrawUtil.DibujarTextoAjustado(G, texto, recdelim, fuente, fmttexto, brocha);
 		}
@@ -1739,7 +1742,7 @@ namespace RenlaRio
 			gt.AddColumns(new float[] { 74f, 6 });
 
 			drawRect = gt.GetRectCell(0, 1);
-			string valorDir = dir.TipologiaVia != TipoVia.Sin_Datos ? Utility.GetEnumDescription(dir.TipologiaVia).ToUpper() + " " + dir.NombreVia : dir.NombreVia;
+			string valorDir = dir.TipologiaVia != TipoVia.Ninguno ? Utility.GetEnumDescription(dir.TipologiaVia).ToUpper() + " " + dir.NombreVia : dir.NombreVia;
 			// Poner el nombre de la calle justificada a la izquierda
 			if (G.MeasureString(valorDir, fnt_dato).Width > drawRect.Width)
 			{
@@ -1805,7 +1808,7 @@ namespace RenlaRio
 				
 				g1.DrawText(G, dir.Sector, 1, 3, fnt_dato, XBrushes.Black, f_left);
 
-				string ad = dir.TipologiaVia != TipoVia.Sin_Datos ? Utility.GetEnumDescription(dir.TipologiaVia).ToUpper() + " " + dir.NombreVia : dir.NombreVia;
+				string ad = dir.TipologiaVia != TipoVia.Ninguno ? Utility.GetEnumDescription(dir.TipologiaVia).ToUpper() + " " + dir.NombreVia : dir.NombreVia;
 				g1.DrawText(G, ad, 3, 0, fnt_dato, XBrushes.Black, f_left);
 				g1.DrawText(G, dir.NumeroPuerta, 3, 1, fnt_dato, XBrushes.Black, f_left);
 				g1.DrawText(G, dir.Edificio, 3, 2, fnt_dato, XBrushes.Black, f_left);
@@ -1889,7 +1892,7 @@ namespace RenlaRio
 			gPie.PaddingLeft = 0.5f;
 
 			string notadj = RenlaRio.Properties.Resources.TextoDeclaracionJuradaACM;
-			Font fnt = new Font(FontFamily.GenericSansSerif, Utility.PtsToMM(5.3f), GraphicsUnit.World);
+			XFont fnt = new XFont(FontFamily.GenericSansSerif.Name, Utility.PtsToMM(5.3f));
 			gPie.DrawParagraph(G, notadj, 0, 0, fnt, XBrushes.Black, xf_left);
 			g1.DrawHLines(G, pen_2);
 			

@@ -28,12 +28,12 @@ namespace RenlaRio
         }
         
         /// <summary>
-        /// Only PropUnifamiliar records are accepted. Any other type sets _predio to null, and
+        /// Only PropiedadHorizontal records are accepted. Any other type sets _predio to null, and
         /// PrintToFile then writes a message without producing a file.
         /// </summary>
         public override void SetPredio(PredioCatastro predio)
         {
-            if (predio.TipoRegistro == TipoRegistroPredio.PropUnifamiliar)
+            if (predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal)
             {
                 _predio = predio;
                 _currPage = 0;
@@ -271,7 +271,7 @@ namespace RenlaRio
         {
             // The 8.5 pt size is converted to millimetres because the page graphics use millimetre
             // units.
-            Font letra = new Font(FontFamily.GenericSerif, Utility.PtsToMM(8.5f), GraphicsUnit.World);
+            XFont letra = new XFont(FontFamily.GenericSerif.Name, Utility.PtsToMM(8.5f));
             // Splitting on both '\r' and '\n' turns each CRLF into an empty entry; empty entries
             // are skipped below, so the resource's line breaks are joined with single spaces into
             // one paragraph.

@@ -90,6 +90,16 @@ namespace RenlaRio.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        internal static System.Drawing.Bitmap EscudoTelmeVik {
+            get {
+                object obj = ResourceManager.GetObject("EscudoTelmeVik", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         internal static System.Drawing.Bitmap ficha_a_encab {
             get {
                 object obj = ResourceManager.GetObject("ficha_a_encab", resourceCulture);

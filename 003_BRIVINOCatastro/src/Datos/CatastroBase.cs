@@ -218,6 +218,8 @@ namespace BRIVINO.Catastro.Datos
         Normal, 
         /// <summary>Prorrateo de Superficies manual.</summary>
         Manual,
+        /// <summary>Prorrateo sobre la superficie cubierta total.</summary>
+        TOTAL,
     }
 
     /// <summary>Tipo de Plantas</summary>
@@ -339,6 +341,8 @@ namespace BRIVINO.Catastro.Datos
     /// <summary>Tipos de vias</summary>
     public enum TipoVia
     {
+        /// <summary>Sin tipo de vía</summary>
+        Ninguno,
         /// <summary>Avenida</summary>
         Avenida = 1,
         /// <summary>Calle</summary>

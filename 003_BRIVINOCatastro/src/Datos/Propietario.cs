@@ -738,8 +738,7 @@ namespace BRIVINO.Catastro.Datos
                                 break;
                             case "TipoVia":
                                 // An unparsable value keeps the previous road type. For a new
-                                // object that is 0, which is not a named TipoVia member, because
-                                // the enum starts at 1.
+                                // object that is 0, TipoVia.Ninguno (no road type).
                                 if (Util2.GetEntero(nodeValue, out intValue))
                                     direccion._tipovia = (TipoVia)intValue;
                                 break;

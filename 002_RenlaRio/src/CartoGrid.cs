@@ -5,7 +5,7 @@ using BRIVINO.Catastro.Geometria;
 
 namespace BRIVINO.Catastro.Controles
 {
-    internal class CartoGrid
+    public class CartoGrid
     {
         public CartoGrid()
         {
