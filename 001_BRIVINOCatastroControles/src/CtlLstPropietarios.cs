@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using BRIVINO.Catastro.Datos;
+using RenlaRio;
 
 namespace BRIVINO.Catastro.Controles
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using BRIVINO.Catastro.Datos;
+using RenlaRio;
 
 namespace BRIVINO.Catastro.Controles
 {
@@ -88,11 +89,11 @@ namespace BRIVINO.Catastro.Controles
         }
         public double AreaResidual
         {
-            get { return _listaareas[TipoAreaPredio.AreaResidual]; }
+            get { return _listaareas[TipoAreaPredio.RESIDUAL]; }
             set 
             {
-                _listaareas[TipoAreaPredio.AreaResidual] = value;
-                if (AreaActual == TipoAreaPredio.AreaResidual) { txtSupActual.Text = value.ToString(Formato); }
+                _listaareas[TipoAreaPredio.RESIDUAL] = value;
+                if (AreaActual == TipoAreaPredio.RESIDUAL) { txtSupActual.Text = value.ToString(Formato); }
                 actualizarDatos();
             }
         }
@@ -111,8 +112,8 @@ namespace BRIVINO.Catastro.Controles
             get 
             {
                 ItemComboBox<TipoAreaPredio> item = cbxTipoArea.SelectedItem as ItemComboBox<TipoAreaPredio>;
-                // With nothing selected this falls back to Testimonio.
-                return item != null ? item.Value : TipoAreaPredio.Testimonio;
+                // With nothing selected this falls back to the residual area, the type selected at start.
+                return item != null ? item.Value : TipoAreaPredio.RESIDUAL;
             }
             set 
             {
@@ -161,7 +162,7 @@ namespace BRIVINO.Catastro.Controles
                 ItemComboBox<TipoAreaPredio> item = new ItemComboBox<TipoAreaPredio>(tipoarea, descripcion);
                 cbxTipoArea.Items.Add(item);
             }
-            AreaActual = TipoAreaPredio.AreaResidual;
+            AreaActual = TipoAreaPredio.RESIDUAL;
         }
         #endregion
         #region Eventos
@@ -275,7 +276,7 @@ namespace BRIVINO.Catastro.Controles
         private void cbxTipoVia_SelectedIndexChanged(object sender, EventArgs e)
         {
             ItemComboBox<TipoAreaPredio> item = cbxTipoArea.SelectedItem as ItemComboBox<TipoAreaPredio>;            
-            TipoAreaPredio tarea=item!=null ? item.Value : TipoAreaPredio.Testimonio;
+            TipoAreaPredio tarea=item!=null ? item.Value : TipoAreaPredio.RESIDUAL;
             txtSupActual.Text = _listaareas[tarea].ToString(Formato);
         }
     }

@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using BRIVINO.Catastro.Datos;
 using BRIVINO.Catastro.Controles.Imprimir;
 using BRIVINO.Catastro.Geometria;
+using RenlaRio;
 using System.Text.RegularExpressions;
 
 namespace BRIVINO.Catastro.Controles

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using BRIVINO.Catastro.Datos;
+using RenlaRio;
 
 namespace BRIVINO.Catastro.Controles
 {

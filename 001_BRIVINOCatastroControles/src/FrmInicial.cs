@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using BRIVINO.Catastro.Datos;
+using RenlaRio;
 namespace BRIVINO.Catastro.Controles
 {
     public partial class FrmInicial : Form
@@ -79,8 +80,8 @@ namespace BRIVINO.Catastro.Controles
 
         public TipoModoPH ModoPH
         {
-            get { return chbFraccionamientoAntiguo.Checked ? TipoModoPH.Antiguo : TipoModoPH.Nuevo; }
-            set { chbFraccionamientoAntiguo.Checked = (value == TipoModoPH.Antiguo); }
+            get { return chbFraccionamientoAntiguo.Checked ? TipoModoPH.ANTIGUO : TipoModoPH.VIGENTE; }
+            set { chbFraccionamientoAntiguo.Checked = (value == TipoModoPH.ANTIGUO); }
         }
 
         public bool ActualizarCapas
@@ -120,14 +121,14 @@ namespace BRIVINO.Catastro.Controles
 
         public ModoProrrateoMPH Prorrateo
         {
-            get { return this.chbProrrateoManual.Checked ? ModoProrrateoMPH.Manual : ModoProrrateoMPH.Automatico; }
+            get { return this.chbProrrateoManual.Checked ? ModoProrrateoMPH.Manual : ModoProrrateoMPH.Normal; }
             set { chbProrrateoManual.Checked = value == ModoProrrateoMPH.Manual; }
         }
 
         public ModoEdicionSupBloques EditarSupBloques
         {
-            get { return this.chkEdicionTablaSup.Checked ? ModoEdicionSupBloques.Manual : ModoEdicionSupBloques.Automatico; }
-            set { chkEdicionTablaSup.Checked = (value == ModoEdicionSupBloques.Manual); }
+            get { return this.chkEdicionTablaSup.Checked ? ModoEdicionSupBloques.Modificar : ModoEdicionSupBloques.Automatico; }
+            set { chkEdicionTablaSup.Checked = (value == ModoEdicionSupBloques.Modificar); }
         }
 
         //datos Solicitante
@@ -251,17 +252,17 @@ namespace BRIVINO.Catastro.Controles
                     this.grpEdificaciones.Enabled = false;
                     this.grpPH.Enabled = false;
                     break;
-                case TipoRegistroPredio.Tierra:
+                case TipoRegistroPredio.Terreno:
                     this.grpEdificaciones.Enabled = false;
                     this.grpPH.Enabled = false;
                     break;
-                case TipoRegistroPredio.Edificaciones:
+                case TipoRegistroPredio.PropiedadUnifamiliar:
                     this.grpEdificaciones.Enabled = true;
                     this.grpPH.Enabled = false;
                     this.nudNrobloques.Enabled = true;
                     this.chkEdicionTablaSup.Enabled = true;
                     break;
-                case TipoRegistroPredio.Matriz:
+                case TipoRegistroPredio.MatrizPH:
                     this.grpEdificaciones.Enabled = true;
                     this.grpPH.Enabled = true;
                     this.chbProrrateoManual.Enabled = true;
@@ -271,7 +272,7 @@ namespace BRIVINO.Catastro.Controles
                     this.nudNrobloques.Enabled = !this.chbProrrateoManual.Checked;
                     this.chkEdicionTablaSup.Enabled = !this.chbProrrateoManual.Checked;
                     break;
-                case TipoRegistroPredio.UnidadPH:
+                case TipoRegistroPredio.PropiedadHorizontal:
                     this.grpEdificaciones.Enabled = false;
                     this.grpPH.Enabled = true;
                     // A PH unit cannot choose the prorrateo mode; it keeps whatever value was set.
@@ -411,7 +412,7 @@ namespace BRIVINO.Catastro.Controles
                         this.Supervisor = parametros.Supervisor;
                         // Prorrateo is copied only when the saved record is a Matriz; for other
                         // types it keeps its current value.
-                        if(um.TipoRegistro == TipoRegistroPredio.Matriz)
+                        if(um.TipoRegistro == TipoRegistroPredio.MatrizPH)
                         {
                             this.Prorrateo = parametros.Prorrateo;
                         }

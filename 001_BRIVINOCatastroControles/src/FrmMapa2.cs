@@ -7,8 +7,8 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using BRIVINO.Catastro.Controles.Imprimir;
-using AddParticipante;
 using BRIVINO.Catastro.Datos;
+using RenlaRio;
 
 namespace BRIVINO.Catastro.Controles
 {

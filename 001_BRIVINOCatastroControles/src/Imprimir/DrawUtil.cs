@@ -1,7 +1,6 @@
-using BRIVINO.Catastro.Arcgis;
 using BRIVINO.Catastro.Datos;
-using BRIVINO.Catastro.File;
 using BRIVINO.Catastro.Geometria;
+using RenlaRio;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +10,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
-using BRIVINO.Catastro.Controles.Graficos;
 
 namespace BRIVINO.Catastro.Controles.Imprimir
 {

@@ -2,6 +2,7 @@ namespace BRIVINO.Catastro.Controles.Imprimir
 {
     using BRIVINO.Catastro.Datos;
     using BRIVINO.Catastro.Geometria;
+    using RenlaRio;
     using System;
     using System.Collections.Generic;
     using System.Drawing;
@@ -255,7 +256,7 @@ namespace BRIVINO.Catastro.Controles.Imprimir
             rec0.Inflate(-1f, -1f);
             Bitmap bmp1 = Controles.Properties.Resources.EscudoLaPaz;
             if (this._blancoynegro)
-                bmp1 = Controles.Utility.MakeGrayscale3(bmp1);
+                bmp1 = Utility.MakeGrayscale3(bmp1);
             g.DrawImage(bmp1, rec0);
             // Each bitmap is disposed as soon as it has been drawn. This includes the grayscale
             // copy when black-and-white output is on.
@@ -264,7 +265,7 @@ namespace BRIVINO.Catastro.Controles.Imprimir
             rec0.Inflate(-1f, -1f);
             bmp1 = Controles.Properties.Resources.logo_lp_lider_blanco;
             if (this._blancoynegro)
-                bmp1 = Controles.Utility.MakeGrayscale3(bmp1);
+                bmp1 = Utility.MakeGrayscale3(bmp1);
             g.DrawImage(bmp1, rec0);
             bmp1.Dispose();
 

@@ -5,6 +5,7 @@ using System.Drawing.Drawing2D;
 using BRIVINO.Catastro.Datos;
 using BRIVINO.Catastro.Controles;
 using BRIVINO.Catastro.Geometria;
+using RenlaRio;
 
 namespace BRIVINO.Catastro.Controles.Imprimir
 {
