@@ -1,8 +1,11 @@
 // Arranque del programa: cada comando hace lo que hacía el comando del programa CAD que alojaba
 // estas librerías (el anfitrión no se reconstruye). Uso: Catastro.exe <comando> <archivo> [más argumentos]
 using System;
+using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
+using BRIVINO.Catastro.Controles;
 using BRIVINO.Catastro.Datos;
 
 namespace Catastro
@@ -12,7 +15,16 @@ namespace Catastro
         const string Uso =
 @"Uso: Catastro.exe <comando> <archivo> [más argumentos]
 Comandos:
-  convertir <entrada> <salida>   guarda el registro en el formato de la extensión de salida (.fdrx, .fdrz, .ixbenor)";
+  convertir <entrada> <salida>   guarda el registro en el formato de la extensión de salida (.fdrx, .fdrz, .ixbenor)
+  inicial <archivo>              datos iniciales del registro; si el archivo no existe crea un registro nuevo
+  metadatos <archivo>            metadatos (atributos) del registro
+  propietarios <archivo>         propietarios
+  derechos <archivo>             derechos propietarios (testimonios)
+  unidadesph <archivo>           unidades PH, antiguas o vigentes según el modo PH del registro
+  superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente";
+
+        /// <summary>Muestra los diálogos de los comandos; las pruebas lo sustituyen.</summary>
+        internal static Func<Form, DialogResult> MostrarDialogo = f => f.ShowDialog();
 
         [STAThread]
         public static int Main(string[] args)
@@ -46,11 +58,140 @@ Comandos:
                 case "convertir":
                     PredioCatastro.ExportToFile(predio, Arg(args, 2));
                     break;
+                case "inicial":
+                    using (FrmInicial frm = new FrmInicial())
+                    {
+                        if (predio != null) { VerInicial(frm, predio); frm.EnablePartial(); }
+                        if (guardar = MostrarDialogo(frm) == DialogResult.OK) predio = GuardarInicial(frm, predio);
+                    }
+                    break;
+                case "metadatos":
+                    using (FrmMetadatos frm = new FrmMetadatos())
+                    {
+                        frm.SetValues(predio.Attributos);
+                        if (guardar = MostrarDialogo(frm) == DialogResult.OK) frm.SaveTo(predio.Attributos);
+                    }
+                    break;
+                case "propietarios":
+                    // The lists are filled before the host binds the grid: under Mono, a bound empty grid throws
+                    // on the first row added through its BindingSource (SetPropietarios, AddUnidadPH...).
+                    CtlLstPropietarios ctlProp = new CtlLstPropietarios();
+                    ctlProp.ListaPropietarios.AddRange(predio.Propietarios);
+                    if (guardar = Anfitrion(ctlProp, "Propietarios")) predio.Propietarios = ctlProp.ListaPropietarios;
+                    break;
+                case "derechos":
+                    CtlLstDerechoProp ctlDer = new CtlLstDerechoProp();
+                    ctlDer.ListaDerechosProps.AddRange(predio.ListaDerechoProp);
+                    if (guardar = Anfitrion(ctlDer, "Derechos propietarios")) predio.ListaDerechoProp = ctlDer.ListaDerechosProps;
+                    break;
+                case "unidadesph":
+                    if (predio.ModoPH == TipoModoPH.ANTIGUO)
+                    {
+                        CtlListaPHAnt ctlAnt = new CtlListaPHAnt { SoloLectura = false };
+                        ctlAnt.UnidadesPH.AddRange(predio.GetUnidadesPH().OfType<FraccAntiguo>());
+                        if (guardar = Anfitrion(ctlAnt, "Unidades PH (antiguas)")) predio.ActualizarUnidadesPH(ctlAnt.GetUnidadesPH());
+                    }
+                    else
+                    {
+                        CtlListaPHVigente ctlVig = new CtlListaPHVigente { SoloLectura = false };
+                        ctlVig.UnidadesPH.AddRange(predio.GetUnidadesPH().OfType<FraccVigente>());
+                        if (guardar = Anfitrion(ctlVig, "Unidades PH (vigentes)")) predio.ActualizarUnidadesPH(ctlVig.GetUnidadesPH());
+                    }
+                    break;
+                case "superficies":
+                    CtlSuperficies ctlSup = new CtlSuperficies();
+                    VerSuperficies(ctlSup, predio);
+                    if (guardar = Anfitrion(ctlSup, "Superficies")) GuardarSuperficies(ctlSup, predio);
+                    break;
                 default:
                     throw new ArgumentException("Comando desconocido: " + comando);
             }
             if (guardar) PredioCatastro.ExportToFile(predio, archivo);
             return 0;
+        }
+
+        /// <summary>Formulario anfitrión de un control, con Aceptar y Cancelar.</summary>
+        static bool Anfitrion(Control ctl, string titulo)
+        {
+            using (Form frm = new Form { Text = titulo, ClientSize = new Size(Math.Max(ctl.Width, 420), ctl.Height + 40), StartPosition = FormStartPosition.CenterScreen })
+            {
+                FlowLayoutPanel botones = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
+                Button cancelar = new Button { Text = "Cancelar", DialogResult = DialogResult.Cancel };
+                botones.Controls.Add(cancelar);
+                botones.Controls.Add(new Button { Text = "Aceptar", DialogResult = DialogResult.OK });
+                ctl.Dock = DockStyle.Fill;
+                frm.Controls.Add(ctl);
+                frm.Controls.Add(botones);
+                frm.CancelButton = cancelar;
+                return MostrarDialogo(frm) == DialogResult.OK;
+            }
+        }
+
+        static void VerInicial(FrmInicial frm, PredioCatastro predio)
+        {
+            InitParams ip = new InitParams();
+            InitParams.UpdateInitParamsFromPredio(ip, predio);
+            frm.TipoRegistro = ip.TipoRegistro;
+            frm.NumeroBloques = ip.NumeroBloques;
+            frm.Pisos = ip.NumeroPisos;
+            frm.Sotanos = ip.NumeroSotanos;
+            frm.ModoPH = ip.ModoPH;
+            frm.EditarSupBloques = ip.EditarSupBloques;
+            frm.Prorrateo = ip.Prorrateo;
+            frm.PropesionalResponsable = ip.ProfesionalResponsable;
+            frm.NroRegistroProfesional = ip.NroRegistroProfesional;
+            if (ip.FechaDeRegistro >= DateTimePicker.MinimumDateTime) frm.FechaDeRegistro = ip.FechaDeRegistro;
+            frm.Telefono = ip.Telefono;
+            frm.EMail = ip.EMail;
+            frm.SetSolcitante(ip.Solicitante);
+            frm.NumeroSitram = ip.NumeroSitram;
+            frm.IdLevantamiento = ip.IdLevantamiento;
+            frm.Supervisor = ip.Supervisor;
+        }
+
+        /// <summary>Pasa lo ingresado al registro; sin registro crea uno nuevo del tipo y bloques elegidos.</summary>
+        static PredioCatastro GuardarInicial(FrmInicial frm, PredioCatastro predio)
+        {
+            InitParams ip = new InitParams
+            {
+                TipoRegistro = frm.TipoRegistro, NumeroBloques = frm.NumeroBloques, NumeroPisos = frm.Pisos, NumeroSotanos = frm.Sotanos,
+                ModoPH = frm.ModoPH, EditarSupBloques = frm.EditarSupBloques, Prorrateo = frm.Prorrateo,
+                ProfesionalResponsable = frm.PropesionalResponsable, NroRegistroProfesional = frm.NroRegistroProfesional,
+                FechaDeRegistro = frm.FechaDeRegistro, Telefono = frm.Telefono, EMail = frm.EMail, Solicitante = frm.GetSolicitanteString(),
+                NumeroSitram = frm.NumeroSitram, IdLevantamiento = frm.IdLevantamiento, Supervisor = frm.Supervisor
+            };
+            if (predio == null)
+            {
+                predio = new PredioCatastro(ip.TipoRegistro, ip.NumeroBloques);
+                predio.ModoPH = ip.ModoPH;
+                predio.EditarSupBloques = ip.EditarSupBloques;
+                predio.Prorrateo = ip.Prorrateo;
+            }
+            InitParams.UpdatePredioWithInitParams(predio, ip);
+            return predio;
+        }
+
+        static void VerSuperficies(CtlSuperficies ctl, PredioCatastro predio)
+        {
+            if (predio.ListaAreas != null)
+                foreach (var area in predio.ListaAreas) ctl.SetArea(area.Key, area.Value);
+            ctl.AreaActual = predio.AreaActual;
+            ctl.SupConstruida = predio.GetSupConstruida();
+            ctl.SupConstruidaCorregida = predio.SuperficieConstruidaCorregida;
+            ctl.SupLevCorregido = predio.SuperficieLevCorregida;
+            ctl.SupUtilCorregida = predio.SuperficieUtilCorregida;
+            ctl.SupTestimonio = predio.SuperficieTestimonio;
+            ctl.SupLevantamiento = predio.SuperficieLevantamiento;
+        }
+
+        static void GuardarSuperficies(CtlSuperficies ctl, PredioCatastro predio)
+        {
+            predio.ListaAreas = ctl.ListaAreas;
+            predio.AreaActual = ctl.AreaActual;
+            predio.SuperficieConstruidaCorregida = ctl.SupConstruidaCorregida;
+            predio.SuperficieLevCorregida = ctl.SupLevCorregido;
+            predio.SuperficieUtilCorregida = ctl.SupUtilCorregida;
+            predio.SuperficieTestimonio = ctl.SupTestimonio;
         }
 
         static string Arg(string[] args, int i)

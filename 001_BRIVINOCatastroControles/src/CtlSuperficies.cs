@@ -235,6 +235,7 @@ namespace BRIVINO.Catastro.Controles
                     double margenadmitido;
                     double tolerancia;
                     bool resultado = PredioCatastro.CalcularAreaExcendente(st, _sup_util, out mensaje, out excedente, out margenadmitido, out tolerancia);
+                    _sup_excedente = resultado ? excedente : 0;
                     txtSupExcedente.Text = resultado ? excedente.ToString(Formato):(0).ToString(Formato);
                     StringBuilder texto = new StringBuilder();
                     texto.AppendLine(mensaje);
@@ -248,6 +249,7 @@ namespace BRIVINO.Catastro.Controles
                 }
                 else
                 {
+                    _sup_excedente = 0;
                     txtSupExcedente.Text = (0).ToString(Formato);
                     btnInforExcedente.Visible = false;
                 }

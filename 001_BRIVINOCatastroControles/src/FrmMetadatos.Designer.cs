@@ -106,6 +106,8 @@ namespace BRIVINO.Catastro.Controles
         {
             if (atts == null) return;
             var tmp = GetValues();
+            foreach (var key in lstNuevos)
+                if (!tmp.ContainsKey(key)) atts.Remove(key); //claves propias borradas en la grilla
             foreach (var par in tmp)
             {
                 string key = par.Key;
