@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BRIVINO.Catastro.Controles;
 using BRIVINO.Catastro.Datos;
+using RenlaRio;
 
 namespace Catastro
 {
@@ -16,6 +17,9 @@ namespace Catastro
 @"Uso: Catastro.exe <comando> <archivo> [más argumentos]
 Comandos:
   convertir <entrada> <salida>   guarda el registro en el formato de la extensión de salida (.fdrx, .fdrz, .ixbenor)
+  pdf <archivo> <salida.pdf>     ficha PDF del registro, según su tipo (unifamiliar/terreno, matriz PH, unidad PH)
+  pdffotos <archivo> <salida.pdf>      ficha PDF de fotografías del registro
+  pdfcatastral <archivo> <salida.pdf>  ficha catastral PDF (materiales y mapa del lote)
   inicial <archivo>              datos iniciales del registro; si el archivo no existe crea un registro nuevo
   metadatos <archivo>            metadatos (atributos) del registro
   propietarios <archivo>         propietarios
@@ -73,8 +77,8 @@ Comandos:
                     }
                     break;
                 case "propietarios":
-                    // The lists are filled before the host binds the grid: under Mono, a bound empty grid throws
-                    // on the first row added through its BindingSource (SetPropietarios, AddUnidadPH...).
+                    // Las listas se llenan antes de que el anfitrión enlace la grilla: en Mono una grilla enlazada y vacía
+                    // falla con la primera fila agregada por su BindingSource (SetPropietarios, AddUnidadPH...).
                     CtlLstPropietarios ctlProp = new CtlLstPropietarios();
                     ctlProp.ListaPropietarios.AddRange(predio.Propietarios);
                     if (guardar = Anfitrion(ctlProp, "Propietarios")) predio.Propietarios = ctlProp.ListaPropietarios;
@@ -102,6 +106,20 @@ Comandos:
                     CtlSuperficies ctlSup = new CtlSuperficies();
                     VerSuperficies(ctlSup, predio);
                     if (guardar = Anfitrion(ctlSup, "Superficies")) GuardarSuperficies(ctlSup, predio);
+                    break;
+                case "pdf":
+                    XFichaBase ficha = FichaPdf(predio);
+                    if (ficha == null) throw new ArgumentException("No hay ficha PDF para el tipo de registro " + predio.TipoRegistro);
+                    ficha.SetPredio(predio);
+                    ficha.PrintToFile(Arg(args, 2), true);
+                    break;
+                case "pdffotos":
+                    XFichaFotos fotos = new XFichaFotos();
+                    fotos.SetPredio(predio);
+                    fotos.PrintToFile(Arg(args, 2), true);
+                    break;
+                case "pdfcatastral":
+                    FichaCatastral.CrearPDF(predio, Arg(args, 2));
                     break;
                 default:
                     throw new ArgumentException("Comando desconocido: " + comando);
@@ -192,6 +210,23 @@ Comandos:
             predio.SuperficieLevCorregida = ctl.SupLevCorregido;
             predio.SuperficieUtilCorregida = ctl.SupUtilCorregida;
             predio.SuperficieTestimonio = ctl.SupTestimonio;
+        }
+
+        /// <summary>La ficha PDF del tipo de registro, como FichaBase.InicializarFicha elige la de papel.</summary>
+        public static XFichaBase FichaPdf(PredioCatastro predio)
+        {
+            switch (predio.TipoRegistro)
+            {
+                case TipoRegistroPredio.Terreno:
+                case TipoRegistroPredio.PropiedadUnifamiliar:
+                    return new XFichaUnifamiliar();
+                case TipoRegistroPredio.MatrizPH:
+                    return new XFichaMatrizPH();
+                case TipoRegistroPredio.PropiedadHorizontal:
+                    return new XFichaPropHoriz();
+                default:
+                    return null;
+            }
         }
 
         static string Arg(string[] args, int i)
