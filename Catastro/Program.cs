@@ -25,7 +25,8 @@ Comandos:
   propietarios <archivo>         propietarios
   derechos <archivo>             derechos propietarios (testimonios)
   unidadesph <archivo>           unidades PH, antiguas o vigentes según el modo PH del registro
-  superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente";
+  superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente
+  plano <archivo>                plano del inmueble (hoja 200×200 mm): Adjuntar a fotos lo guarda como foto ""PLANO INMUEBLE"", Imprimir lo envía a la impresora";
 
         /// <summary>Muestra los diálogos de los comandos; las pruebas lo sustituyen.</summary>
         internal static Func<Form, DialogResult> MostrarDialogo = f => f.ShowDialog();
@@ -120,6 +121,21 @@ Comandos:
                     break;
                 case "pdfcatastral":
                     FichaCatastral.CrearPDF(predio, Arg(args, 2));
+                    break;
+                case "plano":
+                    using (FrmMapa2 frm = new FrmMapa2())
+                    {
+                        frm.SetPredioCatastro(predio);
+                        DialogResult res = MostrarDialogo(frm);
+                        if (guardar = res == DialogResult.OK) frm.SavePlanoTo(predio);
+                        else if (res == DialogResult.Yes)
+                        {
+                            // La vista previa de Mono deja su controlador en el documento: se imprime con el estándar.
+                            frm.PaginasFornulario.PrintController = new System.Drawing.Printing.StandardPrintController();
+                            frm.PaginasFornulario.AccionImprimir = System.Drawing.Printing.PrintAction.PrintToPrinter;
+                            frm.PaginasFornulario.Print();
+                        }
+                    }
                     break;
                 default:
                     throw new ArgumentException("Comando desconocido: " + comando);

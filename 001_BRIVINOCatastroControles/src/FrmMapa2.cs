@@ -81,9 +81,8 @@ namespace BRIVINO.Catastro.Controles
 
             //asignar propiedades adicionales
             PrintMapaOpts prntIxbenorOpts = new PrintMapaOpts();
-            // The grid shows the scale multiplied by 1000 and the EscalaMapa case divides it back,
-            // so a stored 0.5 shows as 500.
-            prntIxbenorOpts.EscalaMapa = _predio.GetScalaDibujo() * 1000;
+            // The grid shows the stored scale denominator as is: 500 is 1:500.
+            prntIxbenorOpts.EscalaMapa = _predio.GetScalaDibujo();
 
             propGridIxbenor.SelectedObject = prntIxbenorOpts;
 
@@ -184,7 +183,7 @@ namespace BRIVINO.Catastro.Controles
                     break;
                 case "EscalaMapa":
                     // The scale is stored on the cloned predio, not on the print document.
-                    double scalde = (double)gridItem.Value / 1000;
+                    double scalde = (double)gridItem.Value;
                     this._predio.SaveScalaDibujo(scalde);
                     cambiado = true;
                     break;
@@ -222,9 +221,9 @@ namespace BRIVINO.Catastro.Controles
                     break;
                 case "NroFotosPagina":
 
-                    PrintDocBase.FotosPorPagina num = (PrintDocBase.FotosPorPagina)gridItem.Value;
+                    FotosPorPagina num = (FotosPorPagina)gridItem.Value;
                     // OCHO gives 4 photo rows; every other value gives 3.
-                    if (num == PrintDocBase.FotosPorPagina.OCHO)
+                    if (num == FotosPorPagina.OCHO)
                     {
                         prnt.FilasFoto = 4;
                     }
@@ -236,7 +235,7 @@ namespace BRIVINO.Catastro.Controles
                     cambiado = true;
                     break;
                 case "TacharFilasVacias":
-                    prnt.TacharFilasVacias = (PrintDocBase.TacharFilas)gridItem.Value;
+                    prnt.TacharFilasVacias = (TacharFilas)gridItem.Value;
                     cambiado = true;
                     break;
                 case "VisualizarAreaImpresion":
@@ -423,6 +422,8 @@ namespace BRIVINO.Catastro.Controles
         Button btnCancelar;
         PrintDialog printDialog1;
         Button button1;
+        Button btnImprimir;
+        Button btnConfigurar;
 
         private void btnVistaPrevia_Click(object sender, EventArgs e)
         {
@@ -536,6 +537,8 @@ namespace BRIVINO.Catastro.Controles
             this.btnCancelar = new System.Windows.Forms.Button();
             this.printDialog1 = new System.Windows.Forms.PrintDialog();
             this.button1 = new System.Windows.Forms.Button();
+            this.btnImprimir = new System.Windows.Forms.Button();
+            this.btnConfigurar = new System.Windows.Forms.Button();
             this.splitContIxbenor.Panel1.SuspendLayout();
             this.splitContIxbenor.Panel2.SuspendLayout();
             this.splitContIxbenor.SuspendLayout();
@@ -596,6 +599,8 @@ namespace BRIVINO.Catastro.Controles
             // 
             // panel1
             // 
+            this.panel1.Controls.Add(this.btnConfigurar);
+            this.panel1.Controls.Add(this.btnImprimir);
             this.panel1.Controls.Add(this.button1);
             this.panel1.Controls.Add(this.btnZoomOut);
             this.panel1.Controls.Add(this.btnZoom);
@@ -663,6 +668,28 @@ namespace BRIVINO.Catastro.Controles
             this.button1.Text = "Guardar imagen";
             this.button1.UseVisualStyleBackColor = true;
             this.button1.Click += new System.EventHandler(this.button1_Click_1);
+            // 
+            // btnImprimir
+            // 
+            this.btnImprimir.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnImprimir.Location = new System.Drawing.Point(268, 5);
+            this.btnImprimir.Name = "btnImprimir";
+            this.btnImprimir.Size = new System.Drawing.Size(99, 23);
+            this.btnImprimir.TabIndex = 33;
+            this.btnImprimir.Text = "Imprimir";
+            this.btnImprimir.UseVisualStyleBackColor = true;
+            this.btnImprimir.Click += new System.EventHandler(this.btnImprimir_Click);
+            // 
+            // btnConfigurar
+            // 
+            this.btnConfigurar.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnConfigurar.Location = new System.Drawing.Point(142, 5);
+            this.btnConfigurar.Name = "btnConfigurar";
+            this.btnConfigurar.Size = new System.Drawing.Size(120, 23);
+            this.btnConfigurar.TabIndex = 34;
+            this.btnConfigurar.Text = "Configurar impresora";
+            this.btnConfigurar.UseVisualStyleBackColor = true;
+            this.btnConfigurar.Click += new System.EventHandler(this.button1_Click);
             // 
             // FrmMapa2
             // 

@@ -37,15 +37,15 @@ namespace BRIVINO.Catastro.Controles.Imprimir
 			{
 			}
 			
-			// Overrides whatever paper the printer reports with a fixed 200 x 200 mm custom size;
-			// _papelAncho and _papelAlto then come from this size, so every layout below depends
-			// on it.
+			// Overrides whatever paper the printer reports with a fixed 200 x 200 mm custom size on
+			// this document's page settings; _papelAncho and _papelAlto then come from this size,
+			// so every layout below depends on it.
 			int w = (int)Utility.MilimeterToCP(200);
 			int h = (int)Utility.MilimeterToCP(200);
 			System.Drawing.Printing.PaperSize p;
 			p = new System.Drawing.Printing.PaperSize("Personal 8x13", w, h);
-			PrinterSettings.DefaultPageSettings.PaperSize = p;
-			PaperSize psB = PrinterSettings.DefaultPageSettings.PaperSize;
+			DefaultPageSettings.PaperSize = p;
+			PaperSize psB = DefaultPageSettings.PaperSize;
 			this._papelAncho = psB.Width;
 			this._papelAlto = psB.Height;
 		}
