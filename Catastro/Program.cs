@@ -25,7 +25,8 @@ Comandos:
   propietarios <archivo>         propietarios
   derechos <archivo>             derechos propietarios (testimonios)
   unidadesph <archivo>           unidades PH, antiguas o vigentes según el modo PH del registro
-  superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente";
+  superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente
+  web <archivo> <salida.html>    página 3D del registro (three.js) con sus librerías, en la carpeta de la página";
 
         /// <summary>Muestra los diálogos de los comandos; las pruebas lo sustituyen.</summary>
         internal static Func<Form, DialogResult> MostrarDialogo = f => f.ShowDialog();
@@ -120,6 +121,12 @@ Comandos:
                     break;
                 case "pdfcatastral":
                     FichaCatastral.CrearPDF(predio, Arg(args, 2));
+                    break;
+                case "web":
+                    // Las librerías y texturas van junto a la página, que carga todo por nombre de archivo.
+                    string pagina = Path.GetFullPath(Arg(args, 2));
+                    Directory.CreateDirectory(Path.GetDirectoryName(pagina));
+                    if (!WrapperThreejs.WriteWebAppFiles(Path.GetDirectoryName(pagina), true) || !WrapperThreejs.WriteMainWebAppFiles(predio, pagina)) return 1;
                     break;
                 default:
                     throw new ArgumentException("Comando desconocido: " + comando);

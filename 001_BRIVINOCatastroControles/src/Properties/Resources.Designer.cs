@@ -104,5 +104,113 @@ namespace BRIVINO.Catastro.Controles.Properties {
                 return ResourceManager.GetString("TextoDeclaracionJurada", resourceCulture);
             }
         }
+
+        internal static System.Drawing.Bitmap Avenue_WhiteTexture_floorcer_b {
+            get {
+                object obj = ResourceManager.GetObject("Avenue_WhiteTexture_floorcer_b", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap bump08 {
+            get {
+                object obj = ResourceManager.GetObject("bump08", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap floor_tile_5 {
+            get {
+                object obj = ResourceManager.GetObject("floor_tile_5", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap golf {
+            get {
+                object obj = ResourceManager.GetObject("golf", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap Katmandu_Beige_floorcer_b {
+            get {
+                object obj = ResourceManager.GetObject("Katmandu_Beige_floorcer_b", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap Kenya_Arena_floorcer_b {
+            get {
+                object obj = ResourceManager.GetObject("Kenya_Arena_floorcer_b", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static string bootstrap_min_css {
+            get {
+                return ResourceManager.GetString("bootstrap_min_css", resourceCulture);
+            }
+        }
+
+        internal static string CombinedCamera {
+            get {
+                return ResourceManager.GetString("CombinedCamera", resourceCulture);
+            }
+        }
+
+        internal static string fdcr_model {
+            get {
+                return ResourceManager.GetString("fdcr_model", resourceCulture);
+            }
+        }
+
+        internal static string IXBENORModel {
+            get {
+                return ResourceManager.GetString("IXBENORModel", resourceCulture);
+            }
+        }
+
+        internal static string IXBENORTools {
+            get {
+                return ResourceManager.GetString("IXBENORTools", resourceCulture);
+            }
+        }
+
+        internal static string jquery_1_11_3_min {
+            get {
+                return ResourceManager.GetString("jquery_1_11_3_min", resourceCulture);
+            }
+        }
+
+        internal static string jsts_min {
+            get {
+                return ResourceManager.GetString("jsts_min", resourceCulture);
+            }
+        }
+
+        internal static string modeloSimple {
+            get {
+                return ResourceManager.GetString("modeloSimple", resourceCulture);
+            }
+        }
+
+        internal static string nhGeom {
+            get {
+                return ResourceManager.GetString("nhGeom", resourceCulture);
+            }
+        }
+
+        internal static string OrbitControls {
+            get {
+                return ResourceManager.GetString("OrbitControls", resourceCulture);
+            }
+        }
+
+        internal static string three_min {
+            get {
+                return ResourceManager.GetString("three_min", resourceCulture);
+            }
+        }
     }
 }
