@@ -25,7 +25,8 @@ Comandos:
   propietarios <archivo>         propietarios
   derechos <archivo>             derechos propietarios (testimonios)
   unidadesph <archivo>           unidades PH, antiguas o vigentes según el modo PH del registro
-  superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente";
+  superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente
+  mapa <archivo>                 mapa del registro (capas y bloques); ""Adjuntar a fotos"" agrega el plano a sus fotos";
 
         /// <summary>Muestra los diálogos de los comandos; las pruebas lo sustituyen.</summary>
         internal static Func<Form, DialogResult> MostrarDialogo = f => f.ShowDialog();
@@ -106,6 +107,13 @@ Comandos:
                     CtlSuperficies ctlSup = new CtlSuperficies();
                     VerSuperficies(ctlSup, predio);
                     if (guardar = Anfitrion(ctlSup, "Superficies")) GuardarSuperficies(ctlSup, predio);
+                    break;
+                case "mapa":
+                    using (FrmMapa frm = new FrmMapa())
+                    {
+                        frm.SetPredioCatastro(predio);
+                        if (guardar = MostrarDialogo(frm) == DialogResult.OK) frm.SavePlanoTo(predio);
+                    }
                     break;
                 case "pdf":
                     XFichaBase ficha = FichaPdf(predio);

@@ -19,7 +19,6 @@ namespace BRIVINO.Catastro.Controles
 
         public CanvasMap()
         {
-            DoubleBuffered = true;
             ResizeRedraw = true;
         }
 

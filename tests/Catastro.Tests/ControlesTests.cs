@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Catastro.Tests
 {
+    [Collection("Dialogos")]
     public class ControlesTests
     {
         // Runs a command with the dialog replaced by `usuario`, which gets the form and answers for the user.
