@@ -26,7 +26,8 @@ Comandos:
   derechos <archivo>             derechos propietarios (testimonios)
   unidadesph <archivo>           unidades PH, antiguas o vigentes según el modo PH del registro
   superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente
-  web <archivo> <salida.html>    página 3D del registro (three.js) con sus librerías, en la carpeta de la página";
+  web <archivo> <salida.html>    página 3D del registro (three.js) con sus librerías, en la carpeta de la página
+  mapa <archivo>                 mapa del registro (capas y bloques); ""Adjuntar a fotos"" agrega el plano a sus fotos";
 
         /// <summary>Muestra los diálogos de los comandos; las pruebas lo sustituyen.</summary>
         internal static Func<Form, DialogResult> MostrarDialogo = f => f.ShowDialog();
@@ -107,6 +108,13 @@ Comandos:
                     CtlSuperficies ctlSup = new CtlSuperficies();
                     VerSuperficies(ctlSup, predio);
                     if (guardar = Anfitrion(ctlSup, "Superficies")) GuardarSuperficies(ctlSup, predio);
+                    break;
+                case "mapa":
+                    using (FrmMapa frm = new FrmMapa())
+                    {
+                        frm.SetPredioCatastro(predio);
+                        if (guardar = MostrarDialogo(frm) == DialogResult.OK) frm.SavePlanoTo(predio);
+                    }
                     break;
                 case "pdf":
                     XFichaBase ficha = FichaPdf(predio);
