@@ -1,6 +1,7 @@
 // Arranque del programa: cada comando hace lo que hacía el comando del programa CAD que alojaba
 // estas librerías (el anfitrión no se reconstruye). Uso: Catastro.exe <comando> <archivo> [más argumentos]
 using System;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 using BRIVINO.Catastro.Datos;
@@ -16,7 +17,10 @@ Comandos:
   convertir <entrada> <salida>   guarda el registro en el formato de la extensión de salida (.fdrx, .fdrz, .ixbenor)
   pdf <archivo> <salida.pdf>     ficha PDF del registro, según su tipo (unifamiliar/terreno, matriz PH, unidad PH)
   pdffotos <archivo> <salida.pdf>      ficha PDF de fotografías del registro
-  pdfcatastral <archivo> <salida.pdf>  ficha catastral PDF (materiales y mapa del lote)";
+  pdfcatastral <archivo> <salida.pdf>  ficha catastral PDF (materiales y mapa del lote)
+  ficha <archivo>                ficha de papel del registro, según su tipo, en vista previa (desde allí se imprime)
+  fotos <archivo>                páginas de fotografías del registro, en vista previa
+  fichamapa <archivo> [salida.png]  mapa del lote en vista previa; con salida, guardado como PNG";
 
         [STAThread]
         public static int Main(string[] args)
@@ -64,6 +68,14 @@ Comandos:
                 case "pdfcatastral":
                     FichaCatastral.CrearPDF(predio, Arg(args, 2));
                     break;
+                case "ficha":
+                case "fotos":
+                case "fichamapa":
+                    FichaBase hoja = Hoja(comando, predio);
+                    if (hoja == null) throw new ArgumentException("No hay " + comando + " para el tipo de registro " + predio.TipoRegistro);
+                    if (comando == "fichamapa" && args.Length > 2) ((FichaMapa)hoja).PrintToImage().Save(args[2], ImageFormat.Png);
+                    else using (PrintPreviewDialog vista = new PrintPreviewDialog { Document = hoja }) vista.ShowDialog();
+                    break;
                 default:
                     throw new ArgumentException("Comando desconocido: " + comando);
             }
@@ -86,6 +98,14 @@ Comandos:
                 default:
                     return null;
             }
+        }
+
+        /// <summary>La hoja de papel del comando ficha, fotos o fichamapa; null si el tipo de registro no tiene una.</summary>
+        public static FichaBase Hoja(string comando, PredioCatastro predio)
+        {
+            FichaBase hoja = comando == "ficha" ? FichaBase.InicializarFicha(predio) : comando == "fotos" ? FichaBase.InicializarFichaFotos(predio) : new FichaMapa();
+            if (hoja is FichaMapa) hoja.SetPredio(predio);
+            return hoja != null && hoja.TotalPaginas > 0 ? hoja : null;
         }
 
         static string Arg(string[] args, int i)

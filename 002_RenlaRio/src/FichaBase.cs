@@ -308,7 +308,7 @@ namespace RenlaRio
         /// result is at least 1. For example, 7 blocks give max(1.4, 1, 1), which rounds up to 2
         /// pages, and 12 blocks give 3 pages.
         /// </summary>
-        protected int getNumeroDePaginas()
+        protected virtual int getNumeroDePaginas()
         {
             if (_predio == null) return 0;
 
@@ -1982,11 +1982,13 @@ namespace RenlaRio
         #region Eventos de Impresión
 
         /// <summary>
-        /// The paper size check runs at the start of every print job, before any page is drawn.
+        /// The paper size check runs at the start of every print job, before any page is drawn, and
+        /// every job starts again from the first page.
         /// </summary>
         protected override void OnBeginPrint(PrintEventArgs e)
         {
             base.OnBeginPrint(e);
+            Reset();
             checkPageSize();
         }
 

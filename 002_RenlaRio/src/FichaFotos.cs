@@ -48,7 +48,7 @@ namespace RenlaRio
         /// example, 7 photos at 2 x 2 per page give ceiling(1.75) = 2, and 0 photos still give 1
         /// page.
         /// </summary>
-        protected int getNumeroDePaginas()
+        protected override int getNumeroDePaginas()
         {
             if (_predio == null)
                 return 0;

@@ -67,13 +67,13 @@ namespace RenlaRio
         public bool DibujarEscala { get; set; }
 
         /// <summary>
-        /// Sets a custom zero-margin paper size for the record type: 150 x 124 mm for single-family
+        /// Sets the document's paper, zero-margin, for the record type: 150 x 124 mm for single-family
         /// or horizontal property, 150 x 149 mm for land, otherwise 200 x 200 mm. The size is then
         /// cached in _papelAncho and _papelAlto.
         /// </summary>
         protected void checkPageSize()
         {
-            PaperSize pgsize = PrinterSettings.DefaultPageSettings.PaperSize;
+            PaperSize pgsize = DefaultPageSettings.PaperSize;
             int width = (int)(Utility.MilimeterToCP(200f));
             int height = (int)(Utility.MilimeterToCP(200f));
             string pname = "Personal MAPA";
@@ -95,9 +95,9 @@ namespace RenlaRio
                 }
             }            
             PaperSize ppsize = new PaperSize(pname, width, height);
-            PrinterSettings.DefaultPageSettings.PaperSize = ppsize;
-            PrinterSettings.DefaultPageSettings.Margins = new Margins(0, 0, 0, 0);
-            pgsize = PrinterSettings.DefaultPageSettings.PaperSize;
+            DefaultPageSettings.PaperSize = ppsize;
+            DefaultPageSettings.Margins = new Margins(0, 0, 0, 0);
+            pgsize = DefaultPageSettings.PaperSize;
             this._papelAncho = pgsize.Width;
             this._papelAlto = pgsize.Height;
 
@@ -247,6 +247,7 @@ namespace RenlaRio
         /// </summary>
         protected override void OnBeginPrint(PrintEventArgs e)
         {
+            this.Reset();
             this.checkPageSize();
         }
 
