@@ -2,6 +2,7 @@
 // estas librerías (el anfitrión no se reconstruye). Uso: Catastro.exe <comando> <archivo> [más argumentos]
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -25,7 +26,12 @@ Comandos:
   propietarios <archivo>         propietarios
   derechos <archivo>             derechos propietarios (testimonios)
   unidadesph <archivo>           unidades PH, antiguas o vigentes según el modo PH del registro
-  superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente";
+  superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente
+  web <archivo> <salida.html>    página 3D del registro (three.js) con sus librerías, en la carpeta de la página
+  mapa <archivo>                 mapa del registro (capas y bloques); ""Adjuntar a fotos"" agrega el plano a sus fotos
+  ficha <archivo>                ficha de papel del registro, según su tipo, en vista previa (desde allí se imprime)
+  fotos <archivo>                páginas de fotografías del registro, en vista previa
+  fichamapa <archivo> [salida.png]  mapa del lote en vista previa; con salida, guardado como PNG";
 
         /// <summary>Muestra los diálogos de los comandos; las pruebas lo sustituyen.</summary>
         internal static Func<Form, DialogResult> MostrarDialogo = f => f.ShowDialog();
@@ -107,6 +113,13 @@ Comandos:
                     VerSuperficies(ctlSup, predio);
                     if (guardar = Anfitrion(ctlSup, "Superficies")) GuardarSuperficies(ctlSup, predio);
                     break;
+                case "mapa":
+                    using (FrmMapa frm = new FrmMapa())
+                    {
+                        frm.SetPredioCatastro(predio);
+                        if (guardar = MostrarDialogo(frm) == DialogResult.OK) frm.SavePlanoTo(predio);
+                    }
+                    break;
                 case "pdf":
                     XFichaBase ficha = FichaPdf(predio);
                     if (ficha == null) throw new ArgumentException("No hay ficha PDF para el tipo de registro " + predio.TipoRegistro);
@@ -120,6 +133,20 @@ Comandos:
                     break;
                 case "pdfcatastral":
                     FichaCatastral.CrearPDF(predio, Arg(args, 2));
+                    break;
+                case "web":
+                    // Las librerías y texturas van junto a la página, que carga todo por nombre de archivo.
+                    string pagina = Path.GetFullPath(Arg(args, 2));
+                    Directory.CreateDirectory(Path.GetDirectoryName(pagina));
+                    if (!WrapperThreejs.WriteWebAppFiles(Path.GetDirectoryName(pagina), true) || !WrapperThreejs.WriteMainWebAppFiles(predio, pagina)) return 1;
+                    break;
+                case "ficha":
+                case "fotos":
+                case "fichamapa":
+                    FichaBase hoja = Hoja(comando, predio);
+                    if (hoja == null) throw new ArgumentException("No hay " + comando + " para el tipo de registro " + predio.TipoRegistro);
+                    if (comando == "fichamapa" && args.Length > 2) ((FichaMapa)hoja).PrintToImage().Save(args[2], ImageFormat.Png);
+                    else using (PrintPreviewDialog vista = new PrintPreviewDialog { Document = hoja }) MostrarDialogo(vista);
                     break;
                 default:
                     throw new ArgumentException("Comando desconocido: " + comando);
@@ -227,6 +254,14 @@ Comandos:
                 default:
                     return null;
             }
+        }
+
+        /// <summary>La hoja de papel del comando ficha, fotos o fichamapa; null si el tipo de registro no tiene una.</summary>
+        public static FichaBase Hoja(string comando, PredioCatastro predio)
+        {
+            FichaBase hoja = comando == "ficha" ? FichaBase.InicializarFicha(predio) : comando == "fotos" ? FichaBase.InicializarFichaFotos(predio) : new FichaMapa();
+            if (hoja is FichaMapa) hoja.SetPredio(predio);
+            return hoja != null && hoja.TotalPaginas > 0 ? hoja : null;
         }
 
         static string Arg(string[] args, int i)

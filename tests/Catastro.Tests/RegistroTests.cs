@@ -6,6 +6,10 @@ using System.Text;
 using BRIVINO.Catastro.Datos;
 using Xunit;
 
+// Las fichas y los diálogos comparten estado estático (Config, Program.MostrarDialogo) y Mono falla con
+// algunas codificaciones en paralelo: las pruebas corren una tras otra.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Catastro.Tests
 {
     public class RegistroTests
