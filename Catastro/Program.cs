@@ -31,7 +31,8 @@ Comandos:
   mapa <archivo>                 mapa del registro (capas y bloques); ""Adjuntar a fotos"" agrega el plano a sus fotos
   ficha <archivo>                ficha de papel del registro, según su tipo, en vista previa (desde allí se imprime)
   fotos <archivo>                páginas de fotografías del registro, en vista previa
-  fichamapa <archivo> [salida.png]  mapa del lote en vista previa; con salida, guardado como PNG";
+  fichamapa <archivo> [salida.png]  mapa del lote en vista previa; con salida, guardado como PNG
+  bloque <archivo> <n>           datos del bloque edificado n (1 = B1): materiales, uso, destino, depreciación, estado físico y nivel base";
 
         /// <summary>Muestra los diálogos de los comandos; las pruebas lo sustituyen.</summary>
         internal static Func<Form, DialogResult> MostrarDialogo = f => f.ShowDialog();
@@ -118,6 +119,16 @@ Comandos:
                     {
                         frm.SetPredioCatastro(predio);
                         if (guardar = MostrarDialogo(frm) == DialogResult.OK) frm.SavePlanoTo(predio);
+                    }
+                    break;
+                case "bloque":
+                    int n;
+                    if (!int.TryParse(Arg(args, 2), out n) || n < 1 || n > predio.NumeroBloques)
+                        throw new ArgumentException("No existe el bloque " + args[2] + " (el registro tiene " + predio.NumeroBloques + ").");
+                    using (FrmBloqueSimple frm = new FrmBloqueSimple())
+                    {
+                        frm.SetDatosConstruccion(predio, n - 1);
+                        if (guardar = MostrarDialogo(frm) == DialogResult.OK) frm.GuardarDatos(predio);
                     }
                     break;
                 case "pdf":

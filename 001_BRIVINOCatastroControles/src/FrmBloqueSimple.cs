@@ -377,6 +377,9 @@ namespace BRIVINO.Catastro.Controles
                 predio.EstadoFisico[i][_bloindex] = ctlEstadoFisico1.GetValue(i, 0) == ctlEstadoFisico1.Simbolo ? 1 : 0;
             }
 
+            // A record without base levels (PropiedadHorizontal) was shown a default table and
+            // keeps none.
+            if (predio.NivelBaseBloques == null) return;
             ctlBloqueNiveles.SaveToItemsCollection(colbloque, true);
             valoresBloque = colbloque.ValoresBloque(0);
             predio.NivelBaseBloques.ResetBloque(_bloindex);
