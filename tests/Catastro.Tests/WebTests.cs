@@ -27,9 +27,9 @@ namespace Catastro.Tests
 
             string script = File.ReadAllText(Path.Combine(carpeta, "casa.js"));
             Assert.StartsWith("var ixbenor_data = {", script);
-            Assert.Contains("\"Vertices\":\"0 0,20 0,20 30,0 30\"", script);          // lote
-            Assert.Contains("\"Vertices\":\"2 2,12 2,12 10,2 10\"", script);          // bloque 1
-            Assert.Contains("\"Vertices\":\"2 15,8 15,8 20,2 20\"", script);          // bloque 2
+            Assert.Contains("\"Vertices\":\"0 0,0 30,20 30,20 0\"", script);          // lote
+            Assert.Contains("\"Vertices\":\"2 2,2 10,12 10,12 2\"", script);          // bloque 1
+            Assert.Contains("\"Vertices\":\"2 15,2 20,8 20,8 15\"", script);          // bloque 2
         }
 
         [Theory]
