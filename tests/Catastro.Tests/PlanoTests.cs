@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Catastro.Tests
 {
-    [Collection("Dialogos")] // comparten Program.MostrarDialogo con ControlesTests
+    [Collection("Dialogos")]
     public class PlanoTests
     {
         // Runs `plano` on a copy of the stub with the dialog shown (its preview lays out the sheet) and `usuario` acting in it.
@@ -28,7 +28,12 @@ namespace Catastro.Tests
                 return f.DialogResult;
             };
             try { Assert.Equal(0, Program.Ejecutar(new[] { "plano", archivo })); }
-            finally { Program.MostrarDialogo = antes; }
+            finally
+            {
+                Program.MostrarDialogo = antes;
+                // Mono's preview only hides its "Printing" status form: closed here so later tests don't find it open.
+                foreach (Form d in Application.OpenForms.Cast<Form>().ToArray()) d.Dispose();
+            }
             return PredioCatastro.FromFile(archivo);
         }
 
