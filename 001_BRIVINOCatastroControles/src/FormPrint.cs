@@ -358,9 +358,9 @@ namespace BRIVINO.Catastro.Controles
       float tam_app = 22, tam_apm = 22, tam_non = 17;
       SizeF sz;
       foreach( Propietario pro in _predio.Propietarios ) {
-        //*** Si el tipo de documento es un CUENTA PROPIETARIA o CODIGO VECINAL no tomar en cuenta ***
-        if( pro.TipoDocumento == TipoDocumentoIdentidad.CUENTA_PROPIETARIA ||
-          pro.TipoDocumento == TipoDocumentoIdentidad.CODIGO_VECINAL ) continue;
+        //*** Si el tipo de documento es un RUC o NIT (persona jurídica) no tomar en cuenta ***
+        if( pro.TipoDocumento == TipoDocumentoIdentidad.RUC ||
+          pro.TipoDocumento == TipoDocumentoIdentidad.NIT ) continue;
 
         sz = g.MeasureString( pro.Paterno.Trim(), fnt_3 );
         tam_app = Math.Max( sz.Width, tam_app );
@@ -432,8 +432,8 @@ namespace BRIVINO.Catastro.Controles
 				rcelda.X += 0.5f;
 				Gs.DrawString( ( i + 1 ).ToString(), fnt_3, Brushes.Black, rcelda, this.f_left );
 				colIndex++;
-				if( pr.TipoDocumento == TipoDocumentoIdentidad.CUENTA_PROPIETARIA ||
-					pr.TipoDocumento == TipoDocumentoIdentidad.CODIGO_VECINAL ) {
+				if( pr.TipoDocumento == TipoDocumentoIdentidad.RUC ||
+					pr.TipoDocumento == TipoDocumentoIdentidad.NIT ) {
           string sss = pr.Paterno.Trim() + pr.Materno.Trim() + pr.Nombres.Trim();
 					rcelda = g.GetRectCell( colIndex, delta_row );
 					rcelda.X += 0.5f;
@@ -773,13 +773,13 @@ namespace BRIVINO.Catastro.Controles
       Grid gtxt;
       List<MaterialCollection> listMatGru;
 
-      // For non-ACTUALIZACION records, the layout is rebuilt on the ACTUALIZACION template so
+      // For other record types, the layout is rebuilt on the PropiedadUnifamiliar template so
       // every record prints the same row set. The record's own data is merged in by group.
-      if( _predio.TipoRegistro != TipoRegistroPredio.ACTUALIZACION )
+      if( _predio.TipoRegistro != TipoRegistroPredio.PropiedadUnifamiliar )
       {
         //*** Reconstruir la coleccion de materiales ***
         listMatGru = mergeMatCollection(
-          MaterialCollection.BuildMaterialesObraGruesa( TipoRegistroPredio.ACTUALIZACION, _predio.NumeroBloques ),
+          MaterialCollection.BuildMaterialesObraGruesa( TipoRegistroPredio.PropiedadUnifamiliar, _predio.NumeroBloques ),
           _predio.ObraGruesa );
       }
       else {
@@ -800,10 +800,10 @@ namespace BRIVINO.Catastro.Controles
 
       List<MaterialCollection> listMatAcabados;
 
-      if( _predio.TipoRegistro != TipoRegistroPredio.ACTUALIZACION ) {
+      if( _predio.TipoRegistro != TipoRegistroPredio.PropiedadUnifamiliar ) {
         //*** Reconstruir la coleccion de acabados ***
         listMatAcabados = mergeMatCollection(
-          MaterialCollection.BuildMaterialesAcabados( TipoRegistroPredio.ACTUALIZACION, _predio.NumeroBloques ),
+          MaterialCollection.BuildMaterialesAcabados( TipoRegistroPredio.PropiedadUnifamiliar, _predio.NumeroBloques ),
           _predio.Acabados );
       }
       else {
@@ -866,10 +866,9 @@ namespace BRIVINO.Catastro.Controles
       if( itmcol3 != null && itmcol3.Count > 1 && !itmcol3[1].Descripcion.Contains( "AMPLIACIÓN" ) ) {
         itmcol3[1].SetAttribute( "DESCRIPCION", "AÑO DE AMPLIACIÓN" );
       }
-      // For new (A_NUEVO/PRIV_A_NUEVO) records, depreciation and physical state print fully
-      // crossed out.
-      bool sw_agregarFila = _predio.TipoRegistro == TipoRegistroPredio.A_NUEVO ||
-        _predio.TipoRegistro == TipoRegistroPredio.PRIV_A_NUEVO;
+      // For land-only (Terreno) records, depreciation and physical state print fully crossed
+      // out.
+      bool sw_agregarFila = _predio.TipoRegistro == TipoRegistroPredio.Terreno;
       if( sw_agregarFila ) marcarItemsCollection( itmcol3 );
       Grid resDepr = dibujarItemCollection( G, itmcol3.Descripcion, string.Empty, itmcol3, ubic_inf, _blo_row_height,
 				_blo_first_column - 1, _blo_column_width + 1, "G", true, fnt_3, false );
@@ -899,8 +898,8 @@ namespace BRIVINO.Catastro.Controles
 			G.DrawString( "RELACIÓN DE SUPERFICIES (m2)", fnt_2, Brushes.Black, rci, this.f_center );
       //*** Superficie por Planta ***
       addFilasExtras( sup_bloques, filasExtras );
-      bool prorrManual = ( _predio.TipoRegistro == TipoRegistroPredio.PH_PRIV
-        && _predio.Prorrateo == ModoProrrateoMPH.MANUAL );
+      bool prorrManual = ( _predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal
+        && _predio.Prorrateo == ModoProrrateoMPH.Manual );
       // Block columns are (61-17)/5 = 8.8 wide, fitting up to 5 blocks in the 61-wide box.
       Grid superP = dibujarItemCollection( G, sup_bloques.Descripcion, string.Empty, sup_bloques, new PointF( X0, rci.Bottom ), _blo_row_height,
 				hgt1, ( wdt1 - hgt1 ) / 5, this.FormatoNumero, false, fnt_3, prorrManual );
@@ -914,9 +913,9 @@ namespace BRIVINO.Catastro.Controles
 			rci = supTot.GetRectCell( 1, 0 );
       string total;
 
-      // PH_GRAL and A_NUEVO print "-" instead of the computed total.
-      if( _predio.TipoRegistro != TipoRegistroPredio.PH_GRAL &&
-        _predio.TipoRegistro != TipoRegistroPredio.A_NUEVO )
+      // MatrizPH and Terreno print "-" instead of the computed total.
+      if( _predio.TipoRegistro != TipoRegistroPredio.MatrizPH &&
+        _predio.TipoRegistro != TipoRegistroPredio.Terreno )
         total = null;
       else
         total = "-";
@@ -925,13 +924,13 @@ namespace BRIVINO.Catastro.Controles
       if( supTotItmCol != null ) {
         // With manual prorating, items are summed first so the use-based calculation sees combined
         // values.
-        if( _predio.TipoRegistro == TipoRegistroPredio.PH_PRIV && _predio.Prorrateo == ModoProrrateoMPH.MANUAL ) {
+        if( _predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal && _predio.Prorrateo == ModoProrrateoMPH.Manual ) {
           supTotItmCol = supTotItmCol.SumarItems() as BloqueCollection;
         }
         BloqueCollection supByUses = PredioCatastro.CalcularSupUtilConstruida( supTotItmCol, _predio.Usos );
         // Index 3 of the result is where the total is taken from; the result needs at least four
         // rows.
-        if( supByUses != null ) supltot = supByUses[3].SumarValores();
+        if( supByUses != null ) supltot = (double)supByUses[3].SumarValores();
       }
       // A corrected value, when present, replaces the computed total even if it is zero.
       if( _predio.SuperficieConstruidaCorregida != null ) supltot = _predio.SuperficieConstruidaCorregida.Value;
@@ -953,13 +952,13 @@ namespace BRIVINO.Catastro.Controles
         rci.Width += 1;
         G.DrawString( lista[i], fnt_2, Brushes.Black, rci, this.f_left );
       }
-      bool EsRHorizontalNuevo = ( _predio.TipoRegistro == TipoRegistroPredio.PH_GRAL );
+      bool EsRHorizontalNuevo = ( _predio.TipoRegistro == TipoRegistroPredio.MatrizPH );
       if( EsRHorizontalNuevo ) {
         RectangleF rcEx = supTer.GetRectCell( 1, 0 );
         G.DrawLine( pen_1, rcEx.Left, rcEx.Top, rcEx.Right, supTer.Rectangle.Bottom );
         G.DrawLine( pen_1, rcEx.Left, supTer.Rectangle.Bottom, rcEx.Right, rcEx.Top );
       }
-      // For PH_GRAL, emp is an empty string, so every land field prints blank under the cross.
+      // For MatrizPH, emp is an empty string, so every land field prints blank under the cross.
       // Otherwise emp is null and the ?? falls through to the formatted value.
       string emp = ( EsRHorizontalNuevo ) ? string.Empty : null;
 
@@ -1099,7 +1098,7 @@ namespace BRIVINO.Catastro.Controles
 			diccion.Add( "FONDO", string.Concat( Predio.Fondo.ToString( this.FormatoNumero ), " m" ) );
       //Poner vacio
 			int y_index = 0;
-      bool EsRHorizontalNuevo = ( _predio.TipoRegistro == TipoRegistroPredio.PH_GRAL );
+      bool EsRHorizontalNuevo = ( _predio.TipoRegistro == TipoRegistroPredio.MatrizPH );
       if( EsRHorizontalNuevo ) {
         rci = gterWeng.GetRectCell( 1, 0 );
         G.DrawLine( pen_1, rci.Left, rci.Top, rci.Right, gterWeng.Rectangle.Bottom );
@@ -1277,24 +1276,24 @@ namespace BRIVINO.Catastro.Controles
 			float Y0 = ubicacion.Y;
 			float wcc = 8F;
 			float wca = 11F;
-			// Vertical mode has 3+3 area columns and 4 index columns; otherwise 2+2 area columns
+			// VIGENTE mode has 3+3 area columns and 4 index columns; otherwise 2+2 area columns
 			// and 6 index columns. Both leave the same total for location.
-			float wcap = ( _predio.ModoPH == TipoModoPH.VERTICAL ) ? wcc * 4 : wcc * 6;
-			float wcap2 = ( _predio.ModoPH == TipoModoPH.VERTICAL ) ? wca * 3 : wca * 2;
-			float wcap3 = ( _predio.ModoPH == TipoModoPH.VERTICAL ) ? wca * 3 : wca * 2;
+			float wcap = ( _predio.ModoPH == TipoModoPH.VIGENTE ) ? wcc * 4 : wcc * 6;
+			float wcap2 = ( _predio.ModoPH == TipoModoPH.VIGENTE ) ? wca * 3 : wca * 2;
+			float wcap3 = ( _predio.ModoPH == TipoModoPH.VIGENTE ) ? wca * 3 : wca * 2;
 			float wUbic = wdt - ( wcap3 + wcap2 + wcap );
 			float wUbic1 = ( wUbic / 2 ) - 2F;
 			float wfrac = 6 ;
 			float wUbic2 = wUbic - ( wUbic1 + wfrac );
-			float wcapa1 = ( _predio.ModoPH == TipoModoPH.VERTICAL ? wcap2 / 3 : wcap2 / 2 );
-			float wcapa2 = ( _predio.ModoPH == TipoModoPH.VERTICAL ? wcap3 / 3 : wcap2 / 2 );
-			float wcapaf = ( _predio.ModoPH == TipoModoPH.VERTICAL ? wcap / 4 : wcap / 6 );
+			float wcapa1 = ( _predio.ModoPH == TipoModoPH.VIGENTE ? wcap2 / 3 : wcap2 / 2 );
+			float wcapa2 = ( _predio.ModoPH == TipoModoPH.VIGENTE ? wcap3 / 3 : wcap2 / 2 );
+			float wcapaf = ( _predio.ModoPH == TipoModoPH.VIGENTE ? wcap / 4 : wcap / 6 );
 			float hgt_title = _blo_row_height * 3;
 			float hgt_local = _blo_row_height;
 			float Ycur = Y0 - hgt_local;
 			RectangleF rci = new RectangleF( X0, Y0 - hgt_local, wdt, hgt_local );
 			Grid gridf = new Grid( rci );
-			if( _predio.ModoPH == TipoModoPH.VERTICAL ) {
+			if( _predio.ModoPH == TipoModoPH.VIGENTE ) {
 				gridf.AddColumns( new float[] { 
 					wUbic1, wfrac, wUbic2, 
 					wcapa1, wcapa1, wcapa1,
@@ -1310,15 +1309,15 @@ namespace BRIVINO.Catastro.Controles
 			}
 
 			TipoPoligonoPH[] dibujarRellenos;
-			if( this._predio.ModoPH == TipoModoPH.VERTICAL ) {
+			if( this._predio.ModoPH == TipoModoPH.VIGENTE ) {
 				dibujarRellenos = new TipoPoligonoPH[] { 
-					TipoPoligonoPH.Horizontal, TipoPoligonoPH.OtroPropietario, TipoPoligonoPH.Vertical3,
-				TipoPoligonoPH.HorizontalSMT, TipoPoligonoPH.OtroPropietarioSMT, TipoPoligonoPH.Vertical3SMT };
+					TipoPoligonoPH.AC_PRIVADA, TipoPoligonoPH.AC_COMUNPRIVADA, TipoPoligonoPH.AC_COMUN,
+				TipoPoligonoPH.AD_PRIVADA, TipoPoligonoPH.AD_COMUNPRIVADA, TipoPoligonoPH.AD_COMUN };
 			}
 			else {
 				dibujarRellenos = new TipoPoligonoPH[] {
-					TipoPoligonoPH.Horizontal, TipoPoligonoPH.Vertical3,
-				TipoPoligonoPH.HorizontalSMT, TipoPoligonoPH.Vertical3SMT };
+					TipoPoligonoPH.AC_PRIVADA, TipoPoligonoPH.AC_COMUN,
+				TipoPoligonoPH.AD_PRIVADA, TipoPoligonoPH.AD_COMUN };
 			}
 			int indice = 3;
 			foreach( TipoPoligonoPH tt in dibujarRellenos ) {
@@ -1396,7 +1395,7 @@ namespace BRIVINO.Catastro.Controles
 				se1.DrawBorder( G, pen_1 );
 				se1.DrawText( G, titulos[jj], 0, 0, fnt_1, Brushes.Black, this.f_center );
 			}
-			if( _predio.ModoPH == TipoModoPH.VERTICAL ) {
+			if( _predio.ModoPH == TipoModoPH.VIGENTE ) {
 				RectangleF rcaux = gridf.GetRectCell( 3, 0, 3, 1 );
 				Grid se1 = new Grid( rcaux );
 				se1.DrawBorder( G, pen_1 );
@@ -1887,7 +1886,7 @@ namespace BRIVINO.Catastro.Controles
           foreach( var area in _predio.CapaAreas.Entidades ) {
             var gru = area.GetAttribute( "CodigoTipoArea" );
             int ncodi;
-            var codigo = ( int.TryParse( gru, out ncodi ) ) ? (TipoAreaPredio)ncodi : TipoAreaPredio.ARE;
+            var codigo = ( int.TryParse( gru, out ncodi ) ) ? (TipoAreaPredio)ncodi : TipoAreaPredio.OTRA;
             var hbrush = ( RellenoAreas.ContainsKey(codigo) ) ? RellenoAreas[codigo] :
               new HatchBrush( HatchStyle.Percent20, Color.DimGray, Color.Transparent );
             var estilo = area.Estilo;
@@ -1898,14 +1897,14 @@ namespace BRIVINO.Catastro.Controles
                 Console.WriteLine( string.Format( "No es posible dibujar una Polilinea con {0} vertices", points.Count ) );
                 continue;
               }
-              if (estilo >= EstiloRelleno.Relleno ) g.FillPolygon( hbrush, points.ToArray() );
-              if (estilo < EstiloRelleno.Relleno ) g.DrawPolygon( pen, points.ToArray() );
+              if (estilo != EstiloRelleno.SOLO_BORDE ) g.FillPolygon( hbrush, points.ToArray() );
+              if (estilo != EstiloRelleno.SOLO_RELLENO ) g.DrawPolygon( pen, points.ToArray() );
             }
             if( area is Circulo ) {
               var pline = area as Circulo;
               points = vbox.PointsToImage( pline.Coordenadas() );
-              if (estilo >= EstiloRelleno.Relleno ) g.FillPolygon( hbrush, points.ToArray() );
-              if (estilo < EstiloRelleno.Relleno ) g.DrawPolygon( pen, points.ToArray() );
+              if (estilo != EstiloRelleno.SOLO_BORDE ) g.FillPolygon( hbrush, points.ToArray() );
+              if (estilo != EstiloRelleno.SOLO_RELLENO ) g.DrawPolygon( pen, points.ToArray() );
             }
           }
         }
@@ -1943,11 +1942,11 @@ namespace BRIVINO.Catastro.Controles
               if( ett != null ) {
                 points = vbox.PointsToImage( ett.Coordenadas() );
                 PointF[] pnts = points.ToArray();
-                // Fills need at least 3 points. Borde style only outlines and Relleno only fills;
+                // Fills need at least 3 points. SOLO_BORDE style only outlines and SOLO_RELLENO only fills;
                 // other styles do both.
-                if (bb != null && pnts.Length > 2 && !(ett.Estilo == EstiloRelleno.Borde))
+                if (bb != null && pnts.Length > 2 && !(ett.Estilo == EstiloRelleno.SOLO_BORDE))
                   g.FillPolygon( bb, pnts );
-                if (!(ett.Estilo == EstiloRelleno.Relleno))
+                if (!(ett.Estilo == EstiloRelleno.SOLO_RELLENO))
                   g.DrawPolygon( pp, pnts );
               }
             }
@@ -2040,7 +2039,7 @@ namespace BRIVINO.Catastro.Controles
                 }
                 auxp *= 1.10000002384185791;
                 float w = Convert.ToSingle( auxp / vbox.Resolution );
-                auxp = ttx.AlturaAC;
+                auxp = ttx.Ancho;
                 sc = ( (Entidad)ttx ).GetAttribute( "ActualWidth" );
                 double actH;
                 if( sc != null && double.TryParse( sc, NumberStyles.Number, this.nfi, out actH ) ) {
@@ -2145,17 +2144,17 @@ namespace BRIVINO.Catastro.Controles
 			else col = new Color[] { Color.Red, Color.DimGray, Color.DeepSkyBlue };
 			if( RellenosPH == null )  RellenosPH = new Dictionary<TipoPoligonoPH, HatchBrush>();
 			else RellenosPH.Clear();
-			RellenosPH.Add( TipoPoligonoPH.Horizontal,
+			RellenosPH.Add( TipoPoligonoPH.AC_PRIVADA,
 				new HatchBrush( HatchStyle.DiagonalCross, col[0], Color.Transparent ) );
-			RellenosPH.Add( TipoPoligonoPH.OtroPropietario,
+			RellenosPH.Add( TipoPoligonoPH.AC_COMUNPRIVADA,
 				new HatchBrush( HatchStyle.SmallGrid, col[1], Color.Transparent ) );
-			RellenosPH.Add( TipoPoligonoPH.Vertical3,
+			RellenosPH.Add( TipoPoligonoPH.AC_COMUN,
 				new HatchBrush( HatchStyle.LightVertical, col[2], Color.Transparent ) );
-			RellenosPH.Add( TipoPoligonoPH.HorizontalSMT,
+			RellenosPH.Add( TipoPoligonoPH.AD_PRIVADA,
 				new HatchBrush( HatchStyle.NarrowHorizontal, col[0], Color.Transparent ) );
-			RellenosPH.Add( TipoPoligonoPH.OtroPropietarioSMT,
+			RellenosPH.Add( TipoPoligonoPH.AD_COMUNPRIVADA,
 				new HatchBrush( HatchStyle.LightDownwardDiagonal, col[1], Color.Transparent ) );
-			RellenosPH.Add( TipoPoligonoPH.Vertical3SMT,
+			RellenosPH.Add( TipoPoligonoPH.AD_COMUN,
 				new HatchBrush( HatchStyle.ZigZag, col[2], Color.Transparent ) );
 
 			Brush[] brushes;
@@ -2166,20 +2165,20 @@ namespace BRIVINO.Catastro.Controles
 			else widths = new float[] { 0.35f, 0.25f, 0.35f };
 			if( BordesPH == null ) BordesPH = new Dictionary<TipoPoligonoPH, Pen>();
 			else BordesPH.Clear();
-			BordesPH.Add( TipoPoligonoPH.Horizontal, new Pen( brushes[0], widths[0] ) );
-			BordesPH.Add( TipoPoligonoPH.OtroPropietario, new Pen( brushes[1], widths[1] ) );
-			BordesPH.Add( TipoPoligonoPH.Vertical3, new Pen( brushes[2], widths[2] ) );
-			BordesPH.Add( TipoPoligonoPH.HorizontalSMT, new Pen( brushes[0], widths[0] ) );
-			BordesPH.Add( TipoPoligonoPH.OtroPropietarioSMT, new Pen( brushes[1], widths[1] ) );
-			BordesPH.Add( TipoPoligonoPH.Vertical3SMT, new Pen( brushes[2], widths[2] ) );
+			BordesPH.Add( TipoPoligonoPH.AC_PRIVADA, new Pen( brushes[0], widths[0] ) );
+			BordesPH.Add( TipoPoligonoPH.AC_COMUNPRIVADA, new Pen( brushes[1], widths[1] ) );
+			BordesPH.Add( TipoPoligonoPH.AC_COMUN, new Pen( brushes[2], widths[2] ) );
+			BordesPH.Add( TipoPoligonoPH.AD_PRIVADA, new Pen( brushes[0], widths[0] ) );
+			BordesPH.Add( TipoPoligonoPH.AD_COMUNPRIVADA, new Pen( brushes[1], widths[1] ) );
+			BordesPH.Add( TipoPoligonoPH.AD_COMUN, new Pen( brushes[2], widths[2] ) );
 
       if( RellenoAreas == null ) RellenoAreas = new Dictionary<TipoAreaPredio, HatchBrush>();
       else RellenoAreas.Clear();
-      RellenoAreas.Add( TipoAreaPredio.CAT, new HatchBrush( HatchStyle.OutlinedDiamond, Color.DimGray, Color.Transparent ) );
-      RellenoAreas.Add( TipoAreaPredio.COP, new HatchBrush( HatchStyle.NarrowVertical, Color.DimGray, Color.Transparent ) );
-      RellenoAreas.Add( TipoAreaPredio.SCP, new HatchBrush( HatchStyle.LightUpwardDiagonal, Color.DimGray, Color.Transparent ) );
-      RellenoAreas.Add( TipoAreaPredio.ARE, new HatchBrush( HatchStyle.Weave, Color.DimGray, Color.Transparent ) );
-      RellenoAreas.Add( TipoAreaPredio.SPL, new HatchBrush( HatchStyle.Trellis, Color.DimGray, Color.Transparent ) );
+      RellenoAreas.Add( TipoAreaPredio.OTRA, new HatchBrush( HatchStyle.OutlinedDiamond, Color.DimGray, Color.Transparent ) );
+      RellenoAreas.Add( TipoAreaPredio.RESIDUAL, new HatchBrush( HatchStyle.NarrowVertical, Color.DimGray, Color.Transparent ) );
+      RellenoAreas.Add( TipoAreaPredio.OCUPADA_POR_VECINO, new HatchBrush( HatchStyle.LightUpwardDiagonal, Color.DimGray, Color.Transparent ) );
+      RellenoAreas.Add( TipoAreaPredio.EN_POSESION, new HatchBrush( HatchStyle.Weave, Color.DimGray, Color.Transparent ) );
+      RellenoAreas.Add( TipoAreaPredio.PROPIEDAD_MUNICIPAL, new HatchBrush( HatchStyle.Trellis, Color.DimGray, Color.Transparent ) );
 		}
 
 		/// <summary>
@@ -2352,7 +2351,7 @@ namespace BRIVINO.Catastro.Controles
 			//*** Eliminar items con valores 0 ***
 			blCol.ClearItemsWithCeroValues();
 			int cantLv4 = 9 + blCol.Count;
-			if( _predio.TipoRegistro == TipoRegistroPredio.PH_PRIV && _predio.Prorrateo == ModoProrrateoMPH.MANUAL ) {
+			if( _predio.TipoRegistro == TipoRegistroPredio.PropiedadHorizontal && _predio.Prorrateo == ModoProrrateoMPH.Manual ) {
 				// Manual prorating prints exactly two columns (AP/AC).
 				if( blCol.NumeroBloques != 2 ) blCol.NumeroBloques = 2;
 			}
@@ -2396,7 +2395,7 @@ namespace BRIVINO.Catastro.Controles
       ViewBox view0;
       string escala;
 			//*** Datos del Mapa ****
-      if( this._predio.TipoRegistro == TipoRegistroPredio.PH_GRAL ) {
+      if( this._predio.TipoRegistro == TipoRegistroPredio.MatrizPH ) {
         RectangleF rcfrac;
 				dibujarFraccionamientoPH( g, new PointF( item6aux.Right, observRect.Top ), wttl, out rcfrac );
 				mapaRect = new RectangleF( item6aux.Right, rc.Bottom, wttl, rcfrac.Top - rc.Bottom );
