@@ -25,6 +25,10 @@ namespace BRIVINO.Catastro.Controles.Imprimir
 
         protected StringBuilder _sbMsg = new StringBuilder();
 
+        protected Font fnt_2a = new Font("Arial", 5.2f, FontStyle.Bold);
+
+        protected Font fnt_3a = new Font(FontFamily.GenericSansSerif, 6.5f);
+
         #endregion Variables protegidas
 
         #region Constructores
@@ -89,8 +93,8 @@ namespace BRIVINO.Catastro.Controles.Imprimir
             for (int i = 0; i < nro; i++)
             {
                 grd.DrawText(g, (i + 1).ToString(), 0, i + 2, this.fnt_tbl_encab, Brushes.Black, this.f_center);
-                grd.DrawTextFit(g, vertices[i].X.ToString("0.00", this.nfi), 1, i + 2, this.fnt_tbl_encab, Brushes.Black, this.f_right);
-                grd.DrawTextFit(g, vertices[i].Y.ToString("0.00", this.nfi), 2, i + 2, this.fnt_tbl_encab, Brushes.Black, this.f_right);
+                grd.DrawTextFit(g, vertices[i].X.ToString("0.00", NFI), 1, i + 2, this.fnt_tbl_encab, Brushes.Black, this.f_right);
+                grd.DrawTextFit(g, vertices[i].Y.ToString("0.00", NFI), 2, i + 2, this.fnt_tbl_encab, Brushes.Black, this.f_right);
             }
             grd.DrawGrid(g, this.pen_1, this.pen_1);
             if (nro < vertices.Count)
@@ -106,8 +110,9 @@ namespace BRIVINO.Catastro.Controles.Imprimir
         }
 
         /// <summary>
-        /// The survey map fitted in rec, with its scale written in the lower right corner. Without
-        /// geometry nothing is drawn and the fact is noted in _sbMsg.
+        /// The survey map fitted in rec, with the north arrow in the upper right corner and the
+        /// scale in the lower right one, as FichaBase's map. Without geometry nothing is drawn and
+        /// the fact is noted in _sbMsg.
         /// </summary>
         protected void imprimirMapaLev(Graphics g, RectangleF rec)
         {
@@ -118,6 +123,7 @@ namespace BRIVINO.Catastro.Controles.Imprimir
                 return;
             }
             this.dibujarMapa(g, rec, vb);
+            this.dibujarNorte(g, new RectangleF(rec.Right - 26f, rec.Top, 26f, this._blo_row_height * 5));
             // Scale is view width in ground units over paper width in metres, as on FormPrint.
             double scl = vb.GetView().Width / (vb.Width * 0.001);
             RectangleF recescala = new RectangleF(rec.Right - 30f, rec.Bottom - 4f, 30f, 4f);
@@ -140,7 +146,7 @@ namespace BRIVINO.Catastro.Controles.Imprimir
                     new HatchBrush(HatchStyle.Percent20, Color.DimGray, Color.Transparent);
                 g.FillRectangle(hbrush, recSimbolo);
                 g.DrawRectangle(pen, recSimbolo.X, recSimbolo.Y, recSimbolo.Width, recSimbolo.Height);
-                g.DrawString(FichaBase.GetLeyendaAreasDescVal(this._predio, tipo), this.fnt_tbl_encab, Brushes.Black, recTexto, this.f_left);
+                g.DrawString(GetLeyendaAreasDescVal(this._predio, tipo), this.fnt_tbl_encab, Brushes.Black, recTexto, this.f_left);
                 recSimbolo.Y += altoFila;
                 recTexto.Y += altoFila;
             }
