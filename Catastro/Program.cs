@@ -2,10 +2,12 @@
 // estas librerías (el anfitrión no se reconstruye). Uso: Catastro.exe <comando> <archivo> [más argumentos]
 using System;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using BRIVINO.Catastro.Controles;
+using BRIVINO.Catastro.Controles.Imprimir;
 using BRIVINO.Catastro.Datos;
 using RenlaRio;
 
@@ -25,7 +27,9 @@ Comandos:
   propietarios <archivo>         propietarios
   derechos <archivo>             derechos propietarios (testimonios)
   unidadesph <archivo>           unidades PH, antiguas o vigentes según el modo PH del registro
-  superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente";
+  superficies <archivo>          superficies: levantamiento, corregidas, testimonio y áreas; calcula útil y excedente
+  formulario <archivo>           formulario único de registro catastral (formulario, mapa y fotos) en vista previa
+  levantamiento <archivo>        plano del levantamiento topográfico del lote en vista previa";
 
         /// <summary>Muestra los diálogos de los comandos; las pruebas lo sustituyen.</summary>
         internal static Func<Form, DialogResult> MostrarDialogo = f => f.ShowDialog();
@@ -120,6 +124,10 @@ Comandos:
                     break;
                 case "pdfcatastral":
                     FichaCatastral.CrearPDF(predio, Arg(args, 2));
+                    break;
+                case "formulario":
+                case "levantamiento":
+                    using (PrintPreviewDialog vista = new PrintPreviewDialog { Document = Formulario(comando, predio) }) MostrarDialogo(vista);
                     break;
                 default:
                     throw new ArgumentException("Comando desconocido: " + comando);
@@ -227,6 +235,13 @@ Comandos:
                 default:
                     return null;
             }
+        }
+
+        /// <summary>La hoja de papel del comando formulario (sus páginas de formulario, mapa y fotos) o levantamiento.</summary>
+        public static PrintDocument Formulario(string comando, PredioCatastro predio)
+        {
+            if (comando == "levantamiento") return new PrintIXBENORLevTop { Predio = predio };
+            return new FormPrint { Predio = predio, ModoDeImpresion = FormPrint.ModoFormulario.TODO };
         }
 
         static string Arg(string[] args, int i)

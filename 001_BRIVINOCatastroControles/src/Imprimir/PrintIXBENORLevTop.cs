@@ -340,7 +340,7 @@ namespace BRIVINO.Catastro.Controles.Imprimir
             sb.Clear();
             // The area is formatted with the class's number format and culture, then followed by
             // the square-metre unit.
-            sb.AppendLine("Superficie Seg/Lev : " + this._predio.GetSupLevantamiento().ToString(this.FormatoNumero, this.nfi) + " m²");
+            sb.AppendLine("Superficie Seg/Lev : " + this._predio.GetSupLevantamiento().ToString(FormatoNumero, NFI) + " m²");
 
             String zr = this._predio.GetAttribute("ZONA_REFERENCIAL");
             // Unlike the IDs above, the zone is not trimmed.
