@@ -1943,8 +1943,8 @@ namespace BRIVINO.Catastro.Controles
               if( ett != null ) {
                 points = vbox.PointsToImage( ett.Coordenadas() );
                 PointF[] pnts = points.ToArray();
-                // Fills need at least 3 points. SOLO_BORDE style only outlines and SOLO_RELLENO only fills;
-                // other styles do both.
+                // Fills need at least 3 points. SOLO_BORDE style only outlines and SOLO_RELLENO only
+                // fills; other styles do both.
                 if (bb != null && pnts.Length > 2 && !(ett.Estilo == EstiloRelleno.SOLO_BORDE))
                   g.FillPolygon( bb, pnts );
                 if (!(ett.Estilo == EstiloRelleno.SOLO_RELLENO))
