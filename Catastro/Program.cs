@@ -3,10 +3,12 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using BRIVINO.Catastro.Controles;
+using BRIVINO.Catastro.Controles.Imprimir;
 using BRIVINO.Catastro.Datos;
 using RenlaRio;
 
@@ -32,7 +34,9 @@ Comandos:
   ficha <archivo>                ficha de papel del registro, según su tipo, en vista previa (desde allí se imprime)
   fotos <archivo>                páginas de fotografías del registro, en vista previa
   fichamapa <archivo> [salida.png]  mapa del lote en vista previa; con salida, guardado como PNG
-  bloque <archivo> <n>           datos del bloque edificado n (1 = B1): materiales, uso, destino, depreciación, estado físico y nivel base";
+  bloque <archivo> <n>           datos del bloque edificado n (1 = B1): materiales, uso, destino, depreciación, estado físico y nivel base
+  formulario <archivo>           formulario único de registro catastral (formulario, mapa y fotos) en vista previa
+  levantamiento <archivo>        plano del levantamiento topográfico del lote en vista previa";
 
         /// <summary>Muestra los diálogos de los comandos; las pruebas lo sustituyen.</summary>
         internal static Func<Form, DialogResult> MostrarDialogo = f => f.ShowDialog();
@@ -159,6 +163,10 @@ Comandos:
                     if (comando == "fichamapa" && args.Length > 2) ((FichaMapa)hoja).PrintToImage().Save(args[2], ImageFormat.Png);
                     else using (PrintPreviewDialog vista = new PrintPreviewDialog { Document = hoja }) MostrarDialogo(vista);
                     break;
+                case "formulario":
+                case "levantamiento":
+                    using (PrintPreviewDialog vista = new PrintPreviewDialog { Document = Formulario(comando, predio) }) MostrarDialogo(vista);
+                    break;
                 default:
                     throw new ArgumentException("Comando desconocido: " + comando);
             }
@@ -273,6 +281,13 @@ Comandos:
             FichaBase hoja = comando == "ficha" ? FichaBase.InicializarFicha(predio) : comando == "fotos" ? FichaBase.InicializarFichaFotos(predio) : new FichaMapa();
             if (hoja is FichaMapa) hoja.SetPredio(predio);
             return hoja != null && hoja.TotalPaginas > 0 ? hoja : null;
+        }
+
+        /// <summary>La hoja de papel del comando formulario (sus páginas de formulario, mapa y fotos) o levantamiento.</summary>
+        public static PrintDocument Formulario(string comando, PredioCatastro predio)
+        {
+            if (comando == "levantamiento") return new PrintIXBENORLevTop { Predio = predio };
+            return new FormPrint { Predio = predio, ModoDeImpresion = FormPrint.ModoFormulario.TODO };
         }
 
         static string Arg(string[] args, int i)
