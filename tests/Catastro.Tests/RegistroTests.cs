@@ -6,8 +6,8 @@ using System.Text;
 using BRIVINO.Catastro.Datos;
 using Xunit;
 
-// Las fichas y los diálogos comparten estado estático (Config, Program.MostrarDialogo) y Mono falla con
-// algunas codificaciones en paralelo: las pruebas corren una tras otra.
+// Las fichas y los diálogos comparten estado estático (Config, Program.MostrarDialogo), y libgdiplus y
+// algunas codificaciones de Mono fallan en paralelo: las pruebas corren una tras otra.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Catastro.Tests
