@@ -61,14 +61,14 @@ namespace Catastro.Tests
             frm.SetPredioCatastro(p);
             TreeView tv = Arbol(frm);
             Assert.Equal(new[] { "Capas", "Bloques" }, Textos(tv.Nodes));
-            Assert.Equal(new[] { "LOTE_000", "LOTE_000" }, Textos(tv.Nodes[0].Nodes));
+            Assert.Equal(new[] { "LOTE_000" }, Textos(tv.Nodes[0].Nodes));
             Assert.Equal(new[] { "Bloque 1", "Bloque 2" }, Textos(tv.Nodes[1].Nodes));
             Assert.Equal(new[] { "PLANTA_001", "PLANTA_002" }, Textos(tv.Nodes[1].Nodes[0].Nodes));
             Assert.Equal("PoliLinea (Piso)", tv.Nodes[1].Nodes[0].Nodes[0].Nodes[0].Text);
 
             // Sin capa del lote, el polígono del lote cuelga de un nodo con el nombre de esa capa.
+            p.PoligonoLote = p.CapaLote.Entidades[0];
             p.CapaLote = null;
-            p.CapasDibujo = null;
             frm.SetPredioCatastro(p);
             TreeNode lote = tv.Nodes[0].Nodes.Cast<TreeNode>().Single();
             Assert.Equal("LOTE_000", lote.Text);
