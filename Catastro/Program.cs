@@ -93,25 +93,25 @@ Comandos:
                     // falla con la primera fila agregada por su BindingSource (SetPropietarios, AddUnidadPH...).
                     CtlLstPropietarios ctlProp = new CtlLstPropietarios();
                     ctlProp.ListaPropietarios.AddRange(predio.Propietarios);
-                    if (guardar = Anfitrion(ctlProp, "Propietarios")) predio.Propietarios = ctlProp.ListaPropietarios;
+                    if (guardar = Anfitrion(ctlProp, "Propietarios", () => ctlProp.AddPropietario(new Propietario()))) predio.Propietarios = ctlProp.ListaPropietarios;
                     break;
                 case "derechos":
                     CtlLstDerechoProp ctlDer = new CtlLstDerechoProp();
                     ctlDer.ListaDerechosProps.AddRange(predio.ListaDerechoProp);
-                    if (guardar = Anfitrion(ctlDer, "Derechos propietarios")) predio.ListaDerechoProp = ctlDer.ListaDerechosProps;
+                    if (guardar = Anfitrion(ctlDer, "Derechos propietarios", () => ctlDer.AddDerechoPropietario(new DerechoPropietario()))) predio.ListaDerechoProp = ctlDer.ListaDerechosProps;
                     break;
                 case "unidadesph":
                     if (predio.ModoPH == TipoModoPH.ANTIGUO)
                     {
                         CtlListaPHAnt ctlAnt = new CtlListaPHAnt { SoloLectura = false };
                         ctlAnt.UnidadesPH.AddRange(predio.GetUnidadesPH().OfType<FraccAntiguo>());
-                        if (guardar = Anfitrion(ctlAnt, "Unidades PH (antiguas)")) predio.ActualizarUnidadesPH(ctlAnt.GetUnidadesPH());
+                        if (guardar = Anfitrion(ctlAnt, "Unidades PH (antiguas)", ctlAnt.AddUnidadPH)) predio.ActualizarUnidadesPH(ctlAnt.GetUnidadesPH());
                     }
                     else
                     {
                         CtlListaPHVigente ctlVig = new CtlListaPHVigente { SoloLectura = false };
                         ctlVig.UnidadesPH.AddRange(predio.GetUnidadesPH().OfType<FraccVigente>());
-                        if (guardar = Anfitrion(ctlVig, "Unidades PH (vigentes)")) predio.ActualizarUnidadesPH(ctlVig.GetUnidadesPH());
+                        if (guardar = Anfitrion(ctlVig, "Unidades PH (vigentes)", ctlVig.AddUnidadPH)) predio.ActualizarUnidadesPH(ctlVig.GetUnidadesPH());
                     }
                     break;
                 case "superficies":
@@ -158,10 +158,8 @@ Comandos:
                         if (guardar = res == DialogResult.OK) frm.SavePlanoTo(predio);
                         else if (res == DialogResult.Yes)
                         {
-                            // La vista previa de Mono deja su controlador en el documento: se imprime con el estándar.
-                            frm.PaginasFornulario.PrintController = new System.Drawing.Printing.StandardPrintController();
-                            frm.PaginasFornulario.AccionImprimir = System.Drawing.Printing.PrintAction.PrintToPrinter;
-                            frm.PaginasFornulario.Print();
+                            frm.PaginasFornulario.AccionImprimir = PrintAction.PrintToPrinter;
+                            Imprimir(frm.PaginasFornulario);
                         }
                     }
                     break;
@@ -177,11 +175,11 @@ Comandos:
                     FichaBase hoja = Hoja(comando, predio);
                     if (hoja == null) throw new ArgumentException("No hay " + comando + " para el tipo de registro " + predio.TipoRegistro);
                     if (comando == "fichamapa" && args.Length > 2) ((FichaMapa)hoja).PrintToImage().Save(args[2], ImageFormat.Png);
-                    else using (PrintPreviewDialog vista = new PrintPreviewDialog { Document = hoja }) MostrarDialogo(vista);
+                    else VistaPrevia(hoja);
                     break;
                 case "formulario":
                 case "levantamiento":
-                    using (PrintPreviewDialog vista = new PrintPreviewDialog { Document = Formulario(comando, predio) }) MostrarDialogo(vista);
+                    VistaPrevia(Formulario(comando, predio));
                     break;
                 default:
                     throw new ArgumentException("Comando desconocido: " + comando);
@@ -190,8 +188,30 @@ Comandos:
             return 0;
         }
 
-        /// <summary>Formulario anfitrión de un control, con Aceptar y Cancelar.</summary>
-        static bool Anfitrion(Control ctl, string titulo)
+        /// <summary>Muestra la hoja en una vista previa, desde donde se imprime en la impresora predeterminada.</summary>
+        static void VistaPrevia(PrintDocument hoja)
+        {
+            using (PrintPreviewDialog vista = new PrintPreviewDialog { Document = hoja })
+            {
+                // El botón Imprimir de la vista previa de Mono (el primero de su ToolBar) no imprime: lo hace el anfitrión.
+                foreach (ToolBar barra in vista.Controls.OfType<ToolBar>())
+                    barra.ButtonClick += (s, e) => { if (e.Button == barra.Buttons[0]) Imprimir(hoja); };
+                MostrarDialogo(vista);
+            }
+        }
+
+        /// <summary>Imprime la hoja en la impresora; la vista previa de Mono deja su controlador en el documento.</summary>
+        static void Imprimir(PrintDocument hoja)
+        {
+            PrintController vista = hoja.PrintController;
+            hoja.PrintController = new StandardPrintController();
+            hoja.Print();
+            hoja.PrintController = vista;
+        }
+
+        /// <summary>Formulario anfitrión de un control, con Aceptar y Cancelar; con <paramref name="agregar"/>, también Agregar,
+        /// que agrega una fila a la grilla del control por su propio método y la deja lista para escribir.</summary>
+        static bool Anfitrion(Control ctl, string titulo, Action agregar = null)
         {
             using (Form frm = new Form { Text = titulo, ClientSize = new Size(Math.Max(ctl.Width, 420), ctl.Height + 40), StartPosition = FormStartPosition.CenterScreen })
             {
@@ -199,6 +219,20 @@ Comandos:
                 Button cancelar = new Button { Text = "Cancelar", DialogResult = DialogResult.Cancel };
                 botones.Controls.Add(cancelar);
                 botones.Controls.Add(new Button { Text = "Aceptar", DialogResult = DialogResult.OK });
+                if (agregar != null)
+                {
+                    // La fila nueva de la grilla no se usa: en Mono, dejar una fila nueva escrita cuelga la grilla.
+                    DataGridView dgv = ctl.Controls.OfType<DataGridView>().Single();
+                    dgv.AllowUserToAddRows = false;
+                    Button btnAgregar = new Button { Text = "Agregar" };
+                    btnAgregar.Click += (s, e) =>
+                    {
+                        agregar();
+                        dgv.Focus();
+                        dgv.CurrentCell = dgv.Rows[dgv.Rows.Count - 1].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                    };
+                    botones.Controls.Add(btnAgregar);
+                }
                 ctl.Dock = DockStyle.Fill;
                 frm.Controls.Add(ctl);
                 frm.Controls.Add(botones);

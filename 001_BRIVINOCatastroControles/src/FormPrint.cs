@@ -2238,11 +2238,13 @@ namespace BRIVINO.Catastro.Controles
 		#region "Metodos heredados de la clase PrintDocument"
 
     /// <summary>
-    /// Printers reporting a zero paper size get a 215x330 mm Folio sheet.
+    /// Every job starts again from the first page. Printers reporting a zero paper size get a
+    /// 215x330 mm Folio sheet.
     /// </summary>
     protected override void OnBeginPrint(PrintEventArgs e)
     {
       base.OnBeginPrint(e);
+      Reset();
       PaperSize psize = PrinterSettings.DefaultPageSettings.PaperSize;
       if (psize.Width == 0 || psize.Height == 0)
       {
@@ -2255,8 +2257,8 @@ namespace BRIVINO.Catastro.Controles
 
     /// <summary>
     /// Drives the page sequence: form pages come first, then photo pages, then the map page. The
-    /// counter is advanced after each page, so it acts as the global page index; Reset must be
-    /// called before printing the same instance again, or it starts past the end.
+    /// counter is advanced after each page, so it acts as the global page index; OnBeginPrint
+    /// resets it.
     /// </summary>
     protected override void OnPrintPage(PrintPageEventArgs e)
 		{

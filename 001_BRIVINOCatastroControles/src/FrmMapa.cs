@@ -16,7 +16,7 @@ namespace BRIVINO.Catastro.Controles
         CanvasMap canvas = null;
 
         ItemFoto itmFotoPlano = null;
-        string descFotoPlano = "PLANO INMUEBLE";
+        string descFotoPlano = "PLANO INMUEBLE 2";
         public FrmMapa()
         {
             InitializeComponent();

@@ -88,47 +88,79 @@ namespace Catastro.Tests
             Assert.False(p.Attributos.ContainsKey("MI_CLAVE"));
         }
 
+        // Clicks the host's Agregar and types the values into the row it makes current, as the user does.
+        static void Agregar(Form f, params (string columna, string texto)[] valores)
+        {
+            f.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Agregar").PerformClick();
+            var dgv = f.Controls[0].Controls.OfType<DataGridView>().Single();
+            Assert.False(dgv.AllowUserToAddRows);
+            Assert.Equal(dgv.Rows.Count - 1, dgv.CurrentCell.RowIndex);
+            foreach (var (columna, texto) in valores)
+            {
+                dgv.CurrentCell = dgv.CurrentRow.Cells[columna];
+                dgv.BeginEdit(true);
+                dgv.EditingControl.Text = texto;
+                dgv.EndEdit();
+            }
+        }
+
+        // Shows the host form, lets `usuario` act in it and answers `respuesta`.
+        static Func<Form, DialogResult> Usuario(Action<Form> usuario, DialogResult respuesta = DialogResult.OK) => f =>
+        {
+            f.Show();
+            Application.DoEvents();
+            usuario(f);
+            f.Hide();
+            return respuesta;
+        };
+
         [Fact]
-        public void PropietariosYDerechosVuelvenAlRegistro()
+        public void PropietariosSeAgreganDesdeElAnfitrion()
         {
             string archivo = Registro();
-            var p = Comando("propietarios", archivo, f =>
-            {
-                var ctl = Ctl<CtlLstPropietarios>(f);
-                Assert.Equal(2, ctl.Contar());
-                ctl.ListaPropietarios.RemoveAt(1);
-                ctl.ListaPropietarios[0] = new Propietario("QUISPE", "CHOQUE", "ANA", 100, TipoDocumentoIdentidad.RUN, "77", "LP");
-                return DialogResult.OK;
-            });
-            var prop = Assert.Single(p.Propietarios);
-            Assert.Equal(new object[] { "QUISPE", TipoDocumentoIdentidad.RUN }, new object[] { prop.Paterno, prop.TipoDocumento });
+            byte[] original = File.ReadAllBytes(archivo);
+            Comando("propietarios", archivo, Usuario(f => Agregar(f, ("apPaterno", "ROCA")), DialogResult.Cancel));
+            Assert.Equal(original, File.ReadAllBytes(archivo));
 
-            var fecha = new DateTime(2020, 5, 4);
-            p = Comando("derechos", archivo, f =>
+            var p = Comando("propietarios", archivo, Usuario(f =>
             {
-                Ctl<CtlLstDerechoProp>(f).ListaDerechosProps.Add(new DerechoPropietario("NOTARIA 3", fecha, "2.01.1.99.0001", "T-45", fecha, 612.5));
-                return DialogResult.OK;
-            });
-            var dp = Assert.Single(p.ListaDerechoProp);
-            Assert.Equal(new object[] { "2.01.1.99.0001", 612.5 }, new object[] { dp.Matricula, dp.Superficie });
-            Assert.Single(p.Propietarios);
+                Agregar(f, ("apPaterno", "PEREZ"), ("Nombres", "ANA"), ("NumeroDocumento", "999"), ("Porcentaje", "25"));
+                Agregar(f, ("apPaterno", "ROCA"), ("Nombres", "LUIS"), ("NumeroDocumento", "888"), ("Porcentaje", "25"));
+            }));
+            Assert.Equal(4, p.Propietarios.Count);
+            Assert.Equal(new object[] { "PEREZ", "ANA", "999", 25.0, "ROCA", "LUIS", "888", 25.0 },
+                p.Propietarios.Skip(2).SelectMany(x => new object[] { x.Paterno, x.Nombres, x.NumeroDocumento, x.Porcentaje }));
+        }
+
+        [Fact]
+        public void DerechosSeAgreganALaListaVacia()
+        {
+            var p = Comando("derechos", Registro(), Usuario(f =>
+            {
+                Agregar(f, ("Notario", "NOTARIA 3"), ("Matricula", "2.01.1.99.0001"), ("Superficie", "612.5"));
+                Agregar(f, ("Notario", "NOTARIA 7"), ("Matricula", "2.01.1.99.0002"), ("Superficie", "100"));
+            }));
+            Assert.Equal(new object[] { "NOTARIA 3", "2.01.1.99.0001", 612.5, "NOTARIA 7", "2.01.1.99.0002", 100.0 },
+                p.ListaDerechoProp.SelectMany(d => new object[] { d.Notario, d.Matricula, d.Superficie }));
         }
 
         [Theory]
-        [InlineData(TipoModoPH.ANTIGUO)]
-        [InlineData(TipoModoPH.VIGENTE)]
-        public void UnidadesPHSegunModoDelRegistro(TipoModoPH modo)
+        [InlineData(TipoModoPH.ANTIGUO, "AConstruidaPrivada_")]
+        [InlineData(TipoModoPH.VIGENTE, "ACubiertaPrivada_")]
+        public void UnidadesPHSeAgreganSegunModoDelRegistro(TipoModoPH modo, string columnaArea)
         {
-            var predio = new PredioCatastro(TipoRegistroPredio.MatrizPH, 1) { ModoPH = modo };
-            var p = Comando("unidadesph", Registro(predio), f =>
+            string archivo = Registro(new PredioCatastro(TipoRegistroPredio.MatrizPH, 1) { ModoPH = modo });
+            Comando("unidadesph", archivo, Usuario(f =>
             {
-                if (modo == TipoModoPH.ANTIGUO) Ctl<CtlListaPHAnt>(f).UnidadesPH.AddRange(new[] { new FraccAntiguo("DEPTO", "PH-1", "P1"), new FraccAntiguo() });
-                else Ctl<CtlListaPHVigente>(f).UnidadesPH.AddRange(new[] { new FraccVigente("DEPTO", "PH-1", "P1"), new FraccVigente() });
-                return DialogResult.OK;
-            });
-            Assert.Equal(2, p.UnidadesPH.Count);
-            Assert.Equal("PH-1", p.UnidadesPH[0].NumeroPH);
+                Agregar(f, ("Descripcion_", "DEPTO A"), ("NumeroPH_", "PH-1"), (columnaArea, "80.5"));
+                Agregar(f, ("Descripcion_", "DEPTO B"), ("NumeroPH_", "PH-2"), (columnaArea, "70.25"));
+            }));
+            var p = Comando("unidadesph", archivo, Usuario(f => Assert.Equal(2, f.Controls[0].Controls.OfType<DataGridView>().Single().Rows.Count)));
+            Assert.Equal(new[] { "PH-1", "PH-2" }, p.UnidadesPH.Select(u => u.NumeroPH));
             Assert.All(p.UnidadesPH, u => Assert.Equal(modo, u.ModoPH));
+            double[] areas = modo == TipoModoPH.ANTIGUO ? p.UnidadesPH.Cast<FraccAntiguo>().Select(u => u.AConstruidaPrivada).ToArray()
+                : p.UnidadesPH.Cast<FraccVigente>().Select(u => u.ACubiertaPrivada).ToArray();
+            Assert.Equal(new[] { 80.5, 70.25 }, areas);
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using BRIVINO.Catastro.Controles;
 using BRIVINO.Catastro.Controles.Imprimir;
@@ -61,6 +62,29 @@ namespace Catastro.Tests
             FormPrint hoja = new FormPrint { Predio = p, ModoDeImpresion = modo };
             Assert.Equal(paginas, hoja.TotalPaginas);
             Assert.Equal(paginas, Paginas(hoja));
+            Assert.Equal(paginas, Paginas(hoja)); // impresa tras la vista previa
+        }
+
+        // El botón Imprimir de la vista previa (en Mono, el primero de su ToolBar) envía las páginas a la impresora.
+        [Fact]
+        public void VistaPreviaImprimeEnLaImpresora()
+        {
+            string archivo = RegistroTests.Temp(".fdrx");
+            File.Copy(RegistroTests.Stub, archivo);
+            var impresas = new List<bool>();
+            var antes = Program.MostrarDialogo;
+            Program.MostrarDialogo = f =>
+            {
+                var vista = (PrintPreviewDialog)f;
+                vista.Document.PrintPage += (s, e) => impresas.Add(vista.Document.PrintController.IsPreview);
+                ToolBar barra = vista.Controls.OfType<ToolBar>().Single();
+                typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(barra, new object[] { new ToolBarButtonClickEventArgs(barra.Buttons[0]) });
+                return DialogResult.OK;
+            };
+            try { Assert.Equal(0, Program.Ejecutar(new[] { "fichamapa", archivo })); }
+            finally { Program.MostrarDialogo = antes; }
+            Assert.Equal(new[] { false }, impresas);
         }
 
         class Levantamiento : PrintIXBENORLevTop

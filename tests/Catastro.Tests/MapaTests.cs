@@ -33,21 +33,30 @@ namespace Catastro.Tests
             }
         }
 
+        // Cada "Adjuntar a fotos" reemplaza el plano anterior del mapa y deja la hoja de plano ("PLANO INMUEBLE") como estaba.
         [Fact]
         public void AdjuntarAFotosGuardaElPlanoDibujadoEnElRegistro()
         {
+            var p = PredioCatastro.FromFile(RegistroTests.Stub);
+            p.Fotos.Add(new ItemFoto("PlanoInmueble.png", "PLANO INMUEBLE") { Data = new byte[] { 1, 2, 3 } });
             string archivo = RegistroTests.Temp(".fdrx");
-            File.Copy(RegistroTests.Stub, archivo);
+            PredioCatastro.ExportToFile(p, archivo);
             var antes = Program.MostrarDialogo;
             Program.MostrarDialogo = f =>
             {
                 ((ToolStrip)f.Controls.Find("toolStrip1", true).Single()).Items.Cast<ToolStripItem>().Single(i => i.Text == "Adjuntar a fotos").PerformClick();
                 return f.DialogResult;
             };
-            try { Assert.Equal(0, Program.Ejecutar(new[] { "mapa", archivo })); }
+            try
+            {
+                Assert.Equal(0, Program.Ejecutar(new[] { "mapa", archivo }));
+                Assert.Equal(0, Program.Ejecutar(new[] { "mapa", archivo }));
+            }
             finally { Program.MostrarDialogo = antes; }
 
-            var foto = PredioCatastro.FromFile(archivo).Fotos.Single(x => x.Descripcion.StartsWith("PLANO INMUEBLE"));
+            var fotos = PredioCatastro.FromFile(archivo).Fotos;
+            Assert.Equal(new byte[] { 1, 2, 3 }, fotos.Single(x => x.Descripcion == "PLANO INMUEBLE").Data);
+            var foto = fotos.Single(x => x.Descripcion == "PLANO INMUEBLE 2");
             using (var bmp = new Bitmap(new MemoryStream(foto.Data)))
                 Assert.Contains(Enumerable.Range(0, bmp.Width), x => bmp.GetPixel(x, bmp.Height / 2).GetBrightness() > 0.3);
         }

@@ -1,5 +1,7 @@
 // Issue 3: slips of the record library (003) in its own round trips and sums.
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using BRIVINO.Catastro.Datos;
 using BRIVINO.Catastro.Geometria;
 using Xunit;
@@ -101,6 +103,20 @@ namespace Catastro.Tests
             Envelope env = new Circulo(5, 5, 2).GetEnvelope();
 
             Assert.Equal(new[] { 3.0, 3, 7, 7 }, new[] { env.Left, env.Bottom, env.Right, env.Top }, new Tol());
+        }
+
+        // Issue 16: the deed and adjusted useful areas are written invariantly, like their neighbours, under the user's culture.
+        [Fact]
+        public void SuperficiesSeEscribenSinLaCulturaDelUsuario()
+        {
+            var cultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("es-BO");
+            try
+            {
+                var predio = RoundTrip(new PredioCatastro(TipoRegistroPredio.Terreno, 0) { SuperficieTestimonio = 520.5, SuperficieUtilCorregida = 570.25 }, ".fdrx");
+                Assert.Equal(new double?[] { 520.5, 570.25 }, new[] { predio.SuperficieTestimonio, predio.SuperficieUtilCorregida });
+            }
+            finally { Thread.CurrentThread.CurrentCulture = cultura; }
         }
 
         class Tol : System.Collections.Generic.IEqualityComparer<double>

@@ -970,8 +970,8 @@ namespace BRIVINO.Catastro.Datos
             if (_supConstruidaCorregida.HasValue) stat.Add("SuperficieConstruidaAjustada", _supConstruidaCorregida.Value.ToString(Util2.NFI));
             if (_supSegLevCorregida.HasValue) stat.Add("SuperficieLevantamientoAjustado", _supSegLevCorregida.Value.ToString(Util2.NFI));
             stat.Add("SuperficieLevantamiento", _supSegLevantamiento.ToString(Util2.NFI));
-            if (_supTestimonio.HasValue) stat.Add("SuperficieTestimonio", _supTestimonio.Value.ToString());
-            if (_supUtilCorregida.HasValue) stat.Add("SuperficieUtilAjustado", _supUtilCorregida.Value.ToString());
+            if (_supTestimonio.HasValue) stat.Add("SuperficieTestimonio", _supTestimonio.Value.ToString(Util2.NFI));
+            if (_supUtilCorregida.HasValue) stat.Add("SuperficieUtilAjustado", _supUtilCorregida.Value.ToString(Util2.NFI));
             foreach (KeyValuePair<string, string> kp in stat)
             {
                 xsups.AppendChild(Util2.MakeXElement(xdoc, ns, kp.Key, kp.Value));
@@ -1251,8 +1251,8 @@ namespace BRIVINO.Catastro.Datos
             if (_supConstruidaCorregida.HasValue) dtabla.Add("SuperficieConstruidaAjustada", _supConstruidaCorregida.Value.ToString(Util2.NFI));
             if (_supSegLevCorregida.HasValue) dtabla.Add("SuperficieLevantamientoAjustado", _supSegLevCorregida.Value.ToString(Util2.NFI));
             dtabla.Add("SuperficieLevantamiento", _supSegLevantamiento.ToString(Util2.NFI));
-            if (_supTestimonio.HasValue) dtabla.Add("SuperficieTestimonio", _supTestimonio.Value.ToString());
-            if (_supUtilCorregida.HasValue) dtabla.Add("SuperficieUtilAjustado", _supUtilCorregida.Value.ToString());
+            if (_supTestimonio.HasValue) dtabla.Add("SuperficieTestimonio", _supTestimonio.Value.ToString(Util2.NFI));
+            if (_supUtilCorregida.HasValue) dtabla.Add("SuperficieUtilAjustado", _supUtilCorregida.Value.ToString(Util2.NFI));
             if (_listaAreas != null)
             {                
                 Dictionary<string, string> extras = new Dictionary<string, string>();
