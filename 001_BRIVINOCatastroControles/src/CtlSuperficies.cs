@@ -258,13 +258,13 @@ namespace BRIVINO.Catastro.Controles
         
         public void SetArea(TipoAreaPredio tarea, double valor) 
         {
-            // Unlike the AreaResidual setter, this does not recompute the useful area or the
-            // excess.
+            // Like the AreaResidual setter, this recomputes the useful area and the excess.
             _listaareas[tarea] = valor;                        
             if (tarea == AreaActual)
             {
                 txtSupActual.Text = valor.ToString(Formato);
             }
+            actualizarDatos();
         }
         
         public double GetArea(TipoAreaPredio tarea)
