@@ -124,12 +124,13 @@ namespace BRIVINO.Catastro.Controles.Imprimir
                         pen1.Color = acYx;
                         brsh_txt = new SolidBrush(acYx);
                     }
+                    Color capaColor = pen1.Color;
                     foreach (var e in c.Entidades)
                     {
                         Color atvColor;
-                        // An entity colour changes the shared layer pen, so it also carries over
-                        // to later entities in the layer that have no colour of their own.
-                        if (DrawUtil.GetColorEntidad(e, out atvColor)) pen1.Color = atvColor;
+                        // An entity colour applies only to that entity; entities without one use
+                        // the layer colour.
+                        pen1.Color = DrawUtil.GetColorEntidad(e, out atvColor) ? atvColor : capaColor;
                         DrawUtil.DibujarEntidad(g, vb, e, pen1, null,brsh_txt);
                     }
                 }
