@@ -99,7 +99,8 @@ namespace BRIVINO.Catastro.Controles.Imprimir
 			
 			RectangleF recmapa = new RectangleF(xxi, yyi, ancho, alto);			
 			ViewBox vb = getVistaMapa(recmapa,false);
-			if(vb != null) dibujarMapa(g, recmapa, vb);
+			if(vb == null) return;
+			dibujarMapa(g, recmapa, vb);
 			
 			//dibujar la grilla
 			this.dibujarGrilla(g, recmapa, vb);
@@ -211,7 +212,8 @@ namespace BRIVINO.Catastro.Controles.Imprimir
 					dibujarNorte2(g, new PointF(ancho - 21, yy + 6), 15f);			
 					RectangleF recmapa = new RectangleF(xx, yy, ancho, alto);			
 					ViewBox vb = getVistaMapa(recmapa,false);
-					if(vb != null) dibujarMapa(g, recmapa, vb);
+					if(vb == null) return bmp;
+					dibujarMapa(g, recmapa, vb);
 					//dibujar la grilla
 					this.dibujarGrilla(g, recmapa, vb);					
 					RectangleF recescala = new RectangleF(recmapa.Right - 22, recmapa.Bottom  - 10, 25, 3.5f);
