@@ -545,14 +545,13 @@ namespace RenlaRio
                         p.Color = micolor;
                         brocha = new System.Drawing.SolidBrush(micolor);
                     }
+                    System.Drawing.Color color_capa = p.Color;
                     foreach (BRIVINO.Catastro.Geometria.Entidad enc in capa.Entidades)
                     {
                         System.Drawing.Color mic;
-                        // An entity's own RgbColor overrides the layer colour. The pen is shared
-                        // within the layer, so that colour stays set for the entities drawn after
-                        // it.
-                        if (GetColorEntidad(enc, out mic))
-                            p.Color = mic;
+                        // An entity's own RgbColor overrides the layer colour for that entity
+                        // only; entities without one are drawn in the layer colour.
+                        p.Color = GetColorEntidad(enc, out mic) ? mic : color_capa;
                         DibujarEntidad(g, vb, enc, p, null, brocha);
                     }
                 }
@@ -721,9 +720,9 @@ namespace RenlaRio
                 float xft = 0;
                 if (System.Text.RegularExpressions.Regex.IsMatch(enplanch, "Center$"))
                 {
-                    // For Center, xft is 1, so the box moves a full width to the left rather than
-                    // half. Right does the same.
-                    xft = 1.0f;
+                    // For Center, xft is 0.5, so the box moves half a width to the left. Right
+                    // moves it a full width.
+                    xft = 0.5f;
                     entplantxt.Alignment = System.Drawing.StringAlignment.Center;
                     entplantxt.LineAlignment = System.Drawing.StringAlignment.Center;
                 }
@@ -752,9 +751,9 @@ namespace RenlaRio
                     float angle = System.Convert.ToSingle(BRIVINO.Catastro.Geometria.GUtil.ToDegrees(ml.Rotacion));
                     g.TranslateTransform(pt_sup.X, pt_sup.Y);
                     g.RotateTransform(angle * (-1));
-                    float _x = rect_sz.Width * xft;
-                    // Inside the rotated frame, _x is added as a positive value, while the
-                    // unrotated branch subtracts it.
+                    float _x = (-1) * rect_sz.Width * xft;
+                    // Inside the rotated frame, the horizontal offset is subtracted, as in the
+                    // unrotated branch.
                     float _y = (-1) * rect_sz.Height * yft;
                     System.Drawing.RectangleF r_plntxt = new System.Drawing.RectangleF(_x, _y, width, height);
                     g.DrawString(ml.Texto(), fnt, brshtxt, r_plntxt, entplantxt);
