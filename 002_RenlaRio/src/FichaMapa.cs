@@ -149,13 +149,13 @@ namespace RenlaRio
             if (DibujarGrilla)
                 dibujarCuadricula(g, rmapa, vb);
 
-            // If vb is null, this line and the next throw, even though the map drawing above was
-            // guarded against null.
+            // Like the map drawing above, the scale label is only drawn when a view is available.
             RectangleF rt = new RectangleF(rmapa.Right - 18, rmapa.Bottom - 4, 25, 3.5f);//ajuste
             // DPI is set to 25.4, which is one unit per millimetre, before the scale is read for
             // the label.
-            vb.DPI = 25.4;
-            if (DibujarEscala)
+            if (vb != null)
+                vb.DPI = 25.4;
+            if (DibujarEscala && vb != null)
                 dibujarEscalaNumerica(g, rt, vb);
 
 
@@ -202,8 +202,9 @@ namespace RenlaRio
                 dibujarCuadricula(g, rmapa, vb);
 
             RectangleF rt = new RectangleF(rmapa.Right - 22, rmapa.Bottom - 10, 25, 3.5f);//ajuste        
-            vb.DPI = 25.4;
-            if (DibujarEscala)
+            if (vb != null)
+                vb.DPI = 25.4;
+            if (DibujarEscala && vb != null)
                 dibujarEscalaNumerica(g, rt, vb);
 
             g.Dispose();
