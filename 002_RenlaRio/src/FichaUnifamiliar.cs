@@ -297,8 +297,13 @@ namespace RenlaRio
             }
             else
             {
-                // The old file is deleted only when overwriting is requested and the file exists.
-                if (sobreescribir && System.IO.File.Exists(pdfpath)) System.IO.File.Delete(pdfpath);
+                // An existing file is replaced only when overwriting is requested; otherwise
+                // nothing is written.
+                if (System.IO.File.Exists(pdfpath))
+                {
+                    if (!sobreescribir) return;
+                    System.IO.File.Delete(pdfpath);
+                }
                 PdfSharp.Pdf.PdfDocument _doc = new PdfSharp.Pdf.PdfDocument();
                 for (int i = 0; i < _totalPages; i++)
                 {
