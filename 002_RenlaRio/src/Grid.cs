@@ -358,10 +358,9 @@ namespace RenlaRio
             }
 
 
-            // Every weight, the last included, adds a line, so the last one lands at the full
-            // height on top of the bottom edge and Rows is one more than the number of weights
-            // given; {1, 2, 1} gives 4 rows, the last with zero height.
-            for (int i =0; i < pRowHeights.Length; i++)
+            // Every weight but the last adds a line, since the last row ends at the grid's bottom
+            // edge, so Rows equals the number of weights given; {1, 2, 1} gives 3 rows.
+            for (int i =0; i < pRowHeights.Length - 1; i++)
             {
                 float f1 = pRowHeights[i];
                 // Heights are weights, not units: each is scaled by Height/sum, so {1, 2, 1} on a
@@ -408,9 +407,9 @@ namespace RenlaRio
             }
 
 
-            // As with rows, one line is added per weight, the last at the full width, so Columns
-            // is the number of widths plus one and the final column has zero width.
-            for (int i =0; i < pColWidths.Length; i++)
+            // As with rows, one line is added per weight except the last, which the right edge
+            // closes, so Columns equals the number of widths.
+            for (int i =0; i < pColWidths.Length - 1; i++)
             {
                 float f1 = pColWidths[i];
                 float f2 = _rc.Width * (f1 / nwidths);
