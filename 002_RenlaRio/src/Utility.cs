@@ -278,7 +278,7 @@ namespace RenlaRio
       new float[] {0, 1, 0, 0, 0},
       new float[] {0, 0, 1, 0, 0},
       new float[] {0, 0, 0, 1, 0},
-      new float[] {v, v, v, 1, 1}};
+      new float[] {v, v, v, 0, 1}};
 
             ColorMatrix colorMatrix = new ColorMatrix(matrixItems);
             ImageAttributes imgAttributes = new ImageAttributes();
@@ -352,7 +352,7 @@ namespace RenlaRio
                 y += size.Height;
                 
             }
-            rect = new RectangleF(x, y, mx, my);
+            rect = new RectangleF(x, origen.Y, mx, y - origen.Y);
         }
 
         #region ACCOLORINDEX
