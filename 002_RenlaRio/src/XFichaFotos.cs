@@ -31,7 +31,11 @@ namespace RenlaRio
                 return;
             }
 
-            if (sobreescribir && File.Exists(pdfpath)) File.Delete(pdfpath);
+            if (File.Exists(pdfpath))
+            {
+                if (!sobreescribir) return;
+                File.Delete(pdfpath);
+            }
 
             PdfDocument pdf = new PdfDocument();
 
