@@ -51,9 +51,10 @@ namespace BRIVINO.Catastro.Datos
 		public override CapaDibujo Clone()
 		{
 			// This goes through the constructor that recomputes name and color from the kind, so
-			// the lines after it overwrite those with the source's current values. IDNivel is not
-			// copied.
+			// the lines after it overwrite those with the source's current values. IDNivel is
+			// copied as well.
 			CapaPH cap = new CapaPH(_tipoPoligono, Descripcion, _ubicacion);
+			cap.IDNivel = IDNivel;
 			cap.LayerName = LayerName;
 			cap.Visible = Visible;
 			cap.ColorIndex = ColorIndex;
