@@ -475,8 +475,7 @@ namespace BRIVINO.Catastro.Datos
 		#region métodos
 		
 		/// <summary>
-		/// Layers are deep-copied through CapaDibujo.Clone. IDNivel (_nivel) is not passed on, so
-		/// the copy starts at level 0.
+		/// Layers are deep-copied through CapaDibujo.Clone. IDNivel (_nivel) is copied as well.
 		/// </summary>
 		public override object Clone()
 		{
@@ -487,6 +486,7 @@ namespace BRIVINO.Catastro.Datos
 			                       _fie, _fie_porcentaje,
 			                       _fis, _fis_porcentaje);
 			res._numero = _numero;
+			res.IDNivel = IDNivel;
 			if(this._capasPH != null)
 			{
 				res._capasPH.Clear();
@@ -576,7 +576,7 @@ namespace BRIVINO.Catastro.Datos
 		#region métodos
 		
 		/// <summary>
-		/// Like FraccAntiguo.Clone, this copies the layers deeply but leaves IDNivel at 0.
+		/// Like FraccAntiguo.Clone, this copies the layers deeply and keeps IDNivel.
 		/// </summary>
 		public override object Clone()
 		{
@@ -588,6 +588,7 @@ namespace BRIVINO.Catastro.Datos
 			                       _fip, _fip_porcentaje,
 			                       _fis, _fis_porcentaje);
 			res._numero = _numero;
+			res.IDNivel = IDNivel;
 			if(this._capasPH != null)
 			{
 				res._capasPH.Clear();
