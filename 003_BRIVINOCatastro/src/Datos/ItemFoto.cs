@@ -130,6 +130,8 @@ namespace BRIVINO.Catastro.Datos
                     // Orientation must be applied before resizing, so that width and height are
                     // measured the way the image will be displayed.
                     ExifRotate(img);
+                    if (Array.IndexOf(img.PropertyIdList, exifOrientationID) >= 0)
+                        img.RemovePropertyItem(exifOrientationID);
                     if (!this._preservarTamano)
                     {                                                
                         #region - resizeimage -                                                
@@ -161,11 +163,11 @@ namespace BRIVINO.Catastro.Datos
                 {
                     MemoryStream ms = new MemoryStream(_data);
                     Image img = Image.FromStream(ms);
-                    ms.Close();
                     RotarImagen(img, _rotacion);
-                    _rotacion = 0;
                     byte[] imagenbytes = imageToBytes(img);
                     img.Dispose();
+                    ms.Close();
+                    _rotacion = 0;
                     _data = imagenbytes;                    
                 }
                 catch { }
@@ -385,7 +387,6 @@ namespace BRIVINO.Catastro.Datos
                 {
                     MemoryStream ms = new MemoryStream(this._data);
                     System.Drawing.Image img = System.Drawing.Image.FromStream(ms);
-                    ms.Close();
                     if (!_preservarTamano)
                     {
                         #region - resizeimage -
@@ -394,6 +395,7 @@ namespace BRIVINO.Catastro.Datos
                     }
                     byte[] resizedbytes = imageToBytes(img);                    
                     img.Dispose();
+                    ms.Close();
                     nodo.AppendChild(Util2.MakeXElement(xdoc, ns, "Data", Convert.ToBase64String(resizedbytes, System.Base64FormattingOptions.InsertLineBreaks)));
                 }
             }
