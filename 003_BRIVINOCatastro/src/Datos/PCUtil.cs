@@ -20,7 +20,7 @@ namespace BRIVINO.Catastro.Datos
                         object val = Convert.IsDBNull(dr[propinfo.Name]) ? null : dr[propinfo.Name];
                         if (val != null)
                         {
-                            propinfo.SetValue(obj, Convert.ChangeType(val, propinfo.PropertyType), null);
+                            propinfo.SetValue(obj, Convert.ChangeType(val, Nullable.GetUnderlyingType(propinfo.PropertyType) ?? propinfo.PropertyType), null);
                         }
                     }
                     catch (Exception e)
