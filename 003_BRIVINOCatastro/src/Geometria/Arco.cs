@@ -85,8 +85,8 @@ namespace BRIVINO.Catastro.Geometria
                 // A negative value keeps the end angle where it is and moves the start back by the
                 // validated amount. A positive value keeps the start and moves the end.
                 double at = GUtil.ValidarAngulo(value);
-                _anguloInicio = value < 0 ? GUtil.ValidarAngulo(_anguloInicio - at) : _anguloInicio;
-                _anguloFinal = GUtil.ValidarAngulo(_anguloInicio + at);
+                _anguloInicio = value < 0 ? GUtil.ValidarAngulo(_anguloFinal - at) : _anguloInicio;
+                _anguloFinal = value < 0 ? _anguloFinal : GUtil.ValidarAngulo(_anguloInicio + at);
             }
         }
 
