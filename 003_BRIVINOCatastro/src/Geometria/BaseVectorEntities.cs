@@ -507,9 +507,9 @@ namespace BRIVINO.Catastro.Geometria
 		}
 		public override double Superficie ()
 		{
-			// The outer ring's area is taken with its sign, while each hole subtracts its absolute
-			// area. A counterclockwise outer ring can therefore yield a negative total.
-			double a=_anilloexterno!=null?_anilloexterno.Superficie () : 0;
+			// The outer ring's absolute area is taken, and each hole subtracts its absolute
+			// area.
+			double a=_anilloexterno!=null?Math.Abs(_anilloexterno.Superficie ()) : 0;
 			foreach (Entidad e in _anillosinternos) {				
        			a-=e != null ? Math.Abs(e.Superficie ()):0;
 			}
@@ -928,7 +928,13 @@ namespace BRIVINO.Catastro.Geometria
 			if (addLast)
 				aux.Add (new Punto (_p2.X, _p2.Y));
 			return aux;
-		}	
+		}
+		public override object Clone ()
+		{
+			Segmento s=new Segmento(_p1,_p2,_bulge);
+			copyDataTo(s);
+			return s;
+		}
 	}
 	/// <summary>
 	/// Herramientas publicas para manejo de datos de Geometria.
@@ -1130,9 +1136,9 @@ namespace BRIVINO.Catastro.Geometria
 			IPunto p2 = GUtil.PolarPoint(centro, anguloFin, radio);
 			IPunto pm = GUtil.PuntoMedio(p1, p2);
 			// The sagitta (radius minus the distance from the center to the chord midpoint) is
-			// passed where the bulge argument is expected.
+			// divided by half the chord to give the bulge argument.
 			double radioDesplazado = radio - GUtil.Distance(centro, pm);
-			UpdateSegment(p1, p2, radioDesplazado);
+			UpdateSegment(p1, p2, radioDesplazado / (GUtil.Distance(p1, p2) / 2));
 			
 		}
 		public void UpdateSegment(IPunto p1,IPunto p2,IPunto p3)
