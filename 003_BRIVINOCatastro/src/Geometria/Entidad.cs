@@ -331,12 +331,12 @@ namespace BRIVINO.Catastro.Geometria
 
             }
 
-            // The rings of a MULTILINESTRING are passed with asPoligono true. They are therefore
-            // closed, lose their last vertex, and every line after the first is flagged negative.
+            // The lines of a MULTILINESTRING are passed with asPoligono false. They therefore
+            // stay open, keep all their vertices, and none is flagged negative.
             if (s.StartsWith("MULTILINESTRING"))
             {
                 string sgeom = s.Substring("MULTILINESTRING".Length);
-                List<PoliLinea> polilineas = getPolylines(sgeom, true);
+                List<PoliLinea> polilineas = getPolylines(sgeom, false);
                 foreach (PoliLinea pl in polilineas)
                 {
                     ents.Add(pl);
