@@ -194,10 +194,13 @@ namespace BRIVINO.Catastro.Geometria
             double hw = width / 2;
             double hh = height / 2;
 
-            _xmin = _getCX() - hw;
-            _ymin = _getCY() - hh;
-            _xmax = _getCX() + hw;
-            _ymax = _getCY() + hh;
+            double cx = _getCX();
+            double cy = _getCY();
+
+            _xmin = cx - hw;
+            _ymin = cy - hh;
+            _xmax = cx + hw;
+            _ymax = cy + hh;
         }
 
         /// <summary>
@@ -292,7 +295,7 @@ namespace BRIVINO.Catastro.Geometria
             env._ymin = _ymin;
             env._xmax = _xmax;
             env._ymax = _ymax;
-            env._isEmpty = false;
+            env._isEmpty = _isEmpty;
             return env;
         }
 
