@@ -173,6 +173,8 @@ namespace BRIVINO.Catastro.Geometria
                             break;
                         }
                     }
+                    if (cont != 0)
+                        p = wkt.Length;
                 }
                 else
                     break;
