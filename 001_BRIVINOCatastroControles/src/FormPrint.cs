@@ -2052,10 +2052,11 @@ namespace BRIVINO.Catastro.Controles
                 string att = ( (Entidad)ttx ).GetAttribute( "Attachment" ) ?? "TopLeft";
                 StringFormat sf = this.f_left;
                 float xaux = 0;
-                // Center and Right attachments shift by the full width, and the string format does
-                // the alignment. Middle and Bottom shift up by half or all of the height.
+                // Center and Right attachments shift left by half or all of the width, and the
+                // string format does the alignment. Middle and Bottom shift up by half or all of
+                // the height.
                 if( Regex.IsMatch( att, "Center$" ) ) {
-                  xaux = 1;
+                  xaux = 0.5F;
                   sf = this.f_center;
                 }
                 if( Regex.IsMatch( att, "Right$" ) ) {
@@ -2076,7 +2077,7 @@ namespace BRIVINO.Catastro.Controles
                   float angle = Convert.ToSingle( GUtil.ToDegrees( ttx.Rotacion ) );
                   g.TranslateTransform( pf.X, pf.Y );
                   g.RotateTransform( angle * -1 );
-                  float wx = sz.Width * xaux, hx = ( -1 * sz.Height ) * yaux;
+                  float wx = ( -1 * sz.Width ) * xaux, hx = ( -1 * sz.Height ) * yaux;
                   RectangleF ubi = new RectangleF( wx, hx, w, h );
                   g.DrawString( ttx.Texto(), ftt, braux, ubi, sf );
                   g.Transform = orig;
