@@ -60,8 +60,13 @@ namespace RenlaRio
                 return;
             }
 
-            // If sobreescribir is false the existing file is not deleted beforehand.
-            if (sobreescribir && File.Exists(pdfpath)) File.Delete(pdfpath);
+            // An existing file is replaced only when overwriting is requested; otherwise nothing
+            // is written.
+            if (File.Exists(pdfpath))
+            {
+                if (!sobreescribir) return;
+                File.Delete(pdfpath);
+            }
 
             PdfDocument pdf = new PdfDocument();
 

@@ -57,10 +57,13 @@ namespace RenlaRio
                 Console.WriteLine("No hay datos de Predio para imprimir");
             else
             {
-                // The existing file is deleted only when overwriting is requested. In any case
-                // pdf.Save writes to the same path.
-                if (sobreescribir && File.Exists(pdfpath))
+                // An existing file is replaced only when overwriting is requested; otherwise
+                // nothing is written.
+                if (File.Exists(pdfpath))
+                {
+                    if (!sobreescribir) return;
                     File.Delete(pdfpath);
+                }
 
                 PdfDocument pdf = new PdfDocument();
 
