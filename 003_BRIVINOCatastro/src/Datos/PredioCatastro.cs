@@ -1424,7 +1424,7 @@ namespace BRIVINO.Catastro.Datos
                     double area;
                     if (ssegarea == null || !double.TryParse(ssegarea, System.Globalization.NumberStyles.AllowDecimalPoint, Util2.NFI, out area))
                     {
-                        area = ent.Superficie();
+                        area = Math.Abs(ent.Superficie());
                     }
                     area *= ent.IsNegative ? -1 : 1;
                     supsegmenst += area;
@@ -1585,7 +1585,7 @@ namespace BRIVINO.Catastro.Datos
                         }
                         else
                         {
-                            superficieplanta = ent.Superficie();
+                            superficieplanta = Math.Abs(ent.Superficie());
                         }
                        
                         if (ent.IsNegative) superficieplanta *= -1;
