@@ -173,6 +173,7 @@ namespace Catastro.Tests
                 var ctl = Ctl<CtlSuperficies>(f);
                 Assert.Equal(lev, ctl.SupLevantamiento);
                 ctl.SetArea(TipoAreaPredio.RESIDUAL, 20);
+                Assert.Equal(lev - 20, ctl.SuperficieUtil);
                 ctl.SupTestimonio = 500;
                 Assert.Equal(lev - 20, ctl.SuperficieUtil);
                 return DialogResult.OK;

@@ -68,6 +68,11 @@ namespace Catastro.Tests
                     }
                 Assert.True(lote);
             }
+
+            // Un registro sin geometría no tiene vista: la hoja y la imagen salen sin mapa ni escala.
+            PredioCatastro sin = new PredioCatastro(TipoRegistroPredio.PropiedadUnifamiliar, 1);
+            Assert.Single(Imprimir(Program.Hoja("fichamapa", sin)));
+            ((FichaMapa)Program.Hoja("fichamapa", sin)).PrintToImage().Dispose();
         }
 
         [Theory]

@@ -86,6 +86,11 @@ namespace Catastro.Tests
                 // Without a scale the 30 m side fills the 200 mm sheet, zoomed out by 0.7: 20 m → 93.3 mm.
                 Assert.InRange(AnchoLoteMm(bmp), 92.5, 94);
             }
+
+            // Without geometry there is no view: the sheet and the image come out without the map.
+            var sin = new PrintMapaIXBENOR { Predio = new PredioCatastro(TipoRegistroPredio.PropiedadUnifamiliar, 1), PrintController = new PreviewPrintController() };
+            sin.Print();
+            sin.PrintToImage().Dispose();
         }
 
         [Fact]

@@ -119,6 +119,16 @@ namespace Catastro.Tests
             finally { Thread.CurrentThread.CurrentCulture = cultura; }
         }
 
+        // A lot drawn counterclockwise has a positive area, and its hole subtracts.
+        [Fact]
+        public void LoteAntihorarioTieneSuperficiePositiva()
+        {
+            var predio = new PredioCatastro(TipoRegistroPredio.Terreno, 0) { CapaLote = new CapaDibujo(CapaDibujo.NombreCapaLote()) };
+            predio.CapaLote.Entidades.AddRange(Entidad.FromWKTString("POLYGON((0 0,20 0,20 30,0 30,0 0),(1 1,2 1,2 2,1 2,1 1))"));
+
+            Assert.Equal(599, predio.GetSupLevantamiento(), 9);
+        }
+
         class Tol : System.Collections.Generic.IEqualityComparer<double>
         {
             public bool Equals(double a, double b) { return System.Math.Abs(a - b) < 1e-9; }
