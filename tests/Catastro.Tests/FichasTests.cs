@@ -1,4 +1,4 @@
-// Fichas de papel de 002_RenlaRio, por los comandos ficha, fotos y fichamapa de Catastro.exe,
+// Fichas de papel de RenlaRio, por los comandos ficha, fotos y fichamapa de Catastro.exe,
 // impresas por un PreviewPrintController (la impresora suplente, CUPS cups-pdf, debe estar instalada).
 using System.Drawing;
 using System.Drawing.Printing;

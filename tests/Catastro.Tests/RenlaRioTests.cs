@@ -1,4 +1,4 @@
-// Fichas PDF de 002_RenlaRio, por los comandos pdf, pdffotos y pdfcatastral de Catastro.exe.
+// Fichas PDF de RenlaRio, por los comandos pdf, pdffotos y pdfcatastral de Catastro.exe.
 using System;
 using System.IO;
 using System.Text;
