@@ -1,4 +1,4 @@
-// Issue 3: slips of the record library (003) in its own round trips and sums.
+// Slips of the record library (BRIVINOCatastro) in its own round trips and sums.
 using System.Globalization;
 using System.IO;
 using System.Threading;
@@ -21,7 +21,7 @@ namespace Catastro.Tests
             finally { File.Delete(f); }
         }
 
-        // #1 binary save of a layer holding an Envelope; #2 the Envelope read back from XML is not empty.
+        // Binary save of a layer holding an Envelope; the Envelope read back from XML is not empty.
         [Theory]
         [InlineData(".ixbenor")]
         [InlineData(".fdrx")]
@@ -38,7 +38,7 @@ namespace Catastro.Tests
             Assert.Equal(new[] { 1.0, 2, 5, 7 }, new[] { env.Left, env.Bottom, env.Right, env.Top });
         }
 
-        // #3 an arc's JSON carries its geometry, not only its attributes.
+        // An arc's JSON carries its geometry, not only its attributes.
         [Fact]
         public void ArcoEnJsonDelRegistroLlevaSuGeometria()
         {
@@ -53,7 +53,7 @@ namespace Catastro.Tests
             Assert.Contains("\"Radio\"", json);
         }
 
-        // #4 a unit's level and layers come back from .fdrx/.fdrz.
+        // A unit's level and layers come back from .fdrx/.fdrz.
         [Theory]
         [InlineData(".fdrx")]
         [InlineData(".fdrz")]
@@ -70,7 +70,7 @@ namespace Catastro.Tests
             Assert.Single(leido.CapasPH);
         }
 
-        // #5 setting the record type with no surfaces table builds the table.
+        // Setting the record type with no surfaces table builds the table.
         [Fact]
         public void TipoRegistroSinTablaDeSuperficiesLaConstruye()
         {
@@ -82,7 +82,7 @@ namespace Catastro.Tests
             Assert.NotNull(predio.SuperficieBloques);
         }
 
-        // #6 floors and basements go from the start parameters into the record and back.
+        // Floors and basements go from the start parameters into the record and back.
         [Fact]
         public void InitParamsEscribePisosYSotanos()
         {
@@ -96,7 +96,7 @@ namespace Catastro.Tests
             Assert.Equal(1, leidos.NumeroSotanos);
         }
 
-        // #7 a circle's envelope is its bounding square, not the inscribed one.
+        // A circle's envelope is its bounding square, not the inscribed one.
         [Fact]
         public void EnvelopeDeCirculoLoContiene()
         {
@@ -105,7 +105,7 @@ namespace Catastro.Tests
             Assert.Equal(new[] { 3.0, 3, 7, 7 }, new[] { env.Left, env.Bottom, env.Right, env.Top }, new Tol());
         }
 
-        // Issue 16: the deed and adjusted useful areas are written invariantly, like their neighbours, under the user's culture.
+        // The deed and adjusted useful areas are written invariantly, like their neighbours, under the user's culture.
         [Fact]
         public void SuperficiesSeEscribenSinLaCulturaDelUsuario()
         {
