@@ -133,14 +133,12 @@ namespace RenlaRio
 
         private void imprimirMapaSimple(Graphics g, float xxi, float yyi)
         {
-            // The names are swapped: papelAlto holds the width and papelAncho holds the height.
-            // They are used consistently as width and height below.
-            float papelAlto = Utility.CPToMilimeter(_papelAncho);
-            float papelAncho = Utility.CPToMilimeter(_papelAlto);
+            float papelAncho = Utility.CPToMilimeter(_papelAncho);
+            float papelAlto = Utility.CPToMilimeter(_papelAlto);
             if (DibujarNorte)
-                this.dibujarSimboloNorte(g, new PointF(papelAlto - 21, yyi + 2), 15);
+                this.dibujarSimboloNorte(g, new PointF(papelAncho - 21, yyi + 2), 15);
 
-            RectangleF rmapa = new RectangleF(xxi, yyi, papelAlto, papelAncho);
+            RectangleF rmapa = new RectangleF(xxi, yyi, papelAncho, papelAlto);
             ViewBox vb = DrawUtil.GetVistaMapa(_predio, rmapa.Size, false);
 
             if (vb != null)
@@ -170,12 +168,12 @@ namespace RenlaRio
             // The paper size must be set before reading _papelAncho and _papelAlto.
             this.checkPageSize();
 
-            float papelAlto = Utility.CPToMilimeter(_papelAncho);
-            float papelAncho = Utility.CPToMilimeter(_papelAlto);
+            float papelAncho = Utility.CPToMilimeter(_papelAncho);
+            float papelAlto = Utility.CPToMilimeter(_papelAlto);
 
             int dpi = 200;
-            int wp = (int)((papelAlto * dpi) / 25.4);
-            int hp = (int)((papelAncho * dpi) / 25.4);
+            int wp = (int)((papelAncho * dpi) / 25.4);
+            int hp = (int)((papelAlto * dpi) / 25.4);
 
             Bitmap bmp = new Bitmap(wp, hp);
             bmp.SetResolution(dpi, dpi);
@@ -190,9 +188,9 @@ namespace RenlaRio
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 
             if (DibujarNorte)
-                this.dibujarSimboloNorte(g, new PointF(papelAlto - 21, ymm + 6), 15);
+                this.dibujarSimboloNorte(g, new PointF(papelAncho - 21, ymm + 6), 15);
 
-            RectangleF rmapa = new RectangleF(xmm, ymm, papelAlto, papelAncho);
+            RectangleF rmapa = new RectangleF(xmm, ymm, papelAncho, papelAlto);
             ViewBox vb = DrawUtil.GetVistaMapa(_predio, rmapa.Size, false);
 
             if (vb != null)
