@@ -712,30 +712,30 @@ namespace RenlaRio
                 System.Drawing.SizeF rect_sz = new System.Drawing.SizeF(width, height);
                 // A missing Attachment is treated as TopLeft. The suffix sets horizontal alignment
                 // and the prefix sets the vertical offset as a fraction of the box.
-                string enplanch = ent.GetAttribute("Attachment") ?? "TopLeft";
+                string attach = ent.GetAttribute("Attachment") ?? "TopLeft";
 
 
-                System.Drawing.StringFormat entplantxt = new System.Drawing.StringFormat();
-                entplantxt.LineAlignment = System.Drawing.StringAlignment.Center;
+                System.Drawing.StringFormat formato = new System.Drawing.StringFormat();
+                formato.LineAlignment = System.Drawing.StringAlignment.Center;
                 float xft = 0;
-                if (System.Text.RegularExpressions.Regex.IsMatch(enplanch, "Center$"))
+                if (System.Text.RegularExpressions.Regex.IsMatch(attach, "Center$"))
                 {
                     // For Center, xft is 0.5, so the box moves half a width to the left. Right
                     // moves it a full width.
                     xft = 0.5f;
-                    entplantxt.Alignment = System.Drawing.StringAlignment.Center;
-                    entplantxt.LineAlignment = System.Drawing.StringAlignment.Center;
+                    formato.Alignment = System.Drawing.StringAlignment.Center;
+                    formato.LineAlignment = System.Drawing.StringAlignment.Center;
                 }
-                if (System.Text.RegularExpressions.Regex.IsMatch(enplanch, "Right$"))
+                if (System.Text.RegularExpressions.Regex.IsMatch(attach, "Right$"))
                 {
                     xft = 1.0f;
-                    entplantxt.Alignment = System.Drawing.StringAlignment.Far;
-                    entplantxt.LineAlignment = System.Drawing.StringAlignment.Center;
+                    formato.Alignment = System.Drawing.StringAlignment.Far;
+                    formato.LineAlignment = System.Drawing.StringAlignment.Center;
                 }
 
                 float yft = 0.0f;
-                if (System.Text.RegularExpressions.Regex.IsMatch(enplanch, @"^Middle")) yft = 0.5f;
-                if (System.Text.RegularExpressions.Regex.IsMatch(enplanch, @"^Bottom")) yft = 1.0f;
+                if (System.Text.RegularExpressions.Regex.IsMatch(attach, @"^Middle")) yft = 0.5f;
+                if (System.Text.RegularExpressions.Regex.IsMatch(attach, @"^Bottom")) yft = 1.0f;
 
                 
                 if (ml.Rotacion == 0)
@@ -743,7 +743,7 @@ namespace RenlaRio
                     System.Drawing.RectangleF r_plntxt = new System.Drawing.RectangleF(pt_sup, rect_sz);
                     r_plntxt.X -= r_plntxt.Width * xft;
                     r_plntxt.Y -= r_plntxt.Height * yft;
-                    g.DrawString(ml.Texto(), fnt, brshtxt, r_plntxt, entplantxt);
+                    g.DrawString(ml.Texto(), fnt, brshtxt, r_plntxt, formato);
                 }
                 else
                 {
@@ -756,7 +756,7 @@ namespace RenlaRio
                     // unrotated branch.
                     float _y = (-1) * rect_sz.Height * yft;
                     System.Drawing.RectangleF r_plntxt = new System.Drawing.RectangleF(_x, _y, width, height);
-                    g.DrawString(ml.Texto(), fnt, brshtxt, r_plntxt, entplantxt);
+                    g.DrawString(ml.Texto(), fnt, brshtxt, r_plntxt, formato);
                     g.Transform = save;
                 }
             }

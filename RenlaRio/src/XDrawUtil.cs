@@ -677,10 +677,10 @@ namespace RenlaRio
                     g.RotateTransform(grados * -1.0f);
 
                     //Mover en el contexto del nuevo sistema
-                    float nw_xibch = 0f - recsize.Width * ofsx;//desplazamiento en x
-                    float nw_yibch = 0f - recsize.Height * ofsy;//desplazamiento en y
-                    //Calculado todo en el nítido contexto
-                    RectangleF recdraw = new RectangleF(nw_xibch, nw_yibch, wrec, hrec);
+                    float desplazamientoX = 0f - recsize.Width * ofsx;//desplazamiento en x
+                    float desplazamientoY = 0f - recsize.Height * ofsy;//desplazamiento en y
+                    //Calculado todo en el nuevo contexto
+                    RectangleF recdraw = new RectangleF(desplazamientoX, desplazamientoY, wrec, hrec);
 
                     XTextFormatter tf = new XTextFormatter(g);
                     tf.Alignment = xpalign;

@@ -120,17 +120,17 @@ namespace BRIVINO.Catastro.Controles.Imprimir
                     // recolours both.
                     if (c.ColorIndex != 0 && c.ColorIndex != 7)
                     {
-                        var acYx = Utility.GetColorByAcIndex(c.ColorIndex);
-                        pen1.Color = acYx;
-                        brsh_txt = new SolidBrush(acYx);
+                        var acColor = Utility.GetColorByAcIndex(c.ColorIndex);
+                        pen1.Color = acColor;
+                        brsh_txt = new SolidBrush(acColor);
                     }
                     Color capaColor = pen1.Color;
                     foreach (var e in c.Entidades)
                     {
-                        Color atvColor;
+                        Color colorEntidad;
                         // An entity colour applies only to that entity; entities without one use
                         // the layer colour.
-                        pen1.Color = DrawUtil.GetColorEntidad(e, out atvColor) ? atvColor : capaColor;
+                        pen1.Color = DrawUtil.GetColorEntidad(e, out colorEntidad) ? colorEntidad : capaColor;
                         DrawUtil.DibujarEntidad(g, vb, e, pen1, null,brsh_txt);
                     }
                 }
