@@ -94,7 +94,7 @@ namespace BRIVINO.Catastro.Datos
 		
 		public override string ToJSONString()
 		{
-			return Util2.DictToJson( this.ToJSONDictionary() as Dictionary<string,string> );
+			return Util2.DictToJson( this.ToJSONDictionary() );
 		}
 		
 		#endregion

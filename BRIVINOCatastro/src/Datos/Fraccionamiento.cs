@@ -221,7 +221,7 @@ namespace BRIVINO.Catastro.Datos
 
 		public string ToJSONString()
 		{
-			return Util2.DictToJson( this.ToJSONDictionary() as Dictionary<string,string> );
+			return Util2.DictToJson( this.ToJSONDictionary() );
 		}
 		
 		/// <summary>

@@ -192,7 +192,7 @@ namespace BRIVINO.Catastro.Controles.Imprimir
 			// The caller owns the returned bitmap and must dispose it.
 			Bitmap bmp = new Bitmap(wi, he);
 			bmp.SetResolution(resolution,resolution);
-			Graphics g = Graphics.FromImage((Image)bmp);
+			Graphics g = Graphics.FromImage(bmp);
 				g.ResetTransform();
 				g.Clear(Color.White);
 				g.PageUnit = GraphicsUnit.Millimeter;				
