@@ -297,13 +297,7 @@ namespace RenlaRio
             }
             else
             {
-                // An existing file is replaced only when overwriting is requested; otherwise
-                // nothing is written.
-                if (System.IO.File.Exists(pdfpath))
-                {
-                    if (!sobreescribir) return;
-                    System.IO.File.Delete(pdfpath);
-                }
+                if (conservarArchivo(pdfpath, sobreescribir)) return;
                 PdfSharp.Pdf.PdfDocument _doc = new PdfSharp.Pdf.PdfDocument();
                 for (int i = 0; i < _totalPages; i++)
                 {

@@ -1688,6 +1688,17 @@ namespace RenlaRio
 		public abstract void SetPredio(PredioCatastro predio);
 		public abstract void PrintToFile(string pdfpath, bool sobreescribir);
 
+		/// <summary>
+		/// True when a file already stands at pdfpath and overwriting is not asked, so nothing is
+		/// written; with overwriting asked the existing file is deleted first.
+		/// </summary>
+		protected static bool conservarArchivo(string pdfpath, bool sobreescribir)
+		{
+			if (!File.Exists(pdfpath)) return false;
+			if (sobreescribir) File.Delete(pdfpath);
+			return !sobreescribir;
+		}
+
 		#endregion
 		
 		#region maximizar

@@ -31,11 +31,7 @@ namespace RenlaRio
                 return;
             }
 
-            if (File.Exists(pdfpath))
-            {
-                if (!sobreescribir) return;
-                File.Delete(pdfpath);
-            }
+            if (conservarArchivo(pdfpath, sobreescribir)) return;
 
             PdfDocument pdf = new PdfDocument();
 

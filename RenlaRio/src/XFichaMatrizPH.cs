@@ -60,13 +60,7 @@ namespace RenlaRio
                 return;
             }
 
-            // An existing file is replaced only when overwriting is requested; otherwise nothing
-            // is written.
-            if (File.Exists(pdfpath))
-            {
-                if (!sobreescribir) return;
-                File.Delete(pdfpath);
-            }
+            if (conservarArchivo(pdfpath, sobreescribir)) return;
 
             PdfDocument pdf = new PdfDocument();
 

@@ -57,13 +57,7 @@ namespace RenlaRio
                 Console.WriteLine("No hay datos de Predio para imprimir");
             else
             {
-                // An existing file is replaced only when overwriting is requested; otherwise
-                // nothing is written.
-                if (File.Exists(pdfpath))
-                {
-                    if (!sobreescribir) return;
-                    File.Delete(pdfpath);
-                }
+                if (conservarArchivo(pdfpath, sobreescribir)) return;
 
                 PdfDocument pdf = new PdfDocument();
 
