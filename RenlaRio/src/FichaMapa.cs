@@ -152,9 +152,11 @@ namespace RenlaRio
             // DPI is set to 25.4, which is one unit per millimetre, before the scale is read for
             // the label.
             if (vb != null)
+            {
                 vb.DPI = 25.4;
-            if (DibujarEscala && vb != null)
-                dibujarEscalaNumerica(g, rt, vb);
+                if (DibujarEscala)
+                    dibujarEscalaNumerica(g, rt, vb);
+            }
 
 
         }
@@ -201,9 +203,11 @@ namespace RenlaRio
 
             RectangleF rt = new RectangleF(rmapa.Right - 22, rmapa.Bottom - 10, 25, 3.5f);//ajuste        
             if (vb != null)
+            {
                 vb.DPI = 25.4;
-            if (DibujarEscala && vb != null)
-                dibujarEscalaNumerica(g, rt, vb);
+                if (DibujarEscala)
+                    dibujarEscalaNumerica(g, rt, vb);
+            }
 
             g.Dispose();
             return bmp;
