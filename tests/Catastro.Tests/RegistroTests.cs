@@ -1,8 +1,12 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
+using System.Xml;
 using BRIVINO.Catastro.Datos;
 using Xunit;
 
@@ -39,6 +43,32 @@ namespace Catastro.Tests
                 Assert.Equal(0, Program.Ejecutar(new[] { "convertir", salida, vuelta }));
                 Assert.Equal(esperado, PredioCatastro.FromFile(vuelta).FormularioXML().OuterXml);
             }
+        }
+
+        // Un .ixbenor solo puede traer los tipos de un predio: otro contenido se rechaza al leerlo.
+        [Fact]
+        public void IxbenorQueNoGuardaUnPredioSeRechaza()
+        {
+            string ajeno = Temp(".ixbenor");
+            using (FileStream fs = File.Create(ajeno)) new BinaryFormatter().Serialize(fs, new ArrayList { "x" });
+            Assert.Throws<SerializationException>(() => Program.Ejecutar(new[] { "convertir", ajeno, Temp(".fdrx") }));
+        }
+
+        // Una matriz PH sin modo PH guardado toma el modo de sus unidades y no pierde las antiguas.
+        [Fact]
+        public void MatrizSinModoPHConservaSusUnidadesAntiguas()
+        {
+            var m = new PredioCatastro(TipoRegistroPredio.MatrizPH, 2) { ModoPH = TipoModoPH.ANTIGUO };
+            m.AddUnidadPH(new FraccAntiguo("DEPTO 1", "1", "PISO 1"));
+            m.AddUnidadPH(new FraccAntiguo("DEPTO 2", "2", "PISO 2"));
+            XmlDocument xdoc = m.FormularioXML();
+            ((XmlElement)xdoc.GetElementsByTagName("Predio")[0]).RemoveAttribute("ModoPH");
+            string origen = Temp(".fdrx"), salida = Temp(".fdrx");
+            xdoc.Save(origen);
+            Assert.Equal(0, Program.Ejecutar(new[] { "convertir", origen, salida }));
+            PredioCatastro leido = PredioCatastro.FromFile(salida);
+            Assert.Equal(TipoModoPH.ANTIGUO, leido.ModoPH);
+            Assert.Equal(new[] { "1", "2" }, leido.UnidadesPH.Select(u => u.NumeroPH));
         }
 
         [Fact]

@@ -2722,6 +2722,7 @@ namespace BRIVINO.Catastro.Datos
                 }
                 
                 if (Util2.GetEntero(xpred.GetAttribute("ModoPH"), out auxint)) p._modoph = (TipoModoPH)auxint;
+                else p._modoph = TipoModoPH.NINGUNO;
                 XmlNode xunph = xpred.SelectSingleNode("ct:DatosPH/ct:Fraccionamiento[@id='UnidadPH']", xnsmgr);
                 if (xunph != null)
                 {
@@ -2742,7 +2743,7 @@ namespace BRIVINO.Catastro.Datos
                     Fraccionamiento fph = Fraccionamiento.FromXmlNode(xxnph);
                     if (fph != null)
                     {
-                        if (p._tiporegistro == TipoRegistroPredio.PropiedadHorizontal && (p._modoph == TipoModoPH.NINGUNO))
+                        if ((p._tiporegistro == TipoRegistroPredio.PropiedadHorizontal || p._tiporegistro == TipoRegistroPredio.MatrizPH) && (p._modoph == TipoModoPH.NINGUNO))
                         {
                             p._modoph = fph is FraccVigente ? TipoModoPH.VIGENTE : TipoModoPH.ANTIGUO;
                         }

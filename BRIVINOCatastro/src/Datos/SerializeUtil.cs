@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using BRIVINO.Catastro.Datos;
 using System.Xml;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Reflection;
 
@@ -39,6 +40,38 @@ namespace BRIVINO.Catastro.Datos
             return rassembly;
         }
 
+        /// <summary>
+        /// Deja leer del archivo binario solo los tipos que guarda un predio: los de esta librería,
+        /// los valores simples, y las listas y diccionarios de ellos. Cualquier otro tipo se rechaza
+        /// antes de crear sus objetos.
+        /// </summary>
+        private sealed class PredioBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type tipo = Type.GetType(typeName + ", " + assemblyName);
+                if (tipo == null || !esTipoDePredio(tipo))
+                    throw new SerializationException("Tipo no permitido en el archivo de predio: " + typeName);
+                return tipo;
+            }
+
+            private static bool esTipoDePredio(Type tipo)
+            {
+                if (tipo.Assembly == typeof(PredioCatastro).Assembly || tipo.IsPrimitive || tipo.IsEnum
+                    || tipo == typeof(string) || tipo == typeof(decimal) || tipo == typeof(DateTime))
+                    return true;
+                if (tipo.IsArray) return esTipoDePredio(tipo.GetElementType());
+                if (!tipo.IsGenericType || tipo.Assembly != typeof(object).Assembly || tipo.Namespace != "System.Collections.Generic")
+                    return false;
+                string nombre = tipo.Name;
+                if (nombre != "List`1" && nombre != "Dictionary`2" && nombre != "KeyValuePair`2" && !nombre.EndsWith("EqualityComparer`1"))
+                    return false;
+                foreach (Type arg in tipo.GetGenericArguments())
+                    if (!esTipoDePredio(arg)) return false;
+                return true;
+            }
+        }
+
         public static MemoryStream PredioToStream(PredioCatastro predio)
         {
             System.Runtime.Serialization.IFormatter formatter =
@@ -53,6 +86,7 @@ namespace BRIVINO.Catastro.Datos
             PredioCatastro obj = null;
             System.Runtime.Serialization.IFormatter formatter =
                 new BinaryFormatter();
+            formatter.Binder = new PredioBinder();
             AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
             obj = (PredioCatastro)formatter.Deserialize(stream);
             AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(CurrentDomain_AssemblyResolve);
@@ -78,6 +112,7 @@ namespace BRIVINO.Catastro.Datos
             AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
             System.Runtime.Serialization.IFormatter formatter =
                 new BinaryFormatter();
+            formatter.Binder = new PredioBinder();
             using (Stream outputStream =
                    new FileStream(archivo_predio, FileMode.Open,
                                    FileAccess.Read, FileShare.None))
