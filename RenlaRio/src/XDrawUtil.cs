@@ -279,14 +279,12 @@ namespace RenlaRio
                         foreach (Entidad ent in capa.Entidades)
                         {
                             if (ent == null) continue;
-                            XBrush brs1 = new XSolidBrush(XColors.Aquamarine);
                             List<PointF> plpoints = vb.PointsToImage(ent.Coordenadas());
                             XPoint[] xps = ListPointF2XPoint(plpoints).ToArray();
                             EstiloRelleno estilopoli = ent.Estilo;
                             // Every shared-ownership polygon that is not border-only is filled
-                            // with Aquamarine, whatever brush the table gives for its type. brsh
-                            // only decides whether filling happens, and it is never null here.
-                            if (brsh != null && estilopoli != EstiloRelleno.SOLO_BORDE) g.DrawPolygon(brs1, xps, XFillMode.Alternate);
+                            // with the brush the table gives for its type (orange when it has none).
+                            if (brsh != null && estilopoli != EstiloRelleno.SOLO_BORDE) g.DrawPolygon(brsh, xps, XFillMode.Alternate);
                             // Polygons styled as solid get no border.
                             if (estilopoli != EstiloRelleno.SOLO_RELLENO) g.DrawPolygon(Pen2XPen(borde), xps);
                         }
@@ -438,13 +436,13 @@ namespace RenlaRio
                         brs2 = new XSolidBrush(pclr);
                     }
 
+                    XColor colorCapa = pllay.Color;
                     foreach (Entidad ent in dinfo.Entidades)
                     {
                         XColor entcolor;
-                        // A per-entity RgbColor overrides the pen colour. Because the pen is
-                        // shared across the layer's entities, the override carries over to later
-                        // entities that have no colour of their own.
-                        if (GetXColorEntidad(ent, out entcolor)) pllay.Color = entcolor;
+                        // A per-entity RgbColor overrides the layer colour for that entity only;
+                        // entities without one are drawn in the layer colour.
+                        pllay.Color = GetXColorEntidad(ent, out entcolor) ? entcolor : colorCapa;
                         DibujarEntidad(g, vb, ent, pllay, null, brs2);
                     }
                 }

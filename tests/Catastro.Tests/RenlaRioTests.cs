@@ -1,5 +1,6 @@
 // Fichas PDF de RenlaRio, por los comandos pdf, pdffotos y pdfcatastral de Catastro.exe.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using BRIVINO.Catastro.Datos;
@@ -86,6 +87,30 @@ namespace Catastro.Tests
             string s = Contenido(Ejecutar("pdfcatastral", p), out int paginas);
             Assert.Equal(1, paginas);
             Assert.Contains(texto, s);
+        }
+
+        static PoliLinea Cuadro(double x, double y, double lado) =>
+            new PoliLinea { Closed = true, Vertices = { new Vertice(x, y), new Vertice(x, y + lado), new Vertice(x + lado, y + lado), new Vertice(x + lado, y) } };
+
+        // El mapa vectorial rellena la capa PH con el color de su tipo (AC privada: rojo), y la entidad sin
+        // color propio va en el de su capa (3: verde) aunque la anterior traiga el suyo.
+        [Fact]
+        public void PdfCatastral_ColoresDeCapasPHYExternas()
+        {
+            var p = Predio(TipoRegistroPredio.PropiedadUnifamiliar);
+            p.PoligonoLote = Cuadro(0, 0, 20);
+            var ph = new CapaPH(TipoPoligonoPH.AC_PRIVADA);
+            ph.Entidades.Add(Cuadro(2, 2, 8));
+            p.CapasPH.Add(ph);
+            PoliLinea roja = Cuadro(12, 2, 5);
+            roja.SetAttribute("RgbColor", "255,0,0");
+            var capa = new CapaDibujo("EXTERNA", 3);
+            capa.Entidades.Add(roja);
+            capa.Entidades.Add(Cuadro(12, 12, 5));
+            p.CapasExternas = new List<CapaDibujo> { capa };
+            string s = Contenido(Ejecutar("pdfcatastral", p), out _);
+            Assert.Contains("1 0 0 rg", s);
+            Assert.Contains("0 1 0 RG", s);
         }
 
         // Terreno marca todas las filas de bloques como vacías: no se imprimen sus datos.
