@@ -1504,15 +1504,15 @@ namespace BRIVINO.Catastro.Controles
 
 		/// <summary>
 		/// Number of block columns on the current page in NORMAL mode. Example: 7 blocks on page 1
-		/// gives hasta=10 and 7 % 5 = 2. When the last page is exactly full (10 blocks), the modulo
-		/// gives 0 columns.
+		/// gives hasta=10 and 7 % 5 = 2. A last page that is exactly full (10 blocks) gets all 5
+		/// columns.
 		/// </summary>
 		private int getRestoBloques()
 		{
 			int hasta = _currPage * MAX_BLOQUES_PAGINA + MAX_BLOQUES_PAGINA;
 			// The else branch also applies to pages after the last block page, where it returns
 			// the remainder instead of zero.
-			int nreg = hasta < _predio.NumeroBloques ? MAX_BLOQUES_PAGINA : _predio.NumeroBloques % MAX_BLOQUES_PAGINA;
+			int nreg = hasta <= _predio.NumeroBloques ? MAX_BLOQUES_PAGINA : _predio.NumeroBloques % MAX_BLOQUES_PAGINA;
 			return nreg;
 		}
 
@@ -2568,7 +2568,6 @@ namespace BRIVINO.Catastro.Controles
         if( foto.Data != null ) {
           MemoryStream mems = new MemoryStream( foto.Data );
           Image img = Image.FromStream( mems );
-          mems.Close();
           int imgw = img.Width;
           int imgH = img.Height;
           double imgap = (double)imgw / (double)imgH;
@@ -2593,6 +2592,7 @@ namespace BRIVINO.Catastro.Controles
           if( this._brilloFotos > 0 ) bmp = Utility.AdjustBrightness( bmp, this._brilloFotos );
           g.DrawImage( bmp, new RectangleF( imgxx, imgyy, imgwf, imgHf ) );
           bmp.Dispose();
+          mems.Close();
         }
         g.DrawRectangle( pen_2, itemfoto.X, itemfoto.Y, itemfoto.Width, itemfoto.Height );
         RectangleF ditem = new RectangleF( itemfoto.X, itemfoto.Bottom, itemfoto.Width, hgt_fototext );

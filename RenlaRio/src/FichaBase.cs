@@ -752,6 +752,7 @@ namespace RenlaRio
             grtitle_acab.DrawText(G, "ACABADO REVESTIMIENTOS", 0, 0, fnt_tbl_encab, Brushes.Black, f_left);
             yoffset = rectAcab.Bottom;
             List<MaterialCollection> acabadosrev_aux = _predio.TipoRegistro == TipoRegistroPredio.Terreno ? MaterialCollection.BuildMaterialesAcabados(TipoRegistroPredio.PropiedadUnifamiliar, _predio.NumeroBloques) : _predio.Acabados;
+            if (acabadosrev_aux == null) acabadosrev_aux = new List<MaterialCollection>();
 
             foreach (MaterialCollection col in acabadosrev_aux)
             {
@@ -1021,13 +1022,14 @@ namespace RenlaRio
         /// <summary>
         /// The number of block columns on the current page in NORMAL mode. It is full pages of
         /// MAX_BLOQUES_PAGINA first and then the remainder. For example, 7 blocks give 5 on page 0.
-        /// On page 1 the index is 10, which is not below 7, so 7 % 5 = 2 are shown.
+        /// On page 1 the index is 10, which is past 7, so 7 % 5 = 2 are shown. A last page that is
+        /// exactly full (5 or 10 blocks) shows all 5.
         /// </summary>
         private int getRestoBloques()
         {
             int index = (_currPage * MAX_BLOQUES_PAGINA) + MAX_BLOQUES_PAGINA;
             
-            int nbl = index < _predio.NumeroBloques ? MAX_BLOQUES_PAGINA : _predio.NumeroBloques % MAX_BLOQUES_PAGINA;
+            int nbl = index <= _predio.NumeroBloques ? MAX_BLOQUES_PAGINA : _predio.NumeroBloques % MAX_BLOQUES_PAGINA;
 
             return nbl;
         }
@@ -1076,15 +1078,16 @@ namespace RenlaRio
         }
 
         /// <summary>
-        /// Block indexes shown on this page start at _currPage times the per-page count and stop at
-        /// that count or at the collection's last block. For example, in FIJO mode page 1 with 7
-        /// blocks yields indexes 5 and 6.
+        /// Block indexes shown on this page start at _currPage times the per-page count (times
+        /// MAX_BLOQUES_PAGINA in NORMAL mode, whose last page holds fewer) and stop at that count or
+        /// at the collection's last block. For example, in FIJO or NORMAL mode page 1 with 7 blocks
+        /// yields indexes 5 and 6.
         /// </summary>
         protected List<int> getColumnasDraw(ItemsCollection col)
         {
             List<int> cols = new List<int>();
             int nbloques_pg = getNroBloquesActual();
-            int index = _currPage * nbloques_pg;
+            int index = _currPage * (_modobloque == ModoImpresionBloque.NORMAL ? MAX_BLOQUES_PAGINA : nbloques_pg);
             
             
             for(int f = index; f<col.NumeroBloques; f++)
@@ -1743,7 +1746,7 @@ namespace RenlaRio
             G.FillRectangle(Brushes.LightGray, ubic.X, ubic.Y, 15, 5);
             Grid grDireccion = new Grid(new RectangleF(xc, yc, wzona, 5));
             grDireccion.AddColumns(new float[] { wletras, 52});    
-            DireccionPredio porte = _predio.Direccion;
+            DireccionPredio porte = _predio.Direccion ?? new DireccionPredio();
             RectangleF r1 = grDireccion.GetRectCell(0, 0);
             G.DrawString("DIRECCION", fnt_tbl_encab, Brushes.Black, r1, f_left);
             G.DrawRectangle(pen_1, r1.X, r1.Y, r1.Width, r1.Height);
@@ -2245,6 +2248,7 @@ namespace RenlaRio
             nfilas++;
 
             List<MaterialCollection> acabados = predio.TipoRegistro == TipoRegistroPredio.Terreno ? MaterialCollection.BuildMaterialesAcabados(TipoRegistroPredio.PropiedadUnifamiliar, predio.NumeroBloques) : predio.Acabados;
+            if (acabados == null) acabados = new List<MaterialCollection>();
             foreach (MaterialCollection col in acabados)
             {
                 nfilas += FichaBase.GetNroFilasMatCol(col) + 1;

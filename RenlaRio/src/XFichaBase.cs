@@ -615,7 +615,8 @@ namespace RenlaRio
 				listacab = _predio.Acabados;
 			}
 
-			// listacab is not checked for null, unlike the obra gruesa list above.
+			if (listacab == null)
+				listacab = new List<MaterialCollection>();
 			foreach (MaterialCollection mc in listacab)
 			{
 				var mc2 = mc.Clone();
@@ -952,9 +953,9 @@ namespace RenlaRio
 		{
 			List<int> columnas = new List<int>();
 			int nbloques = getNroBloquesActual();
-			// The start index is the page times the columns per page. This lines up with the
-			// pagination only when nbloques is MAX_BLOQUES_PAGINA, which it is in FIJO mode.
-			int inicio = _currPage * nbloques;
+			// The start index is the page times the columns per page, or times MAX_BLOQUES_PAGINA in
+			// NORMAL mode, where the last page holds fewer columns than the pages before it.
+			int inicio = _currPage * (_modobloque == ModoImpresionBloque.NORMAL ? MAX_BLOQUES_PAGINA : nbloques);
 			for (int i = inicio; i < col.NumeroBloques; i++)
 			{
 				columnas.Add(i);
@@ -1733,7 +1734,7 @@ namespace RenlaRio
 			Grid gt = new Grid(new RectangleF(x, y, wdt, 5));
 			gt.AddColumns(new float[] { 15, 52f });
 			
-			DireccionPredio dir = _predio.Direccion;
+			DireccionPredio dir = _predio.Direccion ?? new DireccionPredio();
 			RectangleF drawRect = gt.GetRectCell(0, 0);
 			G.DrawString("DIRECCION", fnt_tbl_encab, XBrushes.Black, XDrawUtil.RectF2XRect(drawRect), f_left);
 			G.DrawRectangle(pen_1, drawRect.X, drawRect.Y, drawRect.Width, drawRect.Height);
