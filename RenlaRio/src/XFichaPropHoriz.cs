@@ -44,7 +44,7 @@ namespace RenlaRio
             }
             else
             {
-                Console.WriteLine("El predio debe ser de tipo Propiedad Unifamiliar o Terreno");
+                Console.WriteLine("El predio debe ser de tipo Propiedad Horizontal");
                 _predio = null;
                 _currPage = 0;
                 _totalPages = getNumeroDePaginas();

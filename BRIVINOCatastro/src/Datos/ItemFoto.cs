@@ -268,9 +268,10 @@ namespace BRIVINO.Catastro.Datos
             }            
         }
         /// <summary>
-        /// Writes the photo's bytes into folder under the file's own name, appending ".jpg" unless
-        /// it already ends in .jpg, .jpeg or .png. An existing file is overwritten. archivocreado
-        /// stays null if the folder is missing or there are no bytes.
+        /// Writes the photo's bytes into folder under the file's own name (its description when it
+        /// has no file), appending ".jpg" unless it already ends in .jpg, .jpeg or .png. An existing
+        /// file is overwritten. archivocreado stays null if the folder is missing or there are no
+        /// bytes.
         /// </summary>
         public void SaveToFolder(string folder, out string archivocreado)
         {
@@ -278,7 +279,7 @@ namespace BRIVINO.Catastro.Datos
             if (Directory.Exists(folder))
             {
                 DirectoryInfo di = new DirectoryInfo(folder);
-                FileInfo arch = new FileInfo(_archivo);
+                FileInfo arch = new FileInfo(_archivo ?? _descripcion);
                 string arch_name = arch.Name;
                 string file_new = di.FullName + "\\" + arch_name;
                 if (!file_new.ToLower().EndsWith(".jpg") && !file_new.ToLower().EndsWith(".jpeg") && !file_new.ToLower().EndsWith(".png"))
